@@ -1,0 +1,33 @@
+using System;
+using Quartz;
+using Selrolio.Lib.Helper;
+
+namespace Selrolio.BI.ServerCore.Job
+{
+    public class SendOrderMessageJob : IJob
+    {
+        public void Execute(IJobExecutionContext context)
+        {
+            SysLogChannel sysLogChannel = null;
+            try
+            {
+                var jobKey = context.JobDetail.Key;
+                sysLogChannel = context.JobDetail.JobDataMap["sysLogChannel"] as SysLogChannel;
+                SysLogHelper.Debug(sysLogChannel, "SendOrderMessageJob", " 开始执行");
+                
+                if (sysLogChannel == null)
+                    return;
+
+                 ObjectFactoryHelper<Other.OtherBI>.GetInstrance(sysLogChannel).SendOrderMessage();
+                
+                SysLogHelper.Debug(sysLogChannel, "SendOrderMessageJob", " 结束执行");
+            }
+            catch (Exception e)
+            {
+                SysLogHelper.Error(sysLogChannel, e);
+            }
+
+        }
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    public class MaPrGetDownStampResp
+    {
+        public string MaxRowVersion { get; set; }
+    }
+}

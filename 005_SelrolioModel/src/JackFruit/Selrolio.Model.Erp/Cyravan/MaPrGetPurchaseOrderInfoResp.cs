@@ -1,0 +1,43 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    public class MaPrGetPurchaseOrderInfoResp
+    {
+        public string FlowId { get; set; }
+
+        public string SheetNo { get; set; }
+
+        public string ItemId { get; set; }
+
+        public string ItemName { get; set; }
+
+        public string ItemSubno { get; set; }
+
+        public string UnitFactor { get; set; }
+
+        public string UnitNo { get; set; }
+
+        public string ActuralPrice { get; set; }
+
+        public string ActuralQty { get; set; }
+
+        public string SubAmt { get; set; }
+
+        public string SalePrice { get; set; }
+
+        public string ItemSize { get; set; }
+
+        public string ItemClsId { get; set; }
+
+        public string BranchId { get; set; }
+
+        public string Memo { get; set; }
+
+        public string VoucherItemSequence { get; set; }
+
+        public string CgSpec { get; set; }
+
+        public string CgUnitNo { get; set; }
+
+        public string Pcs { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
+using System.Runtime.Serialization.Json;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+namespace Selrolio.Model.Erp.PDA
+{
+    public class CotTransferRequestAddRequest
+    {
+        //具体实例
+        public CotTransferRequestMasterAddRequest master { get; set; }
+        public List<CotTransferRequestDetailAddRequest> detail { get; set; }
+        public string access_token { get; set; }//身份认证码
+        public string sig { get; set; }
+
+
+    }
+}

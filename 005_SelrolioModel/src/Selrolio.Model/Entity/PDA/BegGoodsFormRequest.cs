@@ -1,0 +1,35 @@
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
+using System.Runtime.Serialization.Json;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+
+namespace Selrolio.Model.Erp.PDA
+{
+    /// <summary>
+    /// 盘点请求实体
+    /// </summary>
+	public class BegGoodsFormRequest
+	{
+        /// <summary>
+        /// 日期
+        /// </summary>
+        [DataDesc("", "", "日期")]
+        public string approve_date { get; set; }
+
+        /// <summary>
+        /// 门店编码
+        /// </summary>
+        [DataDesc("", "", "门店编码")]
+        public string branch_no { set; get; }
+
+        [DataDesc("", "", "身份认证码")]
+        public string access_token { set; get; }//身份认证码
+
+        /// <summary>
+        /// 数据签名
+        /// </summary>
+        [DataDesc("", "", "数据签名")]
+        public string sig { set; get; }//数据签名
+	}
+}

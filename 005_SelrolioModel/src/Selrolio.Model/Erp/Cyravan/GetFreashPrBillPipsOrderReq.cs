@@ -1,0 +1,17 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 获取物流订单数据
+    /// </summary>
+    public class GetFreashPrBillPipsOrderReq : BaseReq
+    {
+        /// <summary>单据编号</summary>
+        public string SheetNo { get; set; }
+
+        /// <summary>操作员</summary>
+        public string OperId { get; set; }
+
+        /// <summary>波次编号</summary>
+        public string WaveNo { get; set; }
+    }
+}

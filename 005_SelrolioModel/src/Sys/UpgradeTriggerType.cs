@@ -1,0 +1,25 @@
+namespace Selrolio.Model.Sys
+{
+    /// <summary>
+    /// 客户端升级命令
+    /// </summary>
+    public enum UpgradeTriggerType
+    {
+        /// <summary>
+        /// 点击触发
+        /// </summary>
+        isClick = 1,
+        /// <summary>
+        /// TCP指令
+        /// </summary>
+        isTcpCmd = 2,
+        /// <summary>
+        /// 定时任务
+        /// </summary>
+        isJob = 3,
+        /// <summary>
+        /// 打开页面
+        /// </summary>
+        isOpen = 4
+    }
+}

@@ -1,0 +1,8 @@
+namespace Selrolio.Model.Erp.PDA
+{
+    public class DownStampsResponse
+    {
+        public string stamp { get; set; }
+        public string row_version { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Selrolio.Model.Erp.PDA
+{
+    public class SsPrGetBranchInfoRequest
+    {
+        public string BranchNo { get; set; }
+    }
+}

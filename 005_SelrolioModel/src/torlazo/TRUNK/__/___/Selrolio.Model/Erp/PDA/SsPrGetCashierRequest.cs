@@ -1,0 +1,11 @@
+namespace Selrolio.Model.Erp.PDA
+{
+    public class SsPrGetCashierRequest
+    {
+        public string row_version { get; set; }
+
+        public string branch_no { get; set; }
+
+        public string sig { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Selrolio.Model.Erp.PDA
+{
+    public class SsPrGetCashlistRequest
+    {
+        public string branch_no { get; set; }
+
+        public string access_token { get; set; }
+
+        public string sig { get; set; }
+    }
+}

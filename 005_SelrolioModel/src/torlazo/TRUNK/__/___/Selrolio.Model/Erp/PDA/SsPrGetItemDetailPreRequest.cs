@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Selrolio.Model.Erp.PDA
+{
+    public class SsPrGetItemDetailPreRequest
+    {
+        public  PosTSalessMasterRequest master { get; set; }
+
+        public List<PosTSalessDetailRequest> detail { get; set; }
+    }
+}
