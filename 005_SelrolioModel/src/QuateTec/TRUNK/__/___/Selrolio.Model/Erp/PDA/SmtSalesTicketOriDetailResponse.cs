@@ -1,4 +1,3 @@
-using Selrolio.Model.PDAviewModel;
 
 namespace Selrolio.Model.Erp.PDA
 {
