@@ -53,6 +53,46 @@ namespace Selrolio.Model.Sys
         /// <summary>
         /// 每日经营
         /// </summary>
-        CURRENCYREPORTAPPID = 8
+        CURRENCYREPORTAPPID = 8,
+
+        /// <summary>
+        /// 商家助手
+        /// </summary>
+        BOSS = BossAppId,
+
+        /// <summary>
+        /// 省心补货
+        /// </summary>
+        SUPPLY = SUPPLYAPPID,
+
+        /// <summary>
+        /// 经营数据屏
+        /// </summary>
+        SCREEN = ScreenAppId,
+
+        /// <summary>
+        /// 云店助手
+        /// </summary>
+        CYRAVAN = 9,
+
+        /// <summary>
+        /// 数据魔方
+        /// </summary>
+        DATACUBEAPPK = 10,
+
+        /// <summary>
+        /// 商家助手第三方
+        /// </summary>
+        BOSSTHIRD = 11,
+
+        /// <summary>
+        /// 收银
+        /// </summary>
+        CASHIER = 12,
+
+        /// <summary>
+        /// 餐饮
+        /// </summary>
+        CATERING = 13
     }
 }

@@ -47,6 +47,21 @@ namespace Selrolio.Model.Sys
         /// 命令枚举不存在
         /// </summary>
         [Description("命令枚举不存在")]
-        NotExistsCommand = 2005
+        NotExistsCommand = 2005,
+        /// <summary>
+        /// 参数错误
+        /// </summary>
+        [Description("参数错误")]
+        ParamErr = 3001,
+        /// <summary>
+        /// ERP处理错误
+        /// </summary>
+        [Description("ERP处理错误")]
+        ErpErr = 3002,
+        /// <summary>
+        /// 业务错误
+        /// </summary>
+        [Description("业务错误")]
+        BusinessErr = 3003
     }
 }

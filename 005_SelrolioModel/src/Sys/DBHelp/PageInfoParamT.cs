@@ -1,0 +1,28 @@
+namespace Selrolio.Model.Sys.DBHelp
+{
+    /// <summary>
+    /// 带查询条件的分页参数
+    /// </summary>
+    public class PageInfoParam<T>
+    {
+        /// <summary>
+        /// 当前页（从0开始）
+        /// </summary>
+        public int PageIndex { get; set; }
+
+        /// <summary>
+        /// 每页条数
+        /// </summary>
+        public int PageSize { get; set; }
+
+        /// <summary>
+        /// 排序字段
+        /// </summary>
+        public string SortField { get; set; }
+
+        /// <summary>
+        /// 是否升序
+        /// </summary>
+        public bool SortDirection { get; set; }
+    }
+}
