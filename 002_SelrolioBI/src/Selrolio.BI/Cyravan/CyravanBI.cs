@@ -324,7 +324,7 @@ namespace Selrolio.BI.Cyravan
                     #endregion
                 }
 
-                req.MaPrInsertPosSaleModel.SalesMaster.NewJf = Convert.ToInt32(req?.MaPrInsertPosSaleModel?.SalesMaster?.newJf);
+                req.MaPrInsertPosSaleModel.SalesMaster.NewJf = Convert.ToInt32(req?.MaPrInsertPosSaleModel?.SalesMaster?.NewJf);
                 _cyravanDI.DeleteRowByColumn("ma_t_saless_master", "sheet_no", sheetNo);
                 _cyravanDI.DeleteRowByColumn("ma_t_saless_detail", "sheet_no", sheetNo);
                 _cyravanDI.DeleteRowByColumn("ma_t_payss_detail", "sheet_no", sheetNo);
@@ -385,7 +385,7 @@ namespace Selrolio.BI.Cyravan
                 returnValue.Data.VipNo = saleMaster.VipNo;
                 // 记录积分
 
-                returnValue.Data.NewJf = req?.MaPrInsertPosSaleModel?.SalesMaster?.newJf.ToString();
+                returnValue.Data.NewJf = req?.MaPrInsertPosSaleModel?.SalesMaster?.NewJf.ToString();
                 returnValue.Data.TotalJf = "0";
                 returnValue.Data.deservedIntegral = "0";
                 returnValue.Data.overIntegralLimit = "0";
