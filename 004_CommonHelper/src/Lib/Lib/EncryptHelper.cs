@@ -1,4 +1,3 @@
-using Selrolio.Model.WX;
 using System;
 namespace Selrolio.Lib.Helper
 {

@@ -146,7 +146,7 @@ namespace Selrolio.Lib.Helper
         public List<T> QueryData<T>(string connStr, string cmdText, out object[] outPutValue, DbPars[] commandParameters = null, CommandType cmdType = CommandType.Text,bool isPda=false) where T : class
         {
             this.RecoredSqlLog("QueryData", cmdText, cmdType, commandParameters);
-            return this.s_dbDataSource.QueryData<T>(connStr, cmdText, out outPutValue, commandParameters, cmdType,isPda, false);
+            return this.s_dbDataSource.QueryData<T>(connStr, cmdText, out outPutValue, commandParameters, cmdType, false, isPda);
         }
 
 		/// <summary>

@@ -325,7 +325,15 @@ namespace Selrolio.Lib.Helper
         /// <returns></returns>
         public static string GetCurrentPath(string fileName)
         {
-            return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
+            return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ToLocalPath(fileName));
+        }
+
+        /// <summary>
+        /// 路径分隔符转为当前系统的分隔符（代码中路径以\书写）
+        /// </summary>
+        private static string ToLocalPath(string fileName)
+        {
+            return fileName?.Replace('\\', System.IO.Path.DirectorySeparatorChar);
         }
 
 
@@ -336,7 +344,7 @@ namespace Selrolio.Lib.Helper
         /// <returns></returns>
         public static string GetCurrentServicePath(string fileName)
         {
-            return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
+            return GetCurrentPath(fileName);
         }
 
         /// <summary>
