@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using Selrolio.Lib.Helper;
+
+namespace Selrolio.Tests
+{
+    /// <summary>
+    /// Writes the branch configuration the tests run with (one customer, two branches) beside the test assembly.
+    /// </summary>
+    public static class TestConfig
+    {
+        public const int CustId = 1001;
+        public const string BranchNo = "001";
+        public const string ProductCode = "2";
+        public static readonly string SqlConStr = "Data Source=127.0.0.1,14330;Initial Catalog=erp;User ID=sa;Password=test";
+
+        private static readonly object _lock = new object();
+        private static bool _written;
+
+        public static void Write()
+        {
+            lock (_lock)
+            {
+                if (_written)
+                {
+                    return;
+                }
+                string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CustConfig");
+                Directory.CreateDirectory(dir);
+                File.WriteAllText(Path.Combine(dir, "CustConfig.json"),
+                    "[{\"CustConfigBrs\":[{\"BranchNo\":\"001\",\"BranchType\":\"3\",\"SqlConStr\":\"" + SqlConStr + "\"},"
+                    + "{\"BranchNo\":\"002\",\"BranchType\":\"2\",\"SqlConStr\":\"Data Source=127.0.0.1;Initial Catalog=branch2\"}],"
+                    + "\"CustId\":1001,\"CustName\":\"测试客户\",\"ProductCode\":\"2\"}]");
+                File.WriteAllText(Path.Combine(dir, "CustSet.json"),
+                    "[{\"CustId\":1001,\"BranchNo\":\"001\",\"IsEnable\":\"1\",\"BoosApp\":\"1\",\"CYRAVANApp\":\"1\"},"
+                    + "{\"CustId\":1001,\"BranchNo\":\"002\",\"IsEnable\":\"0\"}]");
+                File.WriteAllText(Path.Combine(dir, "CustSys.json"), "[{\"CustId\":1001,\"BranchNo\":\"001\",\"CloudApiQueryCount\":\"5000\"}]");
+                CustConfigHelper.ResetInstrance(CustConfigHelper.GetInstranceByFile());
+                _written = true;
+            }
+        }
+
+        public static SysLogChannel Channel
+        {
+            get
+            {
+                Write();
+                return SysLogChannel.GetInstrance(CustId, BranchNo, ProductCode);
+            }
+        }
+    }
+}
