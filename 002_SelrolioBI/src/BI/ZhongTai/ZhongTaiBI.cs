@@ -1198,7 +1198,7 @@ namespace Selrolio.BI.ZhongTai
                                 var totalCouponAmount = couponDeductionMoney;
                                 //总金额-优惠券折扣=需支付金额
                                 //10499-1200=9299
-                                responseResult.data.totalAmount = Convert.ToDecimal((((totalCouponAmountInfo - totalCouponAmount) * 0.01)));
+                                responseResult.data.totalAmount = Convert.ToDecimal((((totalCouponAmountInfo - totalCouponAmount) * 0.01m)));
 
                                 return Tuple.Create(true, responseResult.data, "");
                             }

@@ -1,0 +1,9 @@
+namespace Selrolio.Model.Api
+{
+    /// <summary>
+    /// 支付账户信息
+    /// </summary>
+    public class PayAccountSetPostDataResp
+    {
+    }
+}
