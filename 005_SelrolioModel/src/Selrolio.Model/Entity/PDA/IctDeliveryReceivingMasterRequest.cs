@@ -1,0 +1,34 @@
+namespace Selrolio.Model.Erp.PDA
+{
+    /// <summary>
+    /// 配送收货单主表 ic_t_delivery_receiving_master
+    /// </summary>
+    public class IctDeliveryReceivingMasterRequest
+    {
+        public string sheet_no { get; set; }
+
+        public string voucher_no { get; set; }
+
+        public string branch_no { get; set; }
+
+        public string d_branch_no { get; set; }
+
+        public string oper_id { get; set; }
+
+        public string oper_date { get; set; }
+
+        public string order_man { get; set; }
+
+        public decimal total_amt { get; set; }
+
+        public string approve_oper { get; set; }
+
+        public string approve_date { get; set; }
+
+        public string approve_flag { get; set; }
+
+        public string memo { get; set; }
+
+        public string up_flag { get; set; }
+    }
+}
