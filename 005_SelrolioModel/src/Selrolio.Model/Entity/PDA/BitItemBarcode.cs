@@ -1,0 +1,9 @@
+namespace Selrolio.Model.Erp.PDA
+{
+    /// <summary>
+    /// 一品多码表 pda_pr_get_item_barcode
+    /// </summary>
+    public class BitItemBarcode
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Selrolio.Model.Erp.PDA
+{
+    /// <summary>
+    /// 门店信息 ss_pr_get_branch_info
+    /// </summary>
+    public class SsPrGetBranchInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Selrolio.Model.Erp.PDA
+{
+    /// <summary>
+    /// 收银员组信息 ss_pr_get_cashierlist
+    /// </summary>
+    public class SsPrGetCashierList
+    {
+    }
+}
