@@ -36,7 +36,7 @@ namespace Selrolio.DI.PDA
         /// </summary>
         /// <param name="req"></param>
         /// <returns></returns>
-        public List<Model.Erp.Other.PdaPosCodeModel> SsPrGetCashlist(SsPrGetCashlistRequest req)
+        public List<Selrolio.Model.Erp.Other.PdaPosCodeModel> SsPrGetCashlist(SsPrGetCashlistRequest req)
         {
             DbPars[] pars ={
                           new DbPars(){ SqlDbType=SqlDbType.VarChar,
@@ -44,7 +44,7 @@ namespace Selrolio.DI.PDA
                                   Value=string.IsNullOrWhiteSpace(req.branch_no)?"":req.branch_no,
                                   }
                                   };
-            return base.QueryData<Model.Erp.Other.PdaPosCodeModel>("ss_pr_get_cashlist", pars, false, true, false, true);
+            return base.QueryData<Selrolio.Model.Erp.Other.PdaPosCodeModel>("ss_pr_get_cashlist", pars, false, true, false, true);
         }
 
         /// <summary>

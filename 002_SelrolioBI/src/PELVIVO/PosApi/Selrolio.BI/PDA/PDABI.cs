@@ -354,9 +354,9 @@ namespace Selrolio.BI.PDA
         /// <param name="req"></param>
         /// <param name="isWcfDuplex"></param>
         /// <returns></returns>
-        public ReturnModel<List<Model.Erp.Other.PdaPosCodeModel>> SsPrGetCashlist(SsPrGetCashlistRequest req, bool isWcfDuplex = false)
+        public ReturnModel<List<Selrolio.Model.Erp.Other.PdaPosCodeModel>> SsPrGetCashlist(SsPrGetCashlistRequest req, bool isWcfDuplex = false)
         {
-            return this.RunDISameMethodWithSig<SsPrGetCashlistRequest, List<Model.Erp.Other.PdaPosCodeModel>>(req, MethodBase.GetCurrentMethod().Name, req.sig);
+            return this.RunDISameMethodWithSig<SsPrGetCashlistRequest, List<Selrolio.Model.Erp.Other.PdaPosCodeModel>>(req, MethodBase.GetCurrentMethod().Name, req.sig);
         }
 
         /// <summary>
