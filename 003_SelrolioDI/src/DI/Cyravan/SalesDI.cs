@@ -1,6 +1,5 @@
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys.DBHelp;
-using Selrolio.Model.Sys.Req;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;

@@ -1,9 +1,6 @@
-using Selrolio.Lib.Core.XSingle;
-using Selrolio.Lib.DB.DBHelper;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys.DBHelp;
-using Selrolio.Model.Sys.ResponseBody;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -34,7 +31,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=rowVersion
                                }
                             };
-            List<MaPrGetBranchListResp> lst = this.QueryData<MaPrGetBranchListResp>("ma_pr_get_branch_list", pars, usingDbSource: true, usingTrans: false);
+            List<MaPrGetBranchListResp> lst = this.QueryData<MaPrGetBranchListResp>("ma_pr_get_branch_list", pars);
             return lst;
         }
 
@@ -53,7 +50,7 @@ namespace Selrolio.DI.Cyravan
                                 Value= operid
                             }
                             };
-            DataSet ds = QueryData("ma_pr_get_branch_list2", pars, usingDbSource: true, usingTrans: false);
+            DataSet ds = QueryData("ma_pr_get_branch_list2", pars);
 
             return ds;
         }
@@ -105,7 +102,7 @@ namespace Selrolio.DI.Cyravan
             }
 
 
-            List<MaPrGetBranchListQueryResp> lst = this.QueryData<MaPrGetBranchListQueryResp>("ma_pr_get_branch_list_query", dbpars.ToArray(), usingDbSource: true, usingTrans: false);
+            List<MaPrGetBranchListQueryResp> lst = this.QueryData<MaPrGetBranchListQueryResp>("ma_pr_get_branch_list_query", dbpars.ToArray());
             return lst;
         }
 
@@ -142,7 +139,7 @@ namespace Selrolio.DI.Cyravan
                 });
             }
 
-            DataSet ds = this.QueryData("ma_pr_get_dcbranchitem_qty", dbs.ToArray(), usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_dcbranchitem_qty", dbs.ToArray());
 
             return ds;
         }
@@ -175,7 +172,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=req.DbranchNo
                                }
                  };
-            DataSet ds = this.QueryData("ma_pr_get_leaguebranch_credit", pars, usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_leaguebranch_credit", pars);
             return ds;
         }
 
@@ -187,7 +184,7 @@ namespace Selrolio.DI.Cyravan
         /// <returns></returns>
         public List<MaPrGetPaymentListResp> GetPaymentList(MaPrGetPaymentListReq req)
         {
-            List<MaPrGetPaymentListResp> ds = this.QueryData<MaPrGetPaymentListResp>("ma_pr_get_payment_list", null, usingDbSource: true, usingTrans: false);
+            List<MaPrGetPaymentListResp> ds = this.QueryData<MaPrGetPaymentListResp>("ma_pr_get_payment_list", null);
             return ds;
         }
 
@@ -198,7 +195,7 @@ namespace Selrolio.DI.Cyravan
         /// <returns></returns>
         public DataSet GetPaymentListsPay(GetPaymentListsPayReq req)
         {
-            DataSet ds = this.QueryData("ma_pr_get_payment_lists_pay", null, usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_payment_lists_pay", null);
             return ds;
         }
 
@@ -217,7 +214,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=String.IsNullOrWhiteSpace(tableNo)?"":tableNo
                                }
                             };
-            List<MaPrGetDownStampResp> lst = this.QueryData<MaPrGetDownStampResp>("ma_pr_get_down_stamp", pars, usingDbSource: true, usingTrans: false);
+            List<MaPrGetDownStampResp> lst = this.QueryData<MaPrGetDownStampResp>("ma_pr_get_down_stamp", pars);
             var str = lst?.FirstOrDefault()?.MaxRowVersion;
             if (str == null)
             {
@@ -265,7 +262,7 @@ namespace Selrolio.DI.Cyravan
                     Value = String.IsNullOrWhiteSpace(classId) ? "" : classId
                 });
             }
-            List<MaPrGetDownStampResp> lst = this.QueryData<MaPrGetDownStampResp>("ma_pr_get_down_stamp_new", dbs.ToArray(), usingDbSource: true, usingTrans: false);
+            List<MaPrGetDownStampResp> lst = this.QueryData<MaPrGetDownStampResp>("ma_pr_get_down_stamp_new", dbs.ToArray());
             var str = lst?.FirstOrDefault()?.MaxRowVersion;
             if (str == null)
             {
@@ -289,7 +286,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=req.AreaType
                                }
                             };
-            DataSet ds = this.QueryData("ma_pr_get_region_list", pars, usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_region_list", pars);
             return ds;
         }
 
@@ -301,7 +298,7 @@ namespace Selrolio.DI.Cyravan
         /// <returns></returns>
         public DataSet GetSystemList(MaPrGetSystemListReq req)
         {
-            DataSet ds = this.QueryData("ma_pr_get_system_list", null, usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_system_list", null);
             return ds;
         }
 
@@ -342,7 +339,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=string.IsNullOrWhiteSpace(SheetNo)?"":SheetNo
                                }
                  };
-            List<MaPrGetPrintCodeInfoResp> lst = this.QueryData<MaPrGetPrintCodeInfoResp>("ma_pr_get_print_code_info", pars, usingDbSource: true, usingTrans: false);
+            List<MaPrGetPrintCodeInfoResp> lst = this.QueryData<MaPrGetPrintCodeInfoResp>("ma_pr_get_print_code_info", pars);
             return lst;
         }
 
@@ -386,7 +383,7 @@ namespace Selrolio.DI.Cyravan
                     Value = BranchNo
                 });
             }
-            List<MaPrGetPrintCodeListResp> lst = this.QueryData<MaPrGetPrintCodeListResp>("ma_pr_get_print_code_list", pars.ToArray(), usingDbSource: true, usingTrans: false);
+            List<MaPrGetPrintCodeListResp> lst = this.QueryData<MaPrGetPrintCodeListResp>("ma_pr_get_print_code_list", pars.ToArray());
             return lst;
         }
 
@@ -428,7 +425,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=string.IsNullOrWhiteSpace(req.FlowId)?"":req.FlowId
                                }
                  };
-            DataSet ds = this.QueryData("ma_pr_getItemPrintData", pars, usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_getItemPrintData", pars);
             return ds;
         }
 
@@ -438,7 +435,7 @@ namespace Selrolio.DI.Cyravan
         /// </summary>
         public List<MaPrItemPrintResp> GetItemPrintColumn(ItemPrintColumnReq req)
         {
-            var JsonData = this.QueryData<MaPrItemPrintResp>("ma_pr_getItemPrintColumn", null, usingDbSource: true, usingTrans: false);
+            var JsonData = this.QueryData<MaPrItemPrintResp>("ma_pr_getItemPrintColumn", null);
             return JsonData;
         }
 
@@ -546,7 +543,7 @@ namespace Selrolio.DI.Cyravan
                 });
             }
 
-            DataSet ds = this.QueryData("ma_pr_get_ShoppingCar_list", dbPars.ToArray(), usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_ShoppingCar_list", dbPars.ToArray());
             return ds;
         }
 
@@ -564,7 +561,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=string.IsNullOrWhiteSpace(sheetNo)?"":sheetNo
                                }
                  };
-            List<MaPrInsertPrintCodeResp> lst = this.QueryData<MaPrInsertPrintCodeResp>("ma_pr_insert_print_code", pars, usingDbSource: true, usingTrans: false);
+            List<MaPrInsertPrintCodeResp> lst = this.QueryData<MaPrInsertPrintCodeResp>("ma_pr_insert_print_code", pars);
             return lst;
         }
 
@@ -608,7 +605,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=string.IsNullOrWhiteSpace(req.Memo)?"":req.Memo
                                  }
                  };
-            int result = ExecuteNonQuery(strSql.ToString(), pars, usingDbSource: true, usingTrans: false, usingMsg: true);
+            int result = ExecuteNonQuery(strSql.ToString(), pars, isSqlText: true);
             return result;
         }
 
@@ -651,7 +648,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=string.IsNullOrWhiteSpace(req.SalePrice)?"0":req.SalePrice
                                  }
                  };
-            int result = ExecuteNonQuery(strSql.ToString(), pars, usingDbSource: true, usingTrans: false, usingMsg: true);
+            int result = ExecuteNonQuery(strSql.ToString(), pars, isSqlText: true);
             return result;
         }
 
@@ -670,7 +667,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=req.RowVersion
                                }
                             };
-            DataSet ds = this.QueryData("ma_pr_get_template_list", pars, usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_template_list", pars);
             return ds;
         }
 
@@ -693,7 +690,7 @@ namespace Selrolio.DI.Cyravan
                                     Value=req.RowVersion
                                }
                             };
-            DataSet ds = this.QueryData("ma_pr_get_branchtemplate_list", pars, usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_branchtemplate_list", pars);
             return ds;
         }
 
@@ -737,7 +734,7 @@ namespace Selrolio.DI.Cyravan
                     Value = req.QueryCount
                 });
             }
-            DataSet ds = this.QueryData("ma_pr_get_itemtemplate_list", dbPars.ToArray(), usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_itemtemplate_list", dbPars.ToArray());
             return ds;
         }
 
@@ -780,7 +777,7 @@ namespace Selrolio.DI.Cyravan
                             }
              };
 
-            List<BranchInfoAreaDTO> lst = this.QueryData<BranchInfoAreaDTO>("ma_pr_insert_brancharea", pars, usingDbSource: true, usingTrans: false);
+            List<BranchInfoAreaDTO> lst = this.QueryData<BranchInfoAreaDTO>("ma_pr_insert_brancharea", pars);
             return lst;
 
 
@@ -794,7 +791,7 @@ namespace Selrolio.DI.Cyravan
         public DataSet GetBranchAreaList(BranchInfoAreaReq req)
         {
 
-            DataSet ds = this.QueryData("ma_pr_get_brancharea_list", null, usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_brancharea_list", null);
             return ds;
         }
 
@@ -813,7 +810,7 @@ namespace Selrolio.DI.Cyravan
                                 Value=req.BranchAreaNo
                             }
              };
-            DataSet ds = this.QueryData("ma_pr_get_brancharea_detail", pars, usingDbSource: true, usingTrans: false);
+            DataSet ds = this.QueryData("ma_pr_get_brancharea_detail", pars);
             return ds;
         }
 

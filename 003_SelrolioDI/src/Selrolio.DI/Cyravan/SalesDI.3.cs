@@ -1,4 +1,3 @@
-using Selrolio.Model.Erp.Rep;
 using Selrolio.Model.Sys.DBHelp;
 using System;
 using System.Collections.Generic;

@@ -9,7 +9,7 @@ using Selrolio.Model.Sys.DBHelp;
 
 namespace Selrolio.DI.Cyravan
 {
-    public class SalesDI : BaseDI
+    public partial class SalesDI : BaseDI
     {
 
         #region 新鲜配单

@@ -1,4 +1,3 @@
-using Selrolio.DI.Common;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
@@ -286,7 +285,7 @@ namespace Selrolio.DI.Cyravan
             };
 
             object[] paramarr;
-            _dbDataSourceHelper.ExecuteNonQuery(base._currCustConStr.Value, "ma_pr_insert_saleticket_pay",out paramarr, dbPars, commandType: CommandType.StoredProcedure,tran: tran);
+            _dbDataSourceHelper.ExecuteNonQuery(base._currCustConStr.Value, "ma_pr_insert_saleticket_pay",out paramarr, dbPars, commandType: CommandType.StoredProcedure,dbTran: tran);
         }
         /// <summary>
         /// 插入销售单收款信息补偿表
@@ -403,7 +402,7 @@ namespace Selrolio.DI.Cyravan
                 };
 
             object[] paramarr;
-            return _dbDataSourceHelper.ExecuteNonQuery(base._currCustConStr.Value, sql.ToString(), out paramarr, dbPars.ToArray(), commandType: CommandType.Text, tran: tran);
+            return _dbDataSourceHelper.ExecuteNonQuery(base._currCustConStr.Value, sql.ToString(), out paramarr, dbPars.ToArray(), commandType: CommandType.Text, dbTran: tran);
         }
         /// <summary>
         /// 插入销售业务单据组合拆借详细成品

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using Selrolio.Lib.Common;
 using Selrolio.Model.Sys.DBHelp;
 using Selrolio.Model.Erp.PDA;
 

@@ -1,5 +1,4 @@
 using Selrolio.Lib.Helper;
-using Selrolio.Model.Base;
 using Selrolio.Model.Erp;
 using Selrolio.Model.Erp.PDA;
 using Selrolio.Model.Sys.DBHelp;

@@ -1,4 +1,3 @@
-using Selrolio.Lib.DBTool;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.PDA;
 using Selrolio.Model.Sys;

@@ -8,8 +8,6 @@ using System.Data.SqlClient;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Erp;
 using Selrolio.Model.Sys.DBHelp;
-using Selrolio.Model.Erp.Req;
-using Selrolio.Model.Erp.Resp;
 
 namespace Selrolio.DI.Cyravan
 {

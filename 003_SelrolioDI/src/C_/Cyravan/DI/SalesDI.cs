@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using Selrolio.Model.Sys.DBHelp;
 using System.Data;
-using Selrolio.Lib.CommonUtil;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
 namespace Selrolio.DI.Cyravan

@@ -4,21 +4,15 @@ using System.Linq;
 
 using System.IO;//文件流
 
-using Selrolio.Model.Wechat;
-using Selrolio.Model.Wechat.Response;
 using Selrolio.Model.Sys.DBHelp;
-using Selrolio.Model.Other;
 using Selrolio.Model.Sys;
 using Selrolio.Model.Erp.Other;
 using Selrolio.Model.Erp.Boss;
 using Selrolio.Model.Erp.PDA;
+using SsPrGetItemDetail = Selrolio.Model.Erp.Other.SsPrGetItemDetail;
 
 using Selrolio.Model.Api;
-using Selrolio.Model.Api.V1.Pay;
-using Selrolio.Model.Api.V1;
-using Selrolio.Model.Api.JsonRPCModel;
 using Selrolio.Lib.Helper;
-using Selrolio.Model.Api.V1.Pay.Scan;
 using System.Data;
 
 namespace Selrolio.DI.Other
@@ -755,7 +749,7 @@ namespace Selrolio.DI.Other
         /// 对外数据调用
         /// </summary>
         /// <returns></returns>   
-        public bool LoanDataCall(string file, string procedureName, string merchantno, bool needSeparate, string startTime, string endTime)
+        public bool LoanDataCall(string file, string procedureName, string merchantno, bool needSeparate, string startTime = null, string endTime = null)
         {
             var dbParams = new List<DbPars>
 			{

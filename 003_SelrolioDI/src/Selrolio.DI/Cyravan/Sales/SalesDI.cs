@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Selrolio.Model.Erp.Client;
-using Selrolio.Lib.Entity;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys.DBHelp;
 using System.Data;
-using Selrolio.Model.Erp.Common;
 
 
 namespace Selrolio.DI.Cyravan

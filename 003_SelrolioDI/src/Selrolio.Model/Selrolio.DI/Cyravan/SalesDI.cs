@@ -1,4 +1,3 @@
-using Selrolio.Lib.Clazz;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys.DBHelp;
 using System;
@@ -29,11 +28,11 @@ namespace Selrolio.DI.Cyravan
             };
             if (Selrolio.Model.Sys.ProductCodeType.IsYS_ZYAllSerie(_sysLogChannel.productCode)&&_sysLogChannel.productCode !="10")//医疗、原10序列
             {
-                return ExecuteNonQuery("ma_pr_approve_delivery_return", pars, isTransaction: false, isPrintLog: true, isCheckingDb: true);
+                return ExecuteNonQuery("ma_pr_approve_delivery_return", pars, useTran: false, isLogSql: true);
             }
             else
             {
-                return ExecuteNonQuery("ma_pr_approve_delivery_return", pars, isTransaction: false, isPrintLog: false, isCheckingDb: true);
+                return ExecuteNonQuery("ma_pr_approve_delivery_return", pars, useTran: false, isLogSql: false);
             }
             
         }
@@ -86,7 +85,7 @@ namespace Selrolio.DI.Cyravan
             DbPars[] pars = new DbPars[]{
                 new DbPars(){ SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@sheet_no",Value=string.IsNullOrWhiteSpace(sheetNo)?"":sheetNo}
             };
-            return QueryData<MaPrInsertPurchaseOrderResp>("ma_pr_insert_purchase_order", pars, isTransaction: false, isPrintLog: true);
+            return QueryData<MaPrInsertPurchaseOrderResp>("ma_pr_insert_purchase_order", pars, isLogSql: true);
         }
         /// <summary>
         /// 批准进货单
@@ -102,11 +101,11 @@ namespace Selrolio.DI.Cyravan
             };
             if (Selrolio.Model.Sys.ProductCodeType.IsYS_ZYAllSerie(_sysLogChannel.productCode) && _sysLogChannel.productCode != "10")//医疗、原10序列
             {
-                return ExecuteNonQuery("ma_pr_approve_purchase_order", pars, isTransaction: false, isPrintLog: true, isCheckingDb: true);
+                return ExecuteNonQuery("ma_pr_approve_purchase_order", pars, useTran: false, isLogSql: true);
             }
             else
             {
-                return ExecuteNonQuery("ma_pr_approve_purchase_order", pars, isTransaction: false, isPrintLog: false, isCheckingDb: true);
+                return ExecuteNonQuery("ma_pr_approve_purchase_order", pars, useTran: false, isLogSql: false);
             }
         }
         #endregion
@@ -144,7 +143,7 @@ namespace Selrolio.DI.Cyravan
                 new DbPars(){ SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@sheet_no",Value=sheetNo}
                 ,new DbPars(){ SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@OperId",Value=operId}
             };
-            return ExecuteNonQuery("ma_pr_insert_purchase_orderplan_transfer", pars, isTransaction: false, isPrintLog: false, isCheckingDb: true);
+            return ExecuteNonQuery("ma_pr_insert_purchase_orderplan_transfer", pars, useTran: false, isLogSql: false);
         }
         #endregion
 
@@ -277,7 +276,7 @@ namespace Selrolio.DI.Cyravan
                 new DbPars(){ SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@TransNo",Value=string.IsNullOrWhiteSpace(req.TransNo)?"":req.TransNo}
             };
 
-            return this.ExecuteNonQuery(sbSql.ToString(), pars, isTransaction: true, isPrintLog: false, isCheckingDb: true);
+            return this.ExecuteNonQuery(sbSql.ToString(), pars, isSqlText: true, useTran: true, isLogSql: false);
         }
         /// <summary>
         /// 插入调入单明细表
@@ -307,7 +306,7 @@ namespace Selrolio.DI.Cyravan
                 new DbPars(){ SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@SalePrice",Value=string.IsNullOrWhiteSpace(req.SalePrice)?"0":req.SalePrice}
             };
 
-            return this.ExecuteNonQuery(sbSql.ToString(), pars, isTransaction: true, isPrintLog: false, isCheckingDb: true);
+            return this.ExecuteNonQuery(sbSql.ToString(), pars, isSqlText: true, useTran: true, isLogSql: false);
         }
         /// <summary>
         /// 审批调出单

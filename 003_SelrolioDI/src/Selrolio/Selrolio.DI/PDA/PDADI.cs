@@ -5,7 +5,6 @@ using System.Text;
 using Selrolio.Model.Sys.DBHelp;
 using System.Data;
 using Selrolio.Model.Erp.PDA;
-using Selrolio.Lib.Sys.ExceptionHandling;
 using Selrolio.Model.Sys;
 
 namespace Selrolio.DI.PDA {

@@ -1,6 +1,4 @@
 using Selrolio.Lib.Helper;
-using Selrolio.Model.Cyravan;
-using Selrolio.Model.Erp.Bus;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
 using Selrolio.Model.Sys.DBHelp;

@@ -1,5 +1,4 @@
 using Selrolio.Model.Erp.Cyravan;
-using Selrolio.Model.Sys.AppException;
 using Selrolio.Model.Sys.DBHelp;
 using System;
 using System.Data;

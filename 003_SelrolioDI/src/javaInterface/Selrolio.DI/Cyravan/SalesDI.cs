@@ -2,18 +2,15 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Data;
-using Selrolio.Model.Erp.Dcc;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
 using Selrolio.Model.Sys.DBHelp;
-using Selrolio.Lib.Exceptions;
-using Selrolio.Lib.Utils;
 using Selrolio.Lib.Helper;
 using System.Text;
 
 namespace Selrolio.DI.Cyravan
 {
-    public class SalesDI: BaseDI
+    public partial class SalesDI: BaseDI
     {
         # region
         /// <summary>

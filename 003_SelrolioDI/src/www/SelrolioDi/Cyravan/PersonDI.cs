@@ -2,7 +2,6 @@ using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
 using Selrolio.Model.Sys.DBHelp;
-using Selrolio.Model.Sys.MHelper;
 using System;
 using System.Collections.Generic;
 using System.Data;

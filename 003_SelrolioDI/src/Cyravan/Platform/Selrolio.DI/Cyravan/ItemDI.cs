@@ -115,7 +115,7 @@ namespace Selrolio.DI.Cyravan
             return QueryData<MaPrGetPosItemDetailResp>("ma_pr_get_pos_item_detail", Pars.ToArray());
         }
 
-        public DataSet GetYuShangItemList(string itemNo, string rowVersion, int querycount,string br)
+        public DataSet GetSeldaRoItemList(string itemNo, string rowVersion, int querycount,string br)
         {
             var Pars= new  List<DbPars>(){
                 new DbPars(){ SqlDbType = SqlDbType.VarChar,Size = 500, ParameterName = "@item_no", Value = string.IsNullOrWhiteSpace(itemNo) ? "" : itemNo },
