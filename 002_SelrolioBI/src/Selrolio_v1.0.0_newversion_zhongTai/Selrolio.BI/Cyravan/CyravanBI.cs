@@ -19,14 +19,8 @@ using Selrolio.BI.ZhongTai;
 
 namespace Selrolio.BI.Cyravan
 {
-    public class CyravanBI : BaseBI
+    public partial class CyravanBI : BaseBI
     {
-        protected Selrolio.DI.Cyravan.CyravanDI _cyravanDI;
-        protected Selrolio.DI.Cyravan.ItemDI _itemDI;
-        protected Selrolio.DI.Cyravan.SalesDI _salesDI;
-
-        protected Selrolio.DI.Cyravan.PersonDI _personDI;
-
         /// <summary>
         /// 门店批量上传图片
         /// </summary>
