@@ -113,7 +113,7 @@ namespace Selrolio.BI.Cyravan
                         failParam[4] = "0";
                         failParam[5] = tempRem.Message;
                         _salesDI.DeleteOrderResult(SheetNo);
-                        _salesDI.InsertOrderResult(new OrderResultResponse
+                        _salesDI.InsertOrderResult(new PosTOrderResultResp
                         {
                             SheetNo = SheetNo,
                             FlowNo = failParam[0]?.ToString(),
@@ -157,7 +157,7 @@ namespace Selrolio.BI.Cyravan
                 _salesDI.InsertSaleRe(SheetNo, ref param1);
                 insertSale = false;
                 _salesDI.DeleteOrderResult(SheetNo);
-                _salesDI.InsertOrderResult(new OrderResultResponse
+                _salesDI.InsertOrderResult(new PosTOrderResultResp
                 {
                     SheetNo = SheetNo,
                     FlowNo = param1[0]?.ToString(),
@@ -274,7 +274,7 @@ namespace Selrolio.BI.Cyravan
                 object[] param1 = new object[6];
                 _salesDI.InsertSaleRe(req.SalesMaster.SheetNo, ref param1);
                 _salesDI.DeleteOrderResult(req.SalesMaster.SheetNo);
-                _salesDI.InsertOrderResult(new OrderResultResponse
+                _salesDI.InsertOrderResult(new PosTOrderResultResp
                 {
                     SheetNo = req.SalesMaster.SheetNo,
                     FlowNo = param1[0]?.ToString(),

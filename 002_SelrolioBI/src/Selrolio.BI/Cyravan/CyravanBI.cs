@@ -39,7 +39,7 @@ namespace Selrolio.BI.Cyravan
                 // 会员尾款支付
                 if (!string.IsNullOrWhiteSpace(vip_no) && req.Sig != "修复")
                 {
-                    List<OrderResultResponse> orderResultResponses = _salesDI.GetOrderResult(req?.MaPrInsertPosSaleModel?.SalesMaster?.SheetNo);
+                    List<PosTOrderResultResp> orderResultResponses = _salesDI.GetOrderResult(req?.MaPrInsertPosSaleModel?.SalesMaster?.SheetNo);
                     var tempOrderResult = orderResultResponses?.FirstOrDefault();
                     if (tempOrderResult != null)
                     {
@@ -120,7 +120,7 @@ namespace Selrolio.BI.Cyravan
                                 var rets = new object[] { "", "", "", "", "0", tempRet.Item2 };
 
                                 _salesDI.DeleteOrderResult(sheetNo);
-                                _salesDI.InsertOrderResult(new OrderResultResponse
+                                _salesDI.InsertOrderResult(new PosTOrderResultResp
                                 {
                                     SheetNo = sheetNo,
                                     FlowNo = rets[0]?.ToString(),
@@ -208,7 +208,7 @@ namespace Selrolio.BI.Cyravan
                 _salesDI.InsertSaleRe(sheetNo, ref tempResult);
 
                 _salesDI.DeleteOrderResult(sheetNo);
-                _salesDI.InsertOrderResult(new OrderResultResponse
+                _salesDI.InsertOrderResult(new PosTOrderResultResp
                 {
                     SheetNo = sheetNo,
                     FlowNo = tempResult[0]?.ToString(),
@@ -293,7 +293,7 @@ namespace Selrolio.BI.Cyravan
                 // 会员尾款支付
                 if (!string.IsNullOrWhiteSpace(vip_no) && req.Sig != "修复")
                 {
-                    List<OrderResultResponse> orderResultResponses = _salesDI.GetOrderResult(req?.MaPrInsertPosSaleModel?.SalesMaster?.SheetNo);
+                    List<PosTOrderResultResp> orderResultResponses = _salesDI.GetOrderResult(req?.MaPrInsertPosSaleModel?.SalesMaster?.SheetNo);
                     var tempOrderResult = orderResultResponses?.FirstOrDefault();
                     if (tempOrderResult != null)
                     {                        
@@ -356,7 +356,7 @@ namespace Selrolio.BI.Cyravan
                 _salesDI.InsertSaleRe(sheetNo, ref tempResult);
 
                 _salesDI.DeleteOrderResult(sheetNo);
-                _salesDI.InsertOrderResult(new OrderResultResponse
+                _salesDI.InsertOrderResult(new PosTOrderResultResp
                 {
                     SheetNo = sheetNo,
                     FlowNo = tempResult[0]?.ToString(),

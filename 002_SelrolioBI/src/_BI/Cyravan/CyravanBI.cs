@@ -228,7 +228,7 @@ namespace Selrolio.BI.Cyravan
                 _salesDI.InsertSaleRe(req.SalesMaster.SheetNo, ref outputValues); //返回 值集合
 
                 _salesDI.DeleteOrderResult(req.SalesMaster.SheetNo);
-                _salesDI.InsertOrderResult(new OrderResultResponse()
+                _salesDI.InsertOrderResult(new PosTOrderResultResp()
                 {
                     SheetNo = req.SalesMaster.SheetNo,
                     FlowNo = outputValues[0]?.ToString(),

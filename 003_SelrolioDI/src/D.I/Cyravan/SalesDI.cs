@@ -115,14 +115,14 @@ namespace Selrolio.DI.Cyravan
 
         #region 轮训获取订单处理结果
 
-        public List<OrderResultResponse> GetOrderResult(string sheet_no)
+        public List<PosTOrderResultResp> GetOrderResult(string sheet_no)
         {
             StringBuilder sbSql = new StringBuilder();
             sbSql.Append("select * from [ma_t_order_result] where SheetNo= @SheetNo");
             DbPars[] pars = new DbPars[] {
                 new DbPars{ SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@SheetNo", Value = sheet_no }
             };
-            return QueryData<OrderResultResponse>(sbSql.ToString(), pars);
+            return QueryData<PosTOrderResultResp>(sbSql.ToString(), pars);
         }
 
         #endregion 

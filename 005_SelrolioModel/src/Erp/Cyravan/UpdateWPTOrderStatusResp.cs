@@ -5,5 +5,9 @@ namespace Selrolio.Model.Erp.Cyravan
     /// </summary>
     public class UpdateWPTOrderStatusResp
     {
+        public string code { get; set; }
+        public string msg { get; set; }
+        public bool IsOk { get; set; }
+        public object extInfo { get; set; }
     }
 }

@@ -69,7 +69,7 @@ namespace Selrolio.BI.Cyravan
                 object[] outputParm = new object[6];
                 _salesDI.InsertSaleRe(salemaster.SheetNo, ref outputParm);
                 _salesDI.DeleteOrderResult(orderNo);
-                _salesDI.InsertOrderResult(new OrderResultResponse
+                _salesDI.InsertOrderResult(new PosTOrderResultResp
                 {
                     SheetNo = orderNo,
                     FlowNo = outputParm[0]?.ToString(),
@@ -394,7 +394,7 @@ namespace Selrolio.BI.Cyravan
                         outData[4] = "0";
                         outData[5] = respVipCost.Message;
                         _salesDI.DeleteOrderResult(sheetNo);
-                        _salesDI.InsertOrderResult(new OrderResultResponse()
+                        _salesDI.InsertOrderResult(new PosTOrderResultResp()
                         {
                             SheetNo = sheetNo,
                             FlowNo = outData[0]?.ToString(),
@@ -441,7 +441,7 @@ namespace Selrolio.BI.Cyravan
                 isInsert = false;
                 //先清理再写入 防止数据重复
                 _salesDI.DeleteOrderResult(sheetNo);
-                _salesDI.InsertOrderResult(new OrderResultResponse()
+                _salesDI.InsertOrderResult(new PosTOrderResultResp()
                 {
                     SheetNo = sheetNo,
                     FlowNo = outputParm[0]?.ToString(),

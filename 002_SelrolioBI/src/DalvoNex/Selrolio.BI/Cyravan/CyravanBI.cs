@@ -53,7 +53,7 @@ namespace Selrolio.BI.Cyravan
 
                 var dicHttpHeader = new Dictionary<string, string>();
                 dicHttpHeader.Add("token", _sysLogChannel.Channel);
-                var postRlt = HttpHelper.PostHttp<UpdateWPTOrderStatus_Resp>(_sysLogChannel, url, data, dicHttpHeader);
+                var postRlt = HttpHelper.PostHttp<UpdateWPTOrderStatusResp>(_sysLogChannel, url, data, dicHttpHeader);
                 if (postRlt.Item1 == false)
                 {
                     return CommonDealReturnModel.Fail(rlt, "-9", $"post请求异常");

@@ -352,7 +352,7 @@ namespace Selrolio.DI.Cyravan
         /// </summary>
         /// <param name="req">请求实体</param>
         /// <returns></returns>
-        public int InsertOrderResult(OrderResultResponse req)
+        public int InsertOrderResult(PosTOrderResultResp req)
         {
             StringBuilder sql = new StringBuilder();
             sql.Append("INSERT INTO [ma_t_order_result]([SheetNo],[FlowNo],[VipNo],[NewJf],[TotalJf],[Ret],[Msg])");

@@ -258,7 +258,7 @@ namespace Selrolio.BI.Cyravan
                     _salesDI.InsertSaleRe(req.MaPrInsertPosSaleModel.SalesMaster.SheetNo, ref outValues);
 
                     _salesDI.DeleteOrderResult(sheetNo);
-                    _salesDI.InsertOrderResult(new OrderResultResponse
+                    _salesDI.InsertOrderResult(new PosTOrderResultResp
                     {
                         SheetNo = sheetNo,
                         FlowNo = outValues[0]?.ToString(),
@@ -286,7 +286,7 @@ namespace Selrolio.BI.Cyravan
                 {
                     object[] outValues = new object[] { "", "", "", "", "0", costAndPayResult.Item2 };
                     _salesDI.DeleteOrderResult(sheetNo);
-                    _salesDI.InsertOrderResult(new OrderResultResponse
+                    _salesDI.InsertOrderResult(new PosTOrderResultResp
                     {
                         SheetNo = sheetNo,
                         FlowNo = outValues[0]?.ToString(),

@@ -86,7 +86,7 @@ namespace Selrolio.BI.Cyravan
 
                 _salesDI.DeleteOrderResult(req.SalesMaster.SheetNo);
                 _salesDI.InsertOrderResult(
-                                            new OrderResultResponse
+                                            new PosTOrderResultResp
                                             {
                                                 SheetNo = req.SalesMaster.SheetNo,
                                                 FlowNo = arr[0]?.ToString(),

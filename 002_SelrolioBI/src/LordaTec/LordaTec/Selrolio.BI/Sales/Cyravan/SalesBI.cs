@@ -133,7 +133,7 @@ namespace Selrolio.BI.Cyravan
                     _salesDI.InsertSaleRe(item.SheetNo, ref arr);
                     _salesDI.DeleteOrderResult(item.SheetNo);
                     _salesDI.InsertOrderResult(
-                                                new OrderResultResponse
+                                                new PosTOrderResultResp
                                                 {
                                                     SheetNo = item.SheetNo,
                                                     FlowNo = arr[0]?.ToString(),
