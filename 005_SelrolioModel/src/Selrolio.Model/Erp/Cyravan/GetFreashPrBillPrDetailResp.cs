@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 生鲜订货-物流单明细
+    /// </summary>
+    public class GetFreashPrBillPrDetailResp
+    {
+
+    }
+}

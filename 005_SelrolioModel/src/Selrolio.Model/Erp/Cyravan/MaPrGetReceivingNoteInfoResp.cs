@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 收货单信息
+    /// </summary>
+    public class MaPrGetReceivingNoteInfoResp
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 销售退货单头
+    /// </summary>
+    public class MaPrGetSalesReturnInfoResp
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 特价信息
+    /// </summary>
+    public class MaPrGetSpecPriceResp
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 盘点单列表
+    /// </summary>
+    public class MaPrGetStocktakingListResp
+    {
+
+    }
+}

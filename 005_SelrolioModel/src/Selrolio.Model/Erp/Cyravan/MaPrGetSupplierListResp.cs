@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 供应商列表
+    /// </summary>
+    public class MaPrGetSupplierListResp
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 调入单信息
+    /// </summary>
+    public class MaPrGetTransferinInfoResp
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 调出单信息
+    /// </summary>
+    public class MaPrGetTransferoutInfoResp
+    {
+
+    }
+}

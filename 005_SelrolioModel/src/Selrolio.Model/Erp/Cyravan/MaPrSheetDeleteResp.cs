@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 删除单据返回信息
+    /// </summary>
+    public class MaPrSheetDeleteResp
+    {
+
+    }
+}
