@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 采购计划单转采购订单请求
+    /// </summary>
+    public class InsertPurchaseOrderPlanTransferReq : BaseReq
+    {
+
+    }
+}

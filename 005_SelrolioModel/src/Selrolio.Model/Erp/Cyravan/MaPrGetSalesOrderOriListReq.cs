@@ -1,0 +1,13 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 获取销售订单列表(原始单)请求
+    /// </summary>
+    public class MaPrGetSalesOrderOriListReq : BaseReq
+    {
+        public string BeginDate { get; set; }
+        public string CustNo { get; set; }
+        public string EndDate { get; set; }
+        public string OperId { get; set; }
+    }
+}

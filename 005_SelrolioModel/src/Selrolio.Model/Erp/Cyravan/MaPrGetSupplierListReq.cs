@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 获取供应商列表请求
+    /// </summary>
+    public class MaPrGetSupplierListReq : BaseReq
+    {
+        public string RowVersion { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 销售单主表信息
+    /// </summary>
+    public class MaTSalessMasterRequest
+    {
+        public string UpFlag { get; set; }
+    }
+}

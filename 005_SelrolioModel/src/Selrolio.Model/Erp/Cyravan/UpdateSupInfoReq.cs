@@ -1,0 +1,20 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 修改供应商请求
+    /// </summary>
+    public class UpdateSupInfoReq : BaseReq
+    {
+        public string Address { get; set; }
+        public string DeductAmt { get; set; }
+        public string Linkman { get; set; }
+        public string Memo { get; set; }
+        public string OrderMan { get; set; }
+        public string RegionNo { get; set; }
+        public string SaleWay { get; set; }
+        public string Status { get; set; }
+        public string SupId { get; set; }
+        public string SupName { get; set; }
+        public string Tel { get; set; }
+    }
+}
