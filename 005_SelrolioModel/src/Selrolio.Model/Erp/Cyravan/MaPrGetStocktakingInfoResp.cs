@@ -5,6 +5,5 @@ namespace Selrolio.Model.Erp.Cyravan
     /// </summary>
     public class MaPrGetStocktakingInfoResp
     {
-
     }
 }
