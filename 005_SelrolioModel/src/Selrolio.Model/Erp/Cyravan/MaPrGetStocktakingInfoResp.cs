@@ -1,0 +1,9 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 盘点单信息
+    /// </summary>
+    public class MaPrGetStocktakingInfoResp
+    {
+    }
+}

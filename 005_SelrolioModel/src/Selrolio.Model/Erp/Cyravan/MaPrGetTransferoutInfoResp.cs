@@ -1,0 +1,9 @@
+namespace Selrolio.Model.Erp.Cyravan
+{
+    /// <summary>
+    /// 调出单信息
+    /// </summary>
+    public class MaPrGetTransferoutInfoResp
+    {
+    }
+}
