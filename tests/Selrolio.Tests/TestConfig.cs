@@ -12,7 +12,10 @@ namespace Selrolio.Tests
         public const int CustId = 1001;
         public const string BranchNo = "001";
         public const string ProductCode = "2";
-        public static readonly string SqlConStr = "Data Source=127.0.0.1,14330;Initial Catalog=erp;User ID=sa;Password=test";
+        public static string SqlConStr
+        {
+            get { return SqlServerStandIn.ConStr; }
+        }
 
         private static readonly object _lock = new object();
         private static bool _written;

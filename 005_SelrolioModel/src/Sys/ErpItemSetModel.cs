@@ -159,5 +159,10 @@ namespace Selrolio.Model.Sys
         /// 脚本路径
         /// </summary>
         public string InsertUpdateAssistanRun { get; set; }
+
+        /// <summary>
+        /// 脚本路径
+        /// </summary>
+        public string InsertUpdateRowVersionTimestamp { get; set; }
     }
 }

@@ -36,7 +36,7 @@ namespace Selrolio.DI.Cyravan
                 //先取总部码
                 MaDeviceImeiResp maDeviceImeiResp = null;
                 string sqlstr = @"select * from ma_deviceinfo where IMEI=@IMEI";
-                var mariList = QueryData<MaDeviceImeiResp>(sqlstr, new DbPars[] { new DbPars { ParameterName = "@IMEI", Value = reqObj.Imei.Trim() } }, isReadFromRep: true, isTurnModelName: true, isOnlyInitAWay: false, isOnlyInitRowZero: false);
+                var mariList = QueryData<MaDeviceImeiResp>(sqlstr, new DbPars[] { new DbPars { ParameterName = "@IMEI", Value = reqObj.Imei.Trim() } }, isSqlText: true);
                 //先查询设备机器是否存在，如果不存在，则生成对应的总部信息和机构信息
                 if (mariList != null && mariList.Count() == 1)
                 {

@@ -29,8 +29,8 @@ namespace Selrolio.Lib.Helper
                 T model = Activator.CreateInstance<T>();
                 foreach (DataColumn col in dt.Columns)
                 {
-                    PropertyInfo prop;
-                    if (props.TryGetValue(col.ColumnName, out prop))
+                    PropertyInfo prop = FindProp(props, col.ColumnName);
+                    if (prop != null)
                     {
                         SetValue(model, prop, row[col]);
                     }
@@ -43,7 +43,7 @@ namespace Selrolio.Lib.Helper
         /// <summary>
         /// 实体列表转DataTable，列为type（默认T）的属性
         /// </summary>
-        public static DataTable ToDataTable<T>(List<T> list, Type type = null)
+        public static DataTable ToDataTable<T>(this List<T> list, Type type = null)
         {
             type = type ?? typeof(T);
             var dt = new DataTable(type.Name);
@@ -81,8 +81,8 @@ namespace Selrolio.Lib.Helper
                 T model = Activator.CreateInstance<T>();
                 for (int i = 0; i < dr.FieldCount; i++)
                 {
-                    PropertyInfo prop;
-                    if (props.TryGetValue(dr.GetName(i), out prop))
+                    PropertyInfo prop = FindProp(props, dr.GetName(i));
+                    if (prop != null)
                     {
                         SetValue(model, prop, dr.GetValue(i));
                     }
@@ -111,6 +111,9 @@ namespace Selrolio.Lib.Helper
             return list;
         }
 
+        /// <summary>
+        /// 可写属性，按名称（不区分大小写）索引
+        /// </summary>
         private static Dictionary<string, PropertyInfo> GetProps(Type type)
         {
             var props = new Dictionary<string, PropertyInfo>(StringComparer.OrdinalIgnoreCase);
@@ -122,6 +125,20 @@ namespace Selrolio.Lib.Helper
                 }
             }
             return props;
+        }
+
+        /// <summary>
+        /// 按列名找属性，找不到时忽略下划线再找（列sheet_no对应属性SheetNo）
+        /// </summary>
+        private static PropertyInfo FindProp(Dictionary<string, PropertyInfo> props, string columnName)
+        {
+            PropertyInfo prop;
+            if (props.TryGetValue(columnName, out prop))
+            {
+                return prop;
+            }
+            string name = columnName.Replace("_", "");
+            return props.Values.FirstOrDefault(p => string.Equals(p.Name.Replace("_", ""), name, StringComparison.OrdinalIgnoreCase));
         }
 
         private static void SetValue(object model, PropertyInfo prop, object value)
