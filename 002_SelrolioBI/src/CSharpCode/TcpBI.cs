@@ -1,9 +1,5 @@
-using Selrolio.DI.Model;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.PDA;
-using Selrolio.Model.Erp.Request;
-using Selrolio.Model.Erp.Response;
-using Selrolio.Model.Sys.Main;
 using System;
 using System.Diagnostics;
 using System.Threading;

@@ -1,10 +1,7 @@
-using Selrolio.BI.Customer;
 using Selrolio.BI.Cyravan;
 using Selrolio.Lib.Helper;
-using Selrolio.Model.Customer;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
-using Selrolio.Model.Trf;
 using System;
 using System.IO;
 using System.Reflection;

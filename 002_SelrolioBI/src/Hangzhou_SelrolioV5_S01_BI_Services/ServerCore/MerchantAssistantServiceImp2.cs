@@ -1,32 +1,13 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Selrolio.BI.Bases;
-using Selrolio.BI.Bases.EntityFramework;
-using Selrolio.BI.CommonEnum;
 using Selrolio.BI.Cyravan;
 using Selrolio.Lib.Helper;
-using Selrolio.Lib.WebHelper;
 using Selrolio.Model;
-using Selrolio.Model.Cus;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Erp.PDA;
-using Selrolio.Model.Erp.Wms;
-using Selrolio.Model.H5;
-using Selrolio.Model.Jczl;
-using Selrolio.Model.Pos;
 using Selrolio.Model.Sys;
-using Selrolio.Model.SysProducts;
-using Selrolio.Model.YiBao;
-using Selrolio.Model.YiBao.BindBankCard;
-using Selrolio.Model.YiBao.BuyVipCard;
-using Selrolio.Model.YiBao.LiquidAction;
-using Selrolio.Model.YiBao.Pay;
-using Selrolio.Model.YiBao.QueryShares;
-using Selrolio.Model.YiBao.RechargeVipCard;
 using Selrolio.Model.ZhongTai;
-using Selrolio.Lib.Helper.Differences;
-using Selrolio.Lib.ExtendFeature;
 
 namespace Selrolio.BI.ServerCore
 {

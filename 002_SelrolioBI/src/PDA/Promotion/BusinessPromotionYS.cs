@@ -1,7 +1,5 @@
-using Selrolio.Lib.DBUtility;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp;
-using Selrolio.Model.SelfInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Data;

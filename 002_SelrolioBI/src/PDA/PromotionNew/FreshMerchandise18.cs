@@ -1,6 +1,5 @@
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.PDA;
-using Selrolio.Model.Erp.Promotion;
 
 namespace Selrolio.BI.PDA.PromotionNew
 {

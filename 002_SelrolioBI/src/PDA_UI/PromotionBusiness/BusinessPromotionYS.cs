@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Selrolio.Lib.Helper;
-using Selrolio.Lib.MethodResultHelper;
 using Selrolio.Model.Erp;
 
 namespace Selrolio.BI.PDA.PromotionNew

@@ -1,5 +1,4 @@
 using Selrolio.BI.ZhongTai;
-using Selrolio.Lib.CustomEntity;
 using Selrolio.Model.Sys;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.Cyravan;

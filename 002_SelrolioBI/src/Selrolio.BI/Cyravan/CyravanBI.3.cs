@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Selrolio.Lib.Aspect;
 using Selrolio.Lib.Helper;
 using System.Transactions;
 using System.Threading.Tasks;

@@ -1,8 +1,6 @@
 using Selrolio.BI.Cyravan;
-using Selrolio.Lib.Constants.Enum.Cyravan;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Api;
-using Selrolio.Model.Com;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
 using System;

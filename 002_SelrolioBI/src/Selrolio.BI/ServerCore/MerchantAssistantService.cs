@@ -1,4 +1,3 @@
-using Selrolio.BI.Wx;
 using Selrolio.Lib;
 using Selrolio.Model.Erp.Cyravan;
 using System;

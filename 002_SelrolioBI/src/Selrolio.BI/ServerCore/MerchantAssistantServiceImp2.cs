@@ -1,7 +1,5 @@
 using Selrolio.BI.Cyravan;
-using Selrolio.BI.Facade;
 using Selrolio.Lib.Helper;
-using Selrolio.Model.Engine;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
 using Newtonsoft.Json.Linq;
@@ -12,29 +10,10 @@ using System.Data;
 using System.ServiceModel.Activation;
 using System.ServiceModel;
 using System.Reflection;
-using Selrolio.Model.Booth;
-using Selrolio.BI.Booth;
-using Selrolio.BI.Booth.AppPhone;
-using Selrolio.Lib.RedisUtilitty.Facade;
-using Selrolio.Model.FreshOrder;
-using Selrolio.Model.OnlineOrder;
-using Selrolio.Model.OnlineOrder.MKT;
-using Selrolio.BI.SelfService;
 using Selrolio.Model;
 using Selrolio.DI;
 using System.IO;
-using Selrolio.BI.Report;
-using Selrolio.Model.Erp.EDC;
-using Selrolio.Model.Erp.Payment;
-using Selrolio.ImgHelper;
-using Selrolio.BI.Pos;
-using Selrolio.BI.MKT;
-using Selrolio.Model.Erp.MKT;
-using Selrolio.BI.AppCloud;
-using Selrolio.Model.BaTemp;
 using Selrolio.Model.ZhongTai;
-using Selrolio.BI.WeChat;
-using Selrolio.Model.Kfp.Printer;
 
 namespace Selrolio.BI.ServerCore
 {

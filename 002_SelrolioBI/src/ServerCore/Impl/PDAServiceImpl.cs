@@ -7,7 +7,6 @@ using Selrolio.Model.Erp.Other;
 using Selrolio.Model.Erp.PDA;
 using Selrolio.Model.Sys;
 using Selrolio.Model.Sys.Config;
-using Selrolio.Model.Sys.Exceptions;
 using Selrolio.Model.ZhongTai;
 using System;
 using System.Collections.Generic;
@@ -15,7 +14,6 @@ using System.IO;
 using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
-using Selrolio.Model.Erp.CyravanLED;
 
 namespace Selrolio.BI.ServerCore
 {

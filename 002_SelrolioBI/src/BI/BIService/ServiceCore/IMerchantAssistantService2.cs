@@ -1,7 +1,6 @@
 using Selrolio.Model;
 using Selrolio.Model.Erp;
 using Selrolio.Model.Erp.Cyravan;
-using Selrolio.Model.WAP;
 using System.ComponentModel;
 using System.IO;
 using System.ServiceModel;

@@ -1,7 +1,5 @@
 using Selrolio.BI.ZhongTai;
-using Selrolio.Lib.Help;
 using Selrolio.Lib.Helper;
-using Selrolio.Lib.Sys;
 using Selrolio.Model.Erp;
 using Selrolio.DI.PDA;
 using Selrolio.Model.Sys;

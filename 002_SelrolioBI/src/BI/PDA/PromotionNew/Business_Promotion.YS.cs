@@ -1,6 +1,5 @@
 using Selrolio.Lib.Helper;
 using Selrolio.Model;
-using Selrolio.Model.Config;
 using Selrolio.Model.Erp;
 using System;
 using System.Collections.Generic;

@@ -3,25 +3,15 @@ using Selrolio.Lib;
 using Selrolio.DI;
 using Selrolio.DI.Cyravan;
 using Selrolio.Model;
-using Selrolio.Model.Bi;
-using Selrolio.Model.Model;
 using Selrolio.Model.Sys;
 using System.Collections.Generic;
-using Selrolio.Lib.Caching.Redis;
-using Selrolio.Lib.Caching;
 using Selrolio.Lib.Helper;
-using Selrolio.Model.Erp.nwebis;
 using System.Data;
-using Selrolio.Model.Erp.Sys_Cfg;
-using Selrolio.Model.Erp.Mix;
 using System.Linq;
 using Selrolio.Model.Erp.Cyravan;
-using Selrolio.Model.Bi.PersonClass;
 using Selrolio.Model.Sys.DBHelp;
 using Newtonsoft.Json.Linq;
 using static Selrolio.Model.Erp.Cyravan.GetFreashPrBillPrDetailResp;
-using LordaTec.Models;
-using Selrolio.Model.Erp.BillData;
 
 namespace Selrolio.BI.Cyravan
 {

@@ -8,7 +8,6 @@ using Selrolio.DI.Cyravan;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Sys;
-using Selrolio.Model.Erp.Common;
 
 
 namespace Selrolio.BI.Cyravan

@@ -3,28 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using System.Reflection;
-using Selrolio.Model.Assist;
 using Selrolio.Model.Erp;
 using Selrolio.Model.Sys;
-using Selrolio.Model.Web;
-using Selrolio.Lib.Extension;
 using Selrolio.Lib.Helper;
 using Selrolio.DI.PDA;
-using Selrolio.Lib.Common;
-using Selrolio.PO.PDA;
-using Selrolio.Model.Erp.Posting;
-using Selrolio.DI.Config;
 using System.Transactions;
-using Selrolio.Lib.Cacheing;
 using Selrolio.Model.Erp.PDA;
 using System.Data.SqlClient;
-using Selrolio.BI.PDA.SaleOrder;
 using Selrolio.BI.PDA.Promotion;
-using Selrolio.BI.PDA.VIP;
-using Selrolio.Model.Erp.Promotion;
 using Selrolio.BI.ZhongTai;
 using Selrolio.Model.Erp.Cyravan;
-using Selrolio.DI.Config.Print;
 
 namespace Selrolio.BI.PDA
 {

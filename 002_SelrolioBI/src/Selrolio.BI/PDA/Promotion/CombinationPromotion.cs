@@ -1,6 +1,4 @@
-using Selrolio.BI.PDA.Promotion.FreshMerchandiseAbuot;
 using Selrolio.Lib.Helper;
-using Selrolio.Lib.Helper.HelperModel;
 using Selrolio.Model.Erp.PDA;
 using System;
 using System.Collections.Generic;

@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Selrolio.BI.ZhongTai;
-using Selrolio.Lib.DBUtility;
-using Selrolio.DI.ERP;
-using Selrolio.Lib.Utility;
 using Selrolio.Lib.Helper;
 using Selrolio.DI.PDA;
 using Selrolio.Model.Erp;
-using Selrolio.Lib.Common;
 using System.Data;
 
 namespace Selrolio.BI.PDA.PromotionNew

@@ -1,10 +1,7 @@
 using Selrolio.DI.PDA;
-using Selrolio.Lib.Consts;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp;
 using Selrolio.Model.Erp.PDA;
-using Selrolio.Model.Erp.Promotion;
-using Selrolio.Model.Pub;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using Selrolio.DI.PDA;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.PDA;
-using Selrolio.Model.Erp.Promotion;
 using System;
 using System.Collections.Generic;
 using System.Linq;

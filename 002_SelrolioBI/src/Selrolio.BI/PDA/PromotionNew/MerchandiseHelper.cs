@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using Selrolio.DI.PDA;
-using Selrolio.Lib.Enum;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp;
 using Selrolio.Model.Erp.PDA;

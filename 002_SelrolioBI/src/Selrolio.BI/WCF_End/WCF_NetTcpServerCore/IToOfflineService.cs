@@ -1,4 +1,3 @@
-using Selrolio.BI.Framework;
 using System;
 using System.ServiceModel;
 

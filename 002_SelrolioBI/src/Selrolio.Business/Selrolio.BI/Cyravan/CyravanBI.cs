@@ -10,9 +10,7 @@ using Selrolio.Model.Sys.DBHelp;
 using Selrolio.DI.Cyravan;
 using Selrolio.BI.ZhongTai;
 using Selrolio.Model.ZhongTai;
-using Selrolio.DI.ZhongTai;
 using Selrolio.Model.Erp.PDA;
-using Selrolio.Model.Erp.PosVip;
 namespace Selrolio.BI.Cyravan
 {
     /// <summary>

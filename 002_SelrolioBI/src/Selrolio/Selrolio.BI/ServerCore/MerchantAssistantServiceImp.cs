@@ -1,6 +1,5 @@
 #region 业务
 using Selrolio.BI.Cyravan;
-using Selrolio.Lib.Services;
 #endregion
 
 
@@ -11,41 +10,19 @@ using System.ServiceModel.Activation;
 using System.IO;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp;
-using Selrolio.Lib.WCF;
 using System.Reflection;
 using System.Runtime.Serialization.Json;
-using Selrolio.BI.WebUrl;
 using Newtonsoft.Json;
 using Selrolio.Model.Sys;
 using System.Transactions;
-using Selrolio.BI.vip;
-using Selrolio.BI.Erp;
 using Newtonsoft.Json.Linq;
-using Selrolio.Lib.Helper.Security;
-using Selrolio.Model.Erp.WebService.Ts;
 using System.Xml.XPath;
-using Selrolio.Lib.Helper.selrolioDB;
 using System.Collections.Concurrent;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;
-using Selrolio.Model.Selrolio.Kmall;
-using Selrolio.BI.Kmall;
-using Selrolio.Model.Erp.Microblog;
-using Selrolio.Model.Erp.WebService.Config;
-using Selrolio.Model.Erp.Microblog.Res;
-using Selrolio.Model.Erp.Microblog.Req;
 using Selrolio.Model.Erp.Cyravan;
-using Selrolio.Model.Erp.CyravanWeixin;
-using Selrolio.Model.Erp.Elm;
-using Selrolio.Model.ElmWm.Erp.Req;
-using Selrolio.Model.ElmWm.Erp.Res;
-using Selrolio.Model.ElmWm.Base;
-using Selrolio.Model.Kmall;
-using Selrolio.Lib.Helper.Talberio;
-using CashCore;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using Selrolio.Plugs.Talberio;
 
 namespace Selrolio.BI.ServerCore
 {

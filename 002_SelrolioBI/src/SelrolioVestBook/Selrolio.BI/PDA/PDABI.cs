@@ -9,19 +9,14 @@ using Selrolio.Lib.Helper;
 using Selrolio.Model;
 using Selrolio.DI.Sys;
 using Selrolio.DI.PDA;
-using Selrolio.Lib.UnitOfWork;
 using Selrolio.Model.Erp;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
 using Selrolio.BI.PDA.PromotionNew;
 using Selrolio.BI.ZhongTai;
 using Selrolio.Model.ZhongTai;
-using Selrolio.Model.ShengNongBao;
-using Selrolio.BI.ShengNongBao;
 using System.IO;
 using System.Reflection;
-using Selrolio.BI.LSB;
-using Selrolio.Model.LSB;
 
 namespace Selrolio.BI.PDA
 {

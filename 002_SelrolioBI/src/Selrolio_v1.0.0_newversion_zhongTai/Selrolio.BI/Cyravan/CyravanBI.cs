@@ -7,14 +7,10 @@ using System.IO;
 using System.Threading;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Sys;
-using Selrolio.Model.Sys.Message;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys.DBHelp;
-using Selrolio.Lib.Utility;
 using Newtonsoft.Json;
-using Selrolio.Model.Erp.WMS;
 using Newtonsoft.Json.Linq;
-using Selrolio.DI.Erp.WMS;
 using Selrolio.BI.ZhongTai;
 
 namespace Selrolio.BI.Cyravan

@@ -5,8 +5,6 @@ using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
 using Newtonsoft.Json.Linq;
-using Selrolio.Lib.Common;
-using Selrolio.Lib.Http.WeiXinSDK;
 using Newtonsoft.Json;
 
 namespace Selrolio.BI.Cyravan

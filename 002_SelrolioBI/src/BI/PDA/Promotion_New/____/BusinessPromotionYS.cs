@@ -1,13 +1,10 @@
-using Selrolio.Lib.Common;
 using Selrolio.Model.Erp;
 using Selrolio.Model.Sys;
-using Selrolio.DI.Common;
 using System;
 using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Collections.Generic;
-using Selrolio.BI.Card;
 namespace Selrolio.BI.PDA.PromotionNew
 {
     public partial class BusinessPromotionYS

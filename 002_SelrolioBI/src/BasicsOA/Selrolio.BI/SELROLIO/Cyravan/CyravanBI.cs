@@ -1,9 +1,7 @@
-using Selrolio.BI.Erp;
 using Selrolio.DI.Cyravan;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
-using Selrolio.Model.Sys.Base;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

@@ -2,8 +2,6 @@ using Selrolio.Model.Erp;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selrolio.BI.PDA.BTable;
-using Selrolio.BI.HelperV4;
 using System.Data;
 
 namespace Selrolio.BI.PDA.PromotionNew

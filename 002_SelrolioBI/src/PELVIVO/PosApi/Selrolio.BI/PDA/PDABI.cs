@@ -8,19 +8,13 @@ using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp;
 using Selrolio.DI.PDA;
 using Selrolio.Model.Api;
-using Selrolio.Model.Api.GroupApi;
 using Selrolio.BI.ZhongTai;
 using System.Reflection;
 using Quartz;
 using Quartz.Impl;
-using Selrolio.Lib.DBHelper;
-using Selrolio.Model.PDAErp;
 using Exp = System.Linq.Expressions.Expression;
 using System.Collections.Concurrent;
-using Selrolio.DI.Interface;
 using Newtonsoft.Json;
-using Selrolio.Model.Api.RequestParam;
-using Selrolio.Model.Api.AppApi;
 
 namespace Selrolio.BI.PDA
 {

@@ -7,7 +7,6 @@ using System.Data;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using Selrolio.Model.Api;
-using Selrolio.Lib.Imps.Http;
 using Newtonsoft.Json.Linq;
 using System.Threading.Tasks;
 using Selrolio.BI.Sys;

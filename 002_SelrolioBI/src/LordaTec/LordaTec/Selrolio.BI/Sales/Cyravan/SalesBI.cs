@@ -1,6 +1,5 @@
 using Selrolio.DI.Cyravan;
 using Selrolio.Lib.Helper;
-using Selrolio.Model.Cyravan;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
 using System;

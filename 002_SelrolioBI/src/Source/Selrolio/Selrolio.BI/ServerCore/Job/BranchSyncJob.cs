@@ -6,7 +6,7 @@ namespace Selrolio.BI.ServerCore.Job
 {
     public class BranchSyncJob : IJob
     {
-        public void Execute(IJobExecutionContext context)
+        public async System.Threading.Tasks.Task Execute(IJobExecutionContext context)
         {
             SysLogChannel sysLogChannel = null;
             try

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Mail;
 using System.Reflection;
-using TALBERIO_SelfService;
 
 namespace Selrolio.BI.PDA.PromotionNew
 {
