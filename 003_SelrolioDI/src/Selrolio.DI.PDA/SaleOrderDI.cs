@@ -369,6 +369,286 @@ namespace Selrolio.DI.PDA
             return result;
         }
 
+        #region 限制性特殊价格方案(FA)促销
+
+        // 以下方法取 pos_t_spec_price_new(门店促销行)、pm_t_spec_detail_bak(促销规则)与 bi_t_branch_info(门店)。
+        // 门店促销行剩余数量 isnull(total_buyqty,100000.000) - isnull(sold_qty,0) 不大于 0 的视为已退出。
+
+        /// <summary>
+        /// 获取促销使用门店 (bi_t_branch_info)
+        /// </summary>
+        /// <returns></returns>
+        public List<ThisBranchInfo> GetBranchInfoObj()
+        {
+            string sql = "select * from bi_t_branch_info where property <> 'a' ";
+            var result = QueryData<ThisBranchInfo>(sql, null, true, true, false, false);
+            return result;
+        }
+
+        /// <summary>
+        /// 获取促销单 (pos_t_spec_price_new)
+        /// </summary>
+        /// <param name="price_type">促销类型</param>
+        /// <param name="voucher_no">促销单号</param>
+        /// <returns></returns>
+        public List<PromotionDetail> GetPromotionDetail(string price_type, string voucher_no)
+        {
+            string sql = "select * from pos_t_spec_price_new where price_type=@price_type and voucher_no=@voucher_no";
+            DbPars[] pars = new DbPars[] {
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@price_type", Value = string.IsNullOrWhiteSpace(price_type) ? "" : price_type },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@voucher_no", Value = string.IsNullOrWhiteSpace(voucher_no) ? "" : voucher_no }
+            };
+            var result = QueryData<PromotionDetail>(sql, pars, true, true, false, false);
+            return result;
+        }
+
+        /// <summary>
+        /// 获取门店已退出的促销单 (pos_t_spec_price_new 中剩余数量已用完的行)
+        /// </summary>
+        /// <param name="branch_id">门店机构</param>
+        /// <param name="price_type">促销类型</param>
+        /// <param name="voucher_no">促销单号</param>
+        /// <returns></returns>
+        public List<PromotionDetail> GetBranchPromotion(string branch_id, string price_type, string voucher_no)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append("select * from pos_t_spec_price_new where branch_id=@branch_id and price_type=@price_type and voucher_no=@voucher_no ");
+            sb.Append("and isnull(total_buyqty,100000.000) - isnull(sold_qty,0) <= 0 ");
+            DbPars[] pars = new DbPars[] {
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@branch_id", Value = string.IsNullOrWhiteSpace(branch_id) ? "" : branch_id },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@price_type", Value = string.IsNullOrWhiteSpace(price_type) ? "" : price_type },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@voucher_no", Value = string.IsNullOrWhiteSpace(voucher_no) ? "" : voucher_no }
+            };
+            var result = QueryData<PromotionDetail>(sb.ToString(), pars, true, true, false, false);
+            return result;
+        }
+
+        /// <summary>
+        /// 获取商品在门店的有效促销 (pos_t_spec_price_new)
+        /// </summary>
+        /// <param name="item">商品</param>
+        /// <param name="branch_id">门店机构</param>
+        /// <param name="price_type">促销类型</param>
+        /// <param name="voucher_nos">促销单号列表, 如 ('单号1','单号2'), 单引号已转义</param>
+        /// <param name="sale_type">销售类型 (促销表无对应列, 不参与过滤)</param>
+        /// <param name="vip_type">会员类型 (促销表无对应列, 不参与过滤)</param>
+        /// <returns></returns>
+        public List<PromotionDetail> GetBranchPromotion(Item item, string branch_id, string price_type, string voucher_nos, string sale_type, string vip_type)
+        {
+            if (item == null || string.IsNullOrWhiteSpace(voucher_nos))
+            {
+                return new List<PromotionDetail>();
+            }
+            StringBuilder sb = new StringBuilder();
+            sb.Append("select spec.*, (select min(br.branch_no) from bi_t_branch_info br where br.branch_id = spec.branch_id) as branch_no ");
+            sb.Append("from pos_t_spec_price_new spec ");
+            sb.Append("where spec.branch_id=@branch_id and spec.price_type=@price_type and spec.item_subno=@item_subno ");
+            sb.Append("and convert(varchar(10),getdate(),120) between convert(varchar(10),spec.outstart_date,120) and convert(varchar(10),spec.outend_date,120) ");
+            sb.Append("and isnull(spec.total_buyqty,100000.000) - isnull(spec.sold_qty,0) > 0 ");
+            sb.Append("and spec.voucher_no in " + voucher_nos);
+            DbPars[] pars = new DbPars[] {
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@branch_id", Value = string.IsNullOrWhiteSpace(branch_id) ? "" : branch_id },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@price_type", Value = string.IsNullOrWhiteSpace(price_type) ? "" : price_type },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@item_subno", Value = string.IsNullOrWhiteSpace(item.item_subno) ? "" : item.item_subno }
+            };
+            var result = QueryData<PromotionDetail>(sb.ToString(), pars, true, true, false, false);
+            return result;
+        }
+
+        /// <summary>
+        /// 获取设有促销规则的促销单 (pos_t_spec_price_new, pm_t_spec_detail_bak)
+        /// </summary>
+        /// <param name="price_type">促销类型</param>
+        /// <param name="voucher_no">促销单号</param>
+        /// <returns></returns>
+        public List<PromotionDetail> GetPromotionSpecDetail(string price_type, string voucher_no)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append("select spec.* from pos_t_spec_price_new spec where spec.price_type=@price_type and spec.voucher_no=@voucher_no ");
+            sb.Append("and exists (select 1 from pm_t_spec_detail_bak bak where bak.sheet_no = spec.voucher_no and bak.price_type = spec.price_type) ");
+            DbPars[] pars = new DbPars[] {
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@price_type", Value = string.IsNullOrWhiteSpace(price_type) ? "" : price_type },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@voucher_no", Value = string.IsNullOrWhiteSpace(voucher_no) ? "" : voucher_no }
+            };
+            var result = QueryData<PromotionDetail>(sb.ToString(), pars, true, true, false, false);
+            return result;
+        }
+
+        /// <summary>
+        /// 获取门店已退出商品的促销规则 (pm_t_spec_detail_bak, 门店促销行剩余数量已用完)
+        /// </summary>
+        /// <param name="branch_id">门店机构</param>
+        /// <param name="price_type">促销类型</param>
+        /// <param name="voucher_no">促销单号</param>
+        /// <returns></returns>
+        public List<SpecDetailBak> GetBranchPromotionSpecDetail(string branch_id, string price_type, string voucher_no)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append("select bak.* from pm_t_spec_detail_bak bak where bak.sheet_no=@voucher_no and bak.price_type=@price_type ");
+            sb.Append("and exists (select 1 from pos_t_spec_price_new spec where spec.voucher_no = bak.sheet_no and spec.price_type = bak.price_type ");
+            sb.Append("and spec.item_subno = bak.item_subno and spec.branch_id=@branch_id ");
+            sb.Append("and isnull(spec.total_buyqty,100000.000) - isnull(spec.sold_qty,0) <= 0) ");
+            DbPars[] pars = new DbPars[] {
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@branch_id", Value = string.IsNullOrWhiteSpace(branch_id) ? "" : branch_id },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@price_type", Value = string.IsNullOrWhiteSpace(price_type) ? "" : price_type },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@voucher_no", Value = string.IsNullOrWhiteSpace(voucher_no) ? "" : voucher_no }
+            };
+            var result = QueryData<SpecDetailBak>(sb.ToString(), pars, true, true, false, false);
+            return result;
+        }
+
+        /// <summary>
+        /// 商品是否在促销单规则内 (pm_t_spec_detail_bak)
+        /// </summary>
+        /// <param name="voucher_no">促销单号</param>
+        /// <param name="item_subno">商品编码</param>
+        /// <param name="price_type">促销类型</param>
+        /// <returns>规则行数</returns>
+        public int GetItemForSingleSaleSheetIsExist(string voucher_no, string item_subno, string price_type)
+        {
+            string sql = "select count(1) qty from pm_t_spec_detail_bak where sheet_no=@voucher_no and price_type=@price_type and item_subno=@item_subno";
+            DbPars[] pars = new DbPars[] {
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@voucher_no", Value = string.IsNullOrWhiteSpace(voucher_no) ? "" : voucher_no },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@price_type", Value = string.IsNullOrWhiteSpace(price_type) ? "" : price_type },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@item_subno", Value = string.IsNullOrWhiteSpace(item_subno) ? "" : item_subno }
+            };
+            return base.ExecuteScalar<int>(sql, pars, true, true, false);
+        }
+
+        /// <summary>
+        /// 获取促销单的规则商品, 该商品的规则排在最前 (pm_t_spec_detail_bak)
+        /// </summary>
+        /// <param name="price_type">促销类型</param>
+        /// <param name="voucher_no">促销单号</param>
+        /// <param name="branch_no">门店编码 (空则不分门店)</param>
+        /// <param name="item_subno">商品编码</param>
+        /// <returns></returns>
+        public List<SpecDetailBak> GetSheetSpecItemBak(string price_type, string voucher_no, string branch_no, string item_subno)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append("select bak.* from pm_t_spec_detail_bak bak where bak.sheet_no=@voucher_no and bak.price_type=@price_type ");
+            sb.Append("and (@branch_no = '' or exists (select 1 from pos_t_spec_price_new spec where spec.voucher_no = bak.sheet_no and spec.price_type = bak.price_type ");
+            sb.Append("and spec.branch_id in (select branch_id from bi_t_branch_info where branch_no=@branch_no))) ");
+            sb.Append("order by case when bak.item_subno=@item_subno then 0 else 1 end ");
+            DbPars[] pars = new DbPars[] {
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@price_type", Value = string.IsNullOrWhiteSpace(price_type) ? "" : price_type },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@voucher_no", Value = string.IsNullOrWhiteSpace(voucher_no) ? "" : voucher_no },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@branch_no", Value = string.IsNullOrWhiteSpace(branch_no) ? "" : branch_no },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@item_subno", Value = string.IsNullOrWhiteSpace(item_subno) ? "" : item_subno }
+            };
+            var result = QueryData<SpecDetailBak>(sb.ToString(), pars, true, true, false, false);
+            return result;
+        }
+
+        /// <summary>
+        /// 获取系统参数 (sys_t_system: sys_var_id 为参数编码, sys_var_value 为参数值)
+        /// </summary>
+        /// <returns></returns>
+        public List<SystStamp> GetSysParam()
+        {
+            string sql = "select sys_var_id as param_code, sys_var_value as param_value, sys_var_name as describle from sys_t_system";
+            var result = QueryData<SystStamp>(sql, null, true, true, false, false);
+            return result;
+        }
+
+        /// <summary>
+        /// 获取商品的促销规则, 不含门店已退出的商品 (pm_t_spec_detail_bak)
+        /// </summary>
+        /// <param name="price_type">促销类型</param>
+        /// <param name="voucher_no">促销单号</param>
+        /// <param name="branch_no">门店编码 (空则不分门店)</param>
+        /// <param name="item_subno">商品编码</param>
+        /// <returns></returns>
+        public List<SpecDetailBak> GetSpecDetailBakByItemRetreat(string price_type, string voucher_no, string branch_no, string item_subno)
+        {
+            return GetSpecDetailBakByItem(price_type, voucher_no, branch_no, item_subno, true);
+        }
+
+        /// <summary>
+        /// 获取商品的促销规则 (pm_t_spec_detail_bak)
+        /// </summary>
+        /// <param name="price_type">促销类型</param>
+        /// <param name="voucher_no">促销单号</param>
+        /// <param name="branch_no">门店编码 (空则不分门店)</param>
+        /// <param name="item_subno">商品编码</param>
+        /// <returns></returns>
+        public List<SpecDetailBak> GetSpecDetailBakByItem(string price_type, string voucher_no, string branch_no, string item_subno)
+        {
+            return GetSpecDetailBakByItem(price_type, voucher_no, branch_no, item_subno, false);
+        }
+
+        private List<SpecDetailBak> GetSpecDetailBakByItem(string price_type, string voucher_no, string branch_no, string item_subno, bool withoutRetreat)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append("select bak.* from pm_t_spec_detail_bak bak where bak.sheet_no=@voucher_no and bak.price_type=@price_type and bak.item_subno=@item_subno ");
+            sb.Append("and (@branch_no = '' or exists (select 1 from pos_t_spec_price_new spec where spec.voucher_no = bak.sheet_no and spec.price_type = bak.price_type ");
+            sb.Append("and spec.branch_id in (select branch_id from bi_t_branch_info where branch_no=@branch_no))) ");
+            if (withoutRetreat)
+            {
+                sb.Append("and not exists (select 1 from pos_t_spec_price_new spec where spec.voucher_no = bak.sheet_no and spec.price_type = bak.price_type ");
+                sb.Append("and spec.item_subno = bak.item_subno and (@branch_no = '' or spec.branch_id in (select branch_id from bi_t_branch_info where branch_no=@branch_no)) ");
+                sb.Append("and isnull(spec.total_buyqty,100000.000) - isnull(spec.sold_qty,0) <= 0) ");
+            }
+            DbPars[] pars = new DbPars[] {
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@price_type", Value = string.IsNullOrWhiteSpace(price_type) ? "" : price_type },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@voucher_no", Value = string.IsNullOrWhiteSpace(voucher_no) ? "" : voucher_no },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@branch_no", Value = string.IsNullOrWhiteSpace(branch_no) ? "" : branch_no },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@item_subno", Value = string.IsNullOrWhiteSpace(item_subno) ? "" : item_subno }
+            };
+            var result = QueryData<SpecDetailBak>(sb.ToString(), pars, true, true, false, false);
+            return result;
+        }
+
+        /// <summary>
+        /// 获取促销单已退出的门店促销行 (pos_t_spec_price_new 中剩余数量已用完的行, 不分门店)
+        /// </summary>
+        /// <param name="price_type">促销类型</param>
+        /// <param name="voucher_no">促销单号</param>
+        /// <returns></returns>
+        public List<PromotionDetail> GetBranchPromotionInfoReject(string price_type, string voucher_no)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append("select * from pos_t_spec_price_new where price_type=@price_type and voucher_no=@voucher_no ");
+            sb.Append("and isnull(total_buyqty,100000.000) - isnull(sold_qty,0) <= 0 ");
+            DbPars[] pars = new DbPars[] {
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@price_type", Value = string.IsNullOrWhiteSpace(price_type) ? "" : price_type },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@voucher_no", Value = string.IsNullOrWhiteSpace(voucher_no) ? "" : voucher_no }
+            };
+            var result = QueryData<PromotionDetail>(sb.ToString(), pars, true, true, false, false);
+            return result;
+        }
+
+        /// <summary>
+        /// 获取商品在门店的促销行及其规则, 剩余数量须够本次数量 (pos_t_spec_price_new, pm_t_spec_detail_bak)
+        /// </summary>
+        /// <param name="price_type">促销类型</param>
+        /// <param name="voucher_no">促销单号</param>
+        /// <param name="branch_no">门店编码 (空则不分门店)</param>
+        /// <param name="item_subno">商品编码</param>
+        /// <param name="qty">数量</param>
+        /// <returns></returns>
+        public List<PromotionDetail> GetBranchPromotionBakByItem(string price_type, string voucher_no, string branch_no, string item_subno, decimal qty)
+        {
+            StringBuilder sb = new StringBuilder();
+            //规则列在前, 同名列取门店促销行的值
+            sb.Append("select bak.*, spec.* from pos_t_spec_price_new spec ");
+            sb.Append("inner join pm_t_spec_detail_bak bak on bak.sheet_no = spec.voucher_no and bak.price_type = spec.price_type and bak.item_subno = spec.item_subno ");
+            sb.Append("where spec.voucher_no=@voucher_no and spec.price_type=@price_type and spec.item_subno=@item_subno ");
+            sb.Append("and (@branch_no = '' or spec.branch_id in (select branch_id from bi_t_branch_info where branch_no=@branch_no)) ");
+            sb.Append("and isnull(spec.total_buyqty,100000.000) - isnull(spec.sold_qty,0) >= @qty ");
+            DbPars[] pars = new DbPars[] {
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@price_type", Value = string.IsNullOrWhiteSpace(price_type) ? "" : price_type },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 50, ParameterName = "@voucher_no", Value = string.IsNullOrWhiteSpace(voucher_no) ? "" : voucher_no },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@branch_no", Value = string.IsNullOrWhiteSpace(branch_no) ? "" : branch_no },
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@item_subno", Value = string.IsNullOrWhiteSpace(item_subno) ? "" : item_subno },
+                new DbPars() { SqlDbType = SqlDbType.Decimal, ParameterName = "@qty", Value = qty }
+            };
+            var result = QueryData<PromotionDetail>(sb.ToString(), pars, true, true, false, false);
+            return result;
+        }
+
+        #endregion
+
 
 
         /// <summary>

@@ -65,5 +65,14 @@ namespace Selrolio.Model.Erp
         public decimal disc_start_amt { get; set; }
         public int exc_order { get; set; }
         public string is_gift { get; set; }
+        public string key_c { get; set; }
+        public string sdefine3 { get; set; }
+        public decimal methodpriceper { get; set; }
+        public decimal methodpriceamt { get; set; }
+        public decimal nomem_discount { get; set; }
+        public decimal min_price { get; set; }
+        public decimal min_discount { get; set; }
+        public decimal vip_discount { get; set; }
+        public decimal mem_discount { get; set; }
     }
 }

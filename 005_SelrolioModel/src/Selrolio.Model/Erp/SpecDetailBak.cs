@@ -1,3 +1,5 @@
+using System;
+
 namespace Selrolio.Model.Erp
 {
     /// <summary>
@@ -13,5 +15,7 @@ namespace Selrolio.Model.Erp
         public string item_subno { get; set; }
         public string vip_flag { get; set; }
         public decimal discount { get; set; }
+        public int method_priority { get; set; }
+        public DateTime update_Datetime { get; set; }
     }
 }
