@@ -10,6 +10,6 @@ namespace Selrolio.Lib
         /// <summary>
         /// 过期时间（在此之前视为重复操作）
         /// </summary>
-        public DateTime ExpireDate { get; set; }
+        public DateTime? ExpireDate { get; set; }
     }
 }

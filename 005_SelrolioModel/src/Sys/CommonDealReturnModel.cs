@@ -31,11 +31,11 @@ namespace Selrolio.Model.Sys
         /// <summary>
         /// 成功
         /// </summary>
-        public static ReturnModel<T> Success<T>(ReturnModel<T> rm, T data, object recordCount = null, int statusNo = 0, string message = "成功")
+        public static ReturnModel<T> Success<T>(ReturnModel<T> rm, T data, object recordCount = null, int statusNo = 0, string msg = "成功")
         {
             rm.Success = true;
             rm.StatusNo = statusNo.ToString();
-            rm.Message = message;
+            rm.Message = msg;
             rm.Data = data;
             if (recordCount != null)
             {

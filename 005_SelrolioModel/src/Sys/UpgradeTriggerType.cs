@@ -20,6 +20,14 @@ namespace Selrolio.Model.Sys
         /// <summary>
         /// 打开页面
         /// </summary>
-        isOpen = 4
+        isOpen = 4,
+        /// <summary>
+        /// 每日定时任务
+        /// </summary>
+        DailyTimeTask = 5,
+        /// <summary>
+        /// 服务强制升级界面
+        /// </summary>
+        WinServiceForceUpgradeUI = 6
     }
 }

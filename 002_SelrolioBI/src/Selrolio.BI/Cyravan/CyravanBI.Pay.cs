@@ -1,6 +1,7 @@
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys;
+using Selrolio.BI.Interceptors;
 using Selrolio.BI.ZhongTai;
 using System;
 using System.Linq;

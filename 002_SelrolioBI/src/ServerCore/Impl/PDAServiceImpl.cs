@@ -1028,7 +1028,7 @@ namespace Selrolio.BI.ServerCore
             DateTime st = DateTime.Now;
             ReturnModel<List<SysChannelResp>> ret = new ReturnModel<List<SysChannelResp>>();
             var channelsInfo = CustConfigHelper.GetCustConfigAll(); //调用缓存全量渠道客户配置
-            ret.Success(channelsInfo);
+            CommonDealReturnModel.Success(ret, channelsInfo);
            return this.ResultWithLog<PDAServiceRequest>(null, req, ret, st, "GetCurrMiddlewareChannels");
         }
 

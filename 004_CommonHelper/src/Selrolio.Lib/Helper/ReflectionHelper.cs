@@ -23,21 +23,29 @@ namespace Selrolio.Lib.Helper
             {
                 return list;
             }
-            var props = GetProps(typeof(T));
             foreach (DataRow row in dt.Rows)
             {
-                T model = Activator.CreateInstance<T>();
-                foreach (DataColumn col in dt.Columns)
-                {
-                    PropertyInfo prop = FindProp(props, col.ColumnName);
-                    if (prop != null)
-                    {
-                        SetValue(model, prop, row[col]);
-                    }
-                }
-                list.Add(model);
+                list.Add(row.ConvertToModel<T>());
             }
             return list;
+        }
+
+        /// <summary>
+        /// 按列名映射DataRow为实体
+        /// </summary>
+        public static T ConvertToModel<T>(this DataRow row)
+        {
+            var props = GetProps(typeof(T));
+            T model = Activator.CreateInstance<T>();
+            foreach (DataColumn col in row.Table.Columns)
+            {
+                PropertyInfo prop = FindProp(props, col.ColumnName);
+                if (prop != null)
+                {
+                    SetValue(model, prop, row[col]);
+                }
+            }
+            return model;
         }
 
         /// <summary>

@@ -37,10 +37,6 @@ namespace Selrolio.BI.PDA.PromotionNew
         private List<Model.Erp.Item> BlendShoppingCartItem { get; set; }
 
         /// <summary>
-        /// 确定需要拆分的商品
-        /// </summary>
-        private List<Model.Erp.Item> SplitItem;
-        /// <summary>
         /// 当前商品
         /// </summary>
         private Model.Erp.Item ThisItem { get; set; }

@@ -11,33 +11,6 @@ namespace Selrolio.BI.PDA.PromotionNew
     public partial class BusinessPromotionYS
     {
         /// <summary>
-        /// 订单商品集合(拆分前)
-        /// </summary>
-        private List<Item> ShoppingCartItemOld { get; set; }
-
-        /// <summary>
-        /// 订单商品集合
-        /// </summary>
-        private List<Item> ShoppingCartItem { get; set; }
-
-        /// <summary>
-        /// 判断当前商品的促销规则
-        /// </summary>
-        private Item ThisItem { get; set; }
-
-        /// <summary>
-        /// 当前商店的信息
-        /// </summary>
-        private List<ThisBranchInfo> ThisBranchInfo { get; set; }
-
-        /// <summary>
-        /// 当前会员信息
-        /// </summary>
-        private VipInfo VipInfo { get; set; }
-
-        private List<Item> SplitItem;
-
-        /// <summary>
         /// 特价处理
         /// </summary>
         /// <param name="BranchNo"></param>

@@ -1,4 +1,5 @@
 using Selrolio.DI.PDA;
+using Selrolio.Lib.Consts;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp;
 using Selrolio.Model.Erp.PDA;

@@ -9,6 +9,7 @@ using Selrolio.Lib.Helper;
 using Selrolio.Model.Sys;
 using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Sys.DBHelp;
+using Selrolio.Lib.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Selrolio.BI.ZhongTai;

@@ -88,7 +88,7 @@ namespace Selrolio.BI.ServerCore
             CommonDealReturnModel.Fail(result, "-9", "默认不通过");
             var _result = CacheHelper.Get(sysLogChannel, accessToken, () =>
             {
-                var authResult = cyravanBI.ValidateAccessToken(new AuthorityVerificationReq() { AccessToken = accessToken }, isSaveRequestRecord: false);
+                var authResult = cyravanBI.ValidateAccessToken(new AuthorityVerificationReq() { AccessToken = accessToken });
                 if (authResult.StatusNo == "-100" || authResult.StatusNo == "-15")
                 {
                     return authResult;

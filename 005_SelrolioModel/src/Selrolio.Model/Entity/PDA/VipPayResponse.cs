@@ -12,5 +12,6 @@ namespace Selrolio.Model.Erp.PDA
         public string vip_integral { set; get; }//会员剩余积分
         public string vip_name { set; get; }//会员姓名
         public string Vip_mobile { set; get; }//接收短信手机号
+        public string orderId { set; get; }//中台订单号
     }
 }

@@ -100,7 +100,7 @@ namespace Selrolio.BI.Other
                             var custRow = pofpset.Tables[0].Select("BossCustId='" + (shopBean.ShopInfo.ClientInfoSet.ClientCode ?? string.Empty).Replace("'", "''") + "'").FirstOrDefault();
                             if (custRow != null)
                             {
-                                DBConnectModel dbBean = GetDBInfoBy(custRow["ServerLinkStr"].ToString());
+                                SystemSetDataBase dbBean = GetDBInfoBy(custRow["ServerLinkStr"].ToString());
                                 if (dbBean != null)
                                 {
                                     string custDbConnStr = string.Format("Data Source={0};User ID={1};Password={2};Initial Catalog={3}", dbBean.ServiceName, dbBean.LoginName, dbBean.LoginPass, dbBean.DataBaseName);
@@ -328,11 +328,11 @@ namespace Selrolio.BI.Other
         #endregion
 
         #region 私有方法
-        private static DBConnectModel GetDBInfoBy(string sqlCon)
+        private static SystemSetDataBase GetDBInfoBy(string sqlCon)
         {
             if (!string.IsNullOrWhiteSpace(sqlCon))
             {
-                DBConnectModel bean = new DBConnectModel();
+                SystemSetDataBase bean = new SystemSetDataBase();
                 if (sqlCon.Contains("User ID="))
                 {
                     bean.LoginType = "1";

@@ -22,7 +22,7 @@ namespace Selrolio.BI.Cyravan
             var rm = new ReturnModel<List<MaPrGetDeliveryReturnInfoResp>>();
             try
             {
-                return rm.Success(_salesDI.GetDeliveryReturnInfo(req.SheetNo));
+                return CommonDealReturnModel.Success(rm, _salesDI.GetDeliveryReturnInfo(req.SheetNo));
             }
             catch (Exception e)
             {
@@ -39,7 +39,7 @@ namespace Selrolio.BI.Cyravan
             var rm = new ReturnModel<List<MaPrGetDeliveryReturnListResp>>();
             try
             {
-                return rm.Success(_salesDI.GetDeliveryReturnList(req.BeginDate, req.EndDate, req.OperId, req.BranchNo));
+                return CommonDealReturnModel.Success(rm, _salesDI.GetDeliveryReturnList(req.BeginDate, req.EndDate, req.OperId, req.BranchNo));
             }
             catch (Exception e)
             {
@@ -56,7 +56,7 @@ namespace Selrolio.BI.Cyravan
             var rm = new ReturnModel<List<MaPrGetDeliveryReturnOrilistResp>>();
             try
             {
-                return rm.Success(_salesDI.GetDeliveryReturnOriList(req.BeginDate, req.EndDate, req.OperId));
+                return CommonDealReturnModel.Success(rm, _salesDI.GetDeliveryReturnOriList(req.BeginDate, req.EndDate, req.OperId));
             }
             catch (Exception e)
             {
@@ -75,7 +75,7 @@ namespace Selrolio.BI.Cyravan
             var rm = new ReturnModel<List<MaPrGetDeliveryReturnReceivingInfoResp>>();
             try
             {
-                return rm.Success(_salesDI.GetDeliveryReturnReceivingInfo(req.SheetNo));
+                return CommonDealReturnModel.Success(rm, _salesDI.GetDeliveryReturnReceivingInfo(req.SheetNo));
             }
             catch (Exception e)
             {
@@ -92,7 +92,7 @@ namespace Selrolio.BI.Cyravan
             var rm = new ReturnModel<List<MaPrGetDeliveryReturnReceivingListResp>>();
             try
             {
-                return rm.Success(_salesDI.GetDeliveryReturnReceivingList(req.BeginDate, req.EndDate, req.OperId, req.BranchNo));
+                return CommonDealReturnModel.Success(rm, _salesDI.GetDeliveryReturnReceivingList(req.BeginDate, req.EndDate, req.OperId, req.BranchNo));
             }
             catch (Exception e)
             {
@@ -132,7 +132,7 @@ namespace Selrolio.BI.Cyravan
                         _salesDI.InsertDeliveryReturnReceivingDetail(item);
                     }
                 }
-                return rm.Success(_salesDI.InsertDeliveryReturnReceiving(req.Master.SheetNo)?.FirstOrDefault());
+                return CommonDealReturnModel.Success(rm, _salesDI.InsertDeliveryReturnReceiving(req.Master.SheetNo)?.FirstOrDefault());
             }
             catch (System.Exception e)
             {
@@ -154,7 +154,7 @@ namespace Selrolio.BI.Cyravan
             var rm = new ReturnModel<string>();
             try
             {
-                return rm.Success(_salesDI.ApproveDeliveryReturn(req.OperId, req.SheetNo).ToString());
+                return CommonDealReturnModel.Success(rm, _salesDI.ApproveDeliveryReturn(req.OperId, req.SheetNo).ToString());
             }
             catch (Exception e)
             {
@@ -171,7 +171,7 @@ namespace Selrolio.BI.Cyravan
             var rm = new ReturnModel<string>();
             try
             {
-                return rm.Success(_salesDI.ApproveDeliveryReturnReceiving(req.OperId, req.SheetNo).ToString());
+                return CommonDealReturnModel.Success(rm, _salesDI.ApproveDeliveryReturnReceiving(req.OperId, req.SheetNo).ToString());
             }
             catch (Exception e)
             {
@@ -209,7 +209,7 @@ namespace Selrolio.BI.Cyravan
                             VipNo = order.VipNo,
                         });
                     }
-                    return rm.Success(new MaPrInsertPosSaleReResp()
+                    return CommonDealReturnModel.Success(rm, new MaPrInsertPosSaleReResp()
                     {
                         FlowNo = order.FlowNo,
                         Ret = order.Ret,
@@ -278,7 +278,7 @@ namespace Selrolio.BI.Cyravan
                     {
                         return rm.Fail("-16", "开单失败，扣款成功" + o.Msg, o);
                     }
-                    return rm.Success(o, 1, 0, "成功");
+                    return CommonDealReturnModel.Success(rm, o, 1, 0, "成功");
                 }
                 else
                 {
@@ -317,7 +317,7 @@ namespace Selrolio.BI.Cyravan
             try
             {
                 DataSet dataSet = this._salesDI.GetBillShare(req.OrderNo);
-                return rm.Success(dataSet);
+                return CommonDealReturnModel.Success(rm, dataSet);
             }
             catch (Exception e)
             {
@@ -334,7 +334,7 @@ namespace Selrolio.BI.Cyravan
                 DataSet dataSet = this._salesDI.GetBillShare(req.SheetNo);
                 DataTable headTable = dataSet?.Tables[0];
                 JObject head = headTable == null ? null : JsonHelper.FirstOrDefaultToJObject(headTable);
-                return rm.Success(new
+                return CommonDealReturnModel.Success(rm, new
                 {
                     head,
                     items = dataSet?.Tables[1],
@@ -363,7 +363,7 @@ namespace Selrolio.BI.Cyravan
                     this._basisDI.InsertPrintData(req);
                 }
                 DataSet dataSet = this._basisDI.GetItemPrintData(req);
-                return rm.Success(dataSet.Tables[0]);
+                return CommonDealReturnModel.Success(rm, dataSet.Tables[0]);
             }
             catch (Exception e)
             {
@@ -381,7 +381,7 @@ namespace Selrolio.BI.Cyravan
             var rm = new ReturnModel<List<MaPrItemPrintResp>>();
             try
             {
-                return rm.Success(_basisDI.GetItemPrintColumn(req));
+                return CommonDealReturnModel.Success(rm, _basisDI.GetItemPrintColumn(req));
             }
             catch (Exception e)
             {
@@ -403,7 +403,7 @@ namespace Selrolio.BI.Cyravan
             {
                 DataSet dset = _basisDI.GetShoppingCartList(req);
 
-                return rm.Success(dset?.Tables[0]);
+                return CommonDealReturnModel.Success(rm, dset?.Tables[0]);
             }
             catch (Exception e)
             {
@@ -424,7 +424,7 @@ namespace Selrolio.BI.Cyravan
             try
             {
                 DataSet ds = _personDI.GetOperBatchSum(req.BranchId, req.OperDate, req.OperId);
-                return rm.Success(ds?.Tables[0]);
+                return CommonDealReturnModel.Success(rm, ds?.Tables[0]);
             }
             catch (Exception e)
             {
@@ -446,7 +446,7 @@ namespace Selrolio.BI.Cyravan
             {
                 DataSet ds = _personDI.GetOperBatchsumCashierList(req.BranchId, req.OperId, req.ShowAll);
 
-                return rm.Success(ds?.Tables[0]);
+                return CommonDealReturnModel.Success(rm, ds?.Tables[0]);
             }
             catch (Exception e)
             {

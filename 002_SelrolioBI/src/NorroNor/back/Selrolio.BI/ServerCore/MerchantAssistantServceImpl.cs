@@ -389,7 +389,7 @@ namespace Selrolio.BI.ServerCore
             }
             CyravanBI bi = ObjectFactoryHelper<CyravanBI>.GetInstrance(result.Data);
 
-            string sqlServerTime = bi.GetSqlServerTime(req, false);
+            var sqlServerTime = bi.GetSqlServerTime(req, false);
             return Result(sqlServerTime);
         }
 

@@ -14,27 +14,6 @@ namespace Selrolio.BI.PDA.PromotionNew
     public partial class BusinessPromotionYS
     {
         /// <summary>
-        /// 购物车商品
-        /// </summary>
-        private List<Item> ShoppingCartItem { get; set; }
-
-        /// <summary>
-        /// 当前商品
-        /// </summary>
-        private Item ThisItem { get; set; }
-
-        /// <summary>
-        /// 当前门店信息
-        /// </summary>
-        private List<ThisBranchInfo> ThisBranchInfo { get; set; }
-
-        /// <summary>
-        /// 拆分商品
-        /// </summary>
-        private List<Item> SplitItem;
-
-
-        /// <summary>
         /// 单品特价
         /// </summary>
         /// <param name="BranchNo"></param>

@@ -555,7 +555,7 @@ namespace Selrolio.BI.Other
                                 {
                                     YSManageModel infoModel = new YSManageModel { DataType = "OperGrant", CustId = _sysLogChannel.custId, Key = req.Key };
                                     string operjson = Wcf_YSManage(infoModel);
-                                    return JsonHelper.ToJsonStr(new WCFResult<string>().Success(operjson, true));
+                                    return JsonHelper.ToJsonStr(new WCFResult<string>().Success(operjson));
                                 }
                                 else
                                 {
@@ -2693,7 +2693,7 @@ namespace Selrolio.BI.Other
                                             tableCount = 0;
                                             fl1 = string.Empty;
                                             var sql = string.Format("select top {0} * from {1}{2}{3}", searchWith, item, wherewith, columntemp);
-                                            SysLogHelper.Debug(_sysLogChannel, sql);
+                                            SysLogHelper.Debug(_sysLogChannel, "ErpDBTableBak", sql);
                                             _otherDI.WriteCSVFlie(sql, localPath + item + "_" + wheretimes.ToString() + ".csv", out tableCount, out fl1);
                                             ZipHelper.ZipFile(localPath + item + "_" + wheretimes.ToString() + ".csv", localPath + item + "_" + wheretimes.ToString() + ".zip");
                                             string fileOssPath = "YSZhuShouDBBak/" + _sysLogChannel.custId.ToString() + "/" + _sysLogChannel.branchNo + "/" + item + "_" + wheretimes.ToString() + ".zip";

@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+
+namespace Selrolio.BI.ServerCore
+{
+    /// <summary>
+    /// WCF服务异常信息
+    /// </summary>
+    [DataContract]
+    public class FaultData
+    {
+    }
+}
