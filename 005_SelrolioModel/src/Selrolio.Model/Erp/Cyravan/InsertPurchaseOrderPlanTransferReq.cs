@@ -5,5 +5,7 @@ namespace Selrolio.Model.Erp.Cyravan
     /// </summary>
     public class InsertPurchaseOrderPlanTransferReq : BaseReq
     {
+        public string SheetNo { get; set; }
+        public string OperId { get; set; }
     }
 }

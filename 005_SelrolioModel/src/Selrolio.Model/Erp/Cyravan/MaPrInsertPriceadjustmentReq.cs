@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Selrolio.Model.Erp.Cyravan
 {
     /// <summary>
@@ -5,5 +7,8 @@ namespace Selrolio.Model.Erp.Cyravan
     /// </summary>
     public class MaPrInsertPriceadjustmentReq : BaseReq
     {
+        public MaTPriceadjustmentMasterReq Master { get; set; }
+        public List<MaTPriceadjustmentDetailReq> Detail { get; set; }
+        public List<MaTPriceadjustmentBranchReq> Branch { get; set; }
     }
 }

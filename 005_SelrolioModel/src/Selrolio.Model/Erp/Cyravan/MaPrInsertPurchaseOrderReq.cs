@@ -5,5 +5,6 @@ namespace Selrolio.Model.Erp.Cyravan
     /// </summary>
     public class MaPrInsertPurchaseOrderReq : BaseReq
     {
+        public string SheetNo { get; set; }
     }
 }
