@@ -10,7 +10,7 @@
 # and keeps its data in the SQLite file given by --db:
 # - Text commands run on SQLite after the few T-SQL rewrites the program's own SQL needs:
 #   [names] -> "names", N'..' -> '..', ISNULL( -> ifnull(, TOP n -> LIMIT n, @@TRANCOUNT/@@VERSION,
-#   @params matched case-insensitively; GETDATE(), LEN(), DATEDIFF(part, a, b) and
+#   (SELECT ..) UNION (SELECT ..) -> SELECT * FROM (SELECT ..) UNION .., @params matched case-insensitively; GETDATE(), LEN(), DATEDIFF(part, a, b) and
 #   CONVERT(varchar(n), x[, 120|108]) are SQLite functions defined here. SET <option> ON|OFF is
 #   ignored, except SET FMTONLY (used by SqlBulkCopy). Other T-SQL (variables, IF, EXEC in a batch,
 #   statements not parted by ';') is not translated and fails as a SQL error; '+' on strings adds
@@ -382,6 +382,26 @@ def argument_end(toks, i):
     return i
 
 
+def closing(toks, i):
+    """The index of the ')' that closes the '(' at i."""
+    level = 0
+    for j in range(i, len(toks)):
+        level += (toks[j][1] == '(') - (toks[j][1] == ')')
+        if level == 0:
+            return j
+    return len(toks)
+
+
+def union_operand(toks, i):
+    """Whether the '(' at i opens a parenthesised SELECT that is an operand of UNION/EXCEPT/INTERSECT."""
+    if i + 1 >= len(toks) or toks[i + 1][1].upper() != 'SELECT':
+        return False
+    before = [text.upper() for _, text in toks[max(i - 2, 0):i]]
+    end = closing(toks, i)
+    return (before[-1:] in (['UNION'], ['EXCEPT'], ['INTERSECT']) or before == ['UNION', 'ALL']
+            or (end + 1 < len(toks) and toks[end + 1][1].upper() in ('UNION', 'EXCEPT', 'INTERSECT')))
+
+
 def rewrite(toks, db):
     """T-SQL -> SQLite: the few rewrites the program's own SQL needs."""
     out, limits, depth, i = [], {}, 0, 0
@@ -414,6 +434,8 @@ def rewrite(toks, db):
             depth, i = depth + 1, end
             continue
         elif text == '(':
+            if union_operand(toks, i):  # SQLite takes no parenthesised operands of UNION
+                out += ['SELECT', '*', 'FROM']
             depth += 1
         elif text == ')':
             if depth in limits:

@@ -105,7 +105,7 @@ namespace LordaTec.DAO
                 sql += " OR A.Name ='" + EscapeSql(itemName.Trim()) + "' ";
             }
 
-            DataTable dt = _pdaDI.QueryData(sql).Tables[0];
+            DataTable dt = _pdaDI.QueryData(sql, isSqlText: true).Tables[0];
             if (dt != null && dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -168,7 +168,7 @@ namespace LordaTec.DAO
 		                                    (select ItemId,a.Barcode, a.UnitFactor,a.UnitId,b.name ItemName,'1' as IsItemBarcodeUnit from ItemBarcodeUnit a inner join item b on a.ItemId=b.Id )) a
 		                                      WHERE a.Barcode = '{0}'  ", EscapeSql(ItemId));
 
-            DataTable dt = _pdaDI.QueryData(sql).Tables[0];
+            DataTable dt = _pdaDI.QueryData(sql, isSqlText: true).Tables[0];
             if (dt != null && dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -206,7 +206,7 @@ namespace LordaTec.DAO
 		                                    (select ItemId,a.Barcode, a.UnitFactor,a.UnitId,b.name ItemName,'1' as IsItemBarcodeUnit from ItemBarcodeUnit a inner join item b on a.ItemId=b.Id )) a
 		                                      WHERE a.Barcode in ({0})  ", QuoteSqlList(BarCodeStr));
 
-            DataTable dt = _pdaDI.QueryData(sql).Tables[0];
+            DataTable dt = _pdaDI.QueryData(sql, isSqlText: true).Tables[0];
             if (dt != null && dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -239,7 +239,7 @@ namespace LordaTec.DAO
 				                                ) i on bse.ItemId=i.Id
 				                          where bse.ScopeId='{0}' and i.Barcode='{1}' ",
                                           EscapeSql(Managescope), EscapeSql(ItemId));
-            object obj = _pdaDI.QueryData(sql).Tables[0];
+            object obj = _pdaDI.QueryData(sql, isSqlText: true).Tables[0];
             Flag = CommonUtil.BaseUtil.VarToInt(obj) < 1 ? false : true;
 
             return Flag;
@@ -263,7 +263,7 @@ namespace LordaTec.DAO
                                    left join ItemBarcodeUnitBranch on ItemBarcodeUnitBranch.itemId =ItemBarcodeUnit.ItemId and ItemBarcodeUnitBranch.Barcode =ItemBarcodeUnit.Barcode and ItemBarcodeUnitBranch.BranchId='{1}' 
                                        where ItemBarcodeUnit.Barcode ='{0}' ", EscapeSql(barcode), EscapeSql(branchId));
 
-            DataTable dt = _pdaDI.QueryData(sql).Tables[0];
+            DataTable dt = _pdaDI.QueryData(sql, isSqlText: true).Tables[0];
             if (dt != null && dt.Rows.Count > 0)
             {
                 toReturn = new LordaTec.Model.ItemBarcodeUnit();
@@ -350,7 +350,7 @@ namespace LordaTec.DAO
                     if (clsIds.Length > 0)
                     {
                         clsIds = clsIds.Substring(0, clsIds.Length - 1);
-                        DataTable disDt = _pdaDI.QueryData("select Discount from VipClsDiscount where VipClsId='" + EscapeSql(mainVip.VipClsMode.Id) + "' and ClsOrBranId in (" + clsIds + ")  order by ClsOrBranId desc").Tables[0];
+                        DataTable disDt = _pdaDI.QueryData("select Discount from VipClsDiscount where VipClsId='" + EscapeSql(mainVip.VipClsMode.Id) + "' and ClsOrBranId in (" + clsIds + ")  order by ClsOrBranId desc", isSqlText: true).Tables[0];
                         if (disDt != null && disDt.Rows.Count > 0)
                             discount = Convert.ToDouble(disDt.Rows[0]["Discount"].ToString());
 
@@ -359,7 +359,7 @@ namespace LordaTec.DAO
                 }
                 else if (mainVip.VipClsMode.PreferentialType == "3")//品牌折扣
                 {
-                    DataTable disDt = _pdaDI.QueryData("select Discount from VipClsDiscount where VipClsId='" + EscapeSql(mainVip.VipClsMode.Id) + "' and ClsOrBranId='" + EscapeSql(itemObj.ItemBrandId) + "'").Tables[0];
+                    DataTable disDt = _pdaDI.QueryData("select Discount from VipClsDiscount where VipClsId='" + EscapeSql(mainVip.VipClsMode.Id) + "' and ClsOrBranId='" + EscapeSql(itemObj.ItemBrandId) + "'", isSqlText: true).Tables[0];
                     if (disDt != null && disDt.Rows.Count > 0)
                         discount = Convert.ToDouble(disDt.Rows[0]["Discount"].ToString());
                 }
@@ -411,7 +411,7 @@ namespace LordaTec.DAO
                                           WHERE ItemBarcodeUnit.Barcode='{2}') AS T ", EscapeSql(preferentialType), EscapeSql(BranchId), EscapeSql(itemObj.BarCode), EscapeSql(priceType), discount);
             }
 
-            DataTable dtexists = _pdaDI.QueryData(sql).Tables[0];
+            DataTable dtexists = _pdaDI.QueryData(sql, isSqlText: true).Tables[0];
             if (dtexists != null && dtexists.Rows.Count > 0)
             {
                 toReturn = Convert.ToDouble(dtexists.Rows[0]["RetailPrice"].ToString());

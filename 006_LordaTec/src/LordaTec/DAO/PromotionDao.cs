@@ -82,7 +82,7 @@ namespace LordaTec.DAO
                 new DbPars() { ParameterName = "@BeginTime", Value = now.ToString("HHmm") },
                 new DbPars() { ParameterName = "@EndTime", Value = now.ToString("HHmm") }
             };
-            DataTable dt = _pdaDI.QueryData(sql, pars).Tables[0];
+            DataTable dt = _pdaDI.QueryData(sql, pars, isSqlText: true).Tables[0];
             return dt;
         }
         #endregion GetPromotionTable
@@ -91,7 +91,7 @@ namespace LordaTec.DAO
         public DataTable GetPromotionOutsideItem()
         {
             string sql = " select SheetId,ItemId,Barcode  from PromotionOutsideItem ";
-            DataTable dt = _pdaDI.QueryData(sql).Tables[0];
+            DataTable dt = _pdaDI.QueryData(sql, isSqlText: true).Tables[0];
             return dt;
         }
         #endregion GetPromotionOutsideItem
@@ -141,7 +141,7 @@ namespace LordaTec.DAO
                         if (itemClsIds.Length > 0)
                         {
                             itemClsIds = itemClsIds.Substring(0, itemClsIds.Length - 1);
-                            var dtClsDiscount = _pdaDI.QueryData("select Discount from VipClsDiscount where VipClsId=@VipClsId and ClsOrBranId in (" + itemClsIds + ")  order by ClsOrBranId desc", clsPars.ToArray()).Tables[0];
+                            var dtClsDiscount = _pdaDI.QueryData("select Discount from VipClsDiscount where VipClsId=@VipClsId and ClsOrBranId in (" + itemClsIds + ")  order by ClsOrBranId desc", clsPars.ToArray(), isSqlText: true).Tables[0];
                             if (dtClsDiscount != null && dtClsDiscount.Rows.Count > 0)
                                 newVipDiscount = Convert.ToDouble(dtClsDiscount.Rows[0]["Discount"].ToString());
                         }
@@ -153,7 +153,7 @@ namespace LordaTec.DAO
                             new DbPars() { ParameterName = "@VipClsId", Value = mainVip.VipClsMode.Id },
                             new DbPars() { ParameterName = "@BrandId", Value = itemObj.ItemBrandId }
                         };
-                        var dtClsDiscount = _pdaDI.QueryData("select Discount from VipClsDiscount where VipClsId=@VipClsId and ClsOrBranId=@BrandId", brandPars).Tables[0];
+                        var dtClsDiscount = _pdaDI.QueryData("select Discount from VipClsDiscount where VipClsId=@VipClsId and ClsOrBranId=@BrandId", brandPars, isSqlText: true).Tables[0];
                         if (dtClsDiscount != null && dtClsDiscount.Rows.Count > 0)
                             newVipDiscount = Convert.ToDouble(dtClsDiscount.Rows[0]["Discount"].ToString());
 

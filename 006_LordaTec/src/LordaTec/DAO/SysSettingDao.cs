@@ -32,21 +32,21 @@ namespace LordaTec.DAO
 
             string sql = " SELECT Id,value FROM SysSetting ";
 
-            dt = _pdaDI.QueryData(sql, null, false).Tables[0];
+            dt = _pdaDI.QueryData(sql, null, true).Tables[0];
             return dt;
         }
 
         public int GetSysSettingTracingMaxFlowId()
         {
             string sql = " select MAX(FlowId) from SysSettingTracing ";
-            return BaseUtil.VarToInt(_pdaDI.ExecuteScalar<object>(sql));
+            return BaseUtil.VarToInt(_pdaDI.ExecuteScalar<object>(sql, isSqlText: true));
         }
 
         public bool IsExistsSysSettingTracing()
         {
             bool exists = false;
             string sql = string.Format(@" select 1 from sysobjects where id = object_id('SysSettingTracing') ");
-            int count = BaseUtil.VarToInt(_pdaDI.ExecuteScalar<object>(sql));
+            int count = BaseUtil.VarToInt(_pdaDI.ExecuteScalar<object>(sql, isSqlText: true));
             exists = count > 0 ? true : false;
             return exists;
         }
@@ -62,7 +62,7 @@ namespace LordaTec.DAO
                 new DbPars() { ParameterName = "@Id", Value = Id }
             };
 
-            return BaseUtil.VarToStr(_pdaDI.ExecuteScalar<object>(sql, pars));
+            return BaseUtil.VarToStr(_pdaDI.ExecuteScalar<object>(sql, pars, isSqlText: true));
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace LordaTec.DAO
 
             string sql = " select Id,Value from SysSetting where Id in (" + Ids + ") ";
 
-            dt = _pdaDI.QueryData(sql).Tables[0];
+            dt = _pdaDI.QueryData(sql, isSqlText: true).Tables[0];
 
             if (dt != null && dt.Rows.Count > 0)
             {

@@ -25,7 +25,7 @@ namespace LordaTec.DAO
                 DbPars[] pars = new DbPars[] {
                     new DbPars() { ParameterName = "@VipClsId", Value = VipClsId }
                 };
-                DataTable dt = _pdaDI.QueryData(s, pars).Tables[0];
+                DataTable dt = _pdaDI.QueryData(s, pars, isSqlText: true).Tables[0];
                 if (dt.Rows.Count > 0)
                 {
                     vip.Id = BaseUtil.VarToStr(dt.Rows[0]["Id"]);
@@ -55,7 +55,7 @@ namespace LordaTec.DAO
         public int GetVipClsTracingMaxFlowId()
         {
             string sql = " select MAX(FlowId) from VipClsTracing ";
-            return BaseUtil.VarToInt(_pdaDI.ExecuteScalar<object>(sql));
+            return BaseUtil.VarToInt(_pdaDI.ExecuteScalar<object>(sql, isSqlText: true));
         }
 
     }

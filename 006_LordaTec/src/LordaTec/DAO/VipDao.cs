@@ -38,7 +38,7 @@ namespace LordaTec.DAO
                     new DbPars() { ParameterName = "@Id", Value = Id }
                 };
 
-                DataTable dt = _pdaDI.QueryData(s, pars).Tables[0];
+                DataTable dt = _pdaDI.QueryData(s, pars, isSqlText: true).Tables[0];
                 if (dt.Rows.Count > 0)
                 {
                     vip.Id = BaseUtil.VarToStr(dt.Rows[0]["Id"]);
@@ -83,7 +83,7 @@ namespace LordaTec.DAO
                 new DbPars() { ParameterName = "@PromotionSheet", Value = "%" + PromotionId + "%" },
                 new DbPars() { ParameterName = "@Today", Value = now.ToString("yyyy-MM-dd") }
             };
-            VipDayLimitNum = BaseUtil.VarToFloat(_pdaDI.ExecuteScalar<object>(sql, dayPars, false));//当天
+            VipDayLimitNum = BaseUtil.VarToFloat(_pdaDI.ExecuteScalar<object>(sql, dayPars, true));//当天
 
             sql = string.Format(@"select SUM(ActualQty) 
                                         from Retail 
@@ -102,7 +102,7 @@ namespace LordaTec.DAO
                 new DbPars() { ParameterName = "@MonthBegin", Value = now.ToString("yyyy-MM-01") },
                 new DbPars() { ParameterName = "@NextMonthBegin", Value = now.AddMonths(1).ToString("yyyy-MM-01") }
             };
-            VipMonthLimitNum = BaseUtil.VarToFloat(_pdaDI.ExecuteScalar<object>(sql, monthPars, false));//本月
+            VipMonthLimitNum = BaseUtil.VarToFloat(_pdaDI.ExecuteScalar<object>(sql, monthPars, true));//本月
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace LordaTec.DAO
                 new DbPars() { ParameterName = "@NextMonthBegin", Value = now.AddMonths(1).ToString("yyyy-MM-01") }
             };
 
-            DataSet ds = _pdaDI.QueryData(sql, pars);
+            DataSet ds = _pdaDI.QueryData(sql, pars, isSqlText: true);
 
             int VipDayTimes = BaseUtil.VarToInt(ds.Tables[0].Rows[0][0]);
             int VipMonthTimes = BaseUtil.VarToInt(ds.Tables[1].Rows[0][0]);

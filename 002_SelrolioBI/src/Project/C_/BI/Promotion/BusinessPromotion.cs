@@ -398,9 +398,9 @@ namespace Selrolio.BI.PDA.PromotionNew
                 }
                 #endregion
 
-                var beg = new LordaTec.SelfSerCashService(sysLogChannel);
+                var beg = new LordaTec.BLL.ComputeItemDetailsPriceBLL(sysLogChannel);
                 SysLogHelper.Info(sysLogChannel, "GetNewPromotionForBLDPro_begin", $"req: {JsonHelper.ToJsonStr(req)} isZhongTai={isZhongTai} cardtype={type?.type_no} preferentialType={type?.preferentialType} discount={type?.discount}");
-                var objRes = beg.GetSelfSerCashItemDetails(req, isZhongTai, type?.type_no, type?.preferentialType, Convert.ToDouble(type?.discount));
+                var objRes = beg.GetItemDetailsPrice(req, isZhongTai, type?.type_no, type?.preferentialType, Convert.ToDouble(type?.discount));
 
                 SysLogHelper.Info(sysLogChannel, "GetNewPromotionForBLDPro_end", "result: " + JsonHelper.ToJsonStr(objRes));
 
