@@ -37,7 +37,7 @@ namespace Selrolio.Tests
                 File.WriteAllText(Path.Combine(dir, "CustSet.json"),
                     "[{\"CustId\":1001,\"BranchNo\":\"001\",\"IsEnable\":\"1\",\"BoosApp\":\"1\",\"CYRAVANApp\":\"1\"},"
                     + "{\"CustId\":1001,\"BranchNo\":\"002\",\"IsEnable\":\"0\"}]");
-                File.WriteAllText(Path.Combine(dir, "CustSys.json"), "[{\"CustId\":1001,\"BranchNo\":\"001\",\"CloudApiQueryCount\":\"5000\"}]");
+                File.WriteAllText(Path.Combine(dir, "CustSys.json"), "[{\"CustId\":1001,\"BranchNo\":\"001\",\"CloudApiQueryCount\":\"5000\",\"MiddlewareApiQueryCount\":\"2\"}]");
                 CustConfigHelper.ResetInstrance(CustConfigHelper.GetInstranceByFile());
                 _written = true;
             }
