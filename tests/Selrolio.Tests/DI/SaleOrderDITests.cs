@@ -11,8 +11,8 @@ namespace Selrolio.Tests.DI
         public void GetPromotionVipinfo_ReadsTheCardWithItsTypeDiscount()
         {
             var helper = DBDataSourceHelper.GetInstrance(TestConfig.Channel);
-            helper.ExecuteNonQuery(TestConfig.SqlConStr, "create table pos_t_vip_type(type_id int, sale_way varchar(2), discount decimal(18,2))");
-            helper.ExecuteNonQuery(TestConfig.SqlConStr, "create table pos_t_vip_info(card_id int, card_no varchar(20), card_type int, vip_integral decimal(18,2), memo varchar(20))");
+            helper.ExecuteNonQuery(TestConfig.SqlConStr, "create table if not exists pos_t_vip_type(type_id int, sale_way varchar(2), discount decimal(18,2))");
+            helper.ExecuteNonQuery(TestConfig.SqlConStr, "create table if not exists pos_t_vip_info(card_id int, card_no varchar(20), card_type int, vip_integral decimal(18,2), memo varchar(20))");
             helper.ExecuteNonQuery(TestConfig.SqlConStr, "insert into pos_t_vip_type values(1, 'A', 0.9); insert into pos_t_vip_type values(2, 'B', 0)");
             helper.ExecuteNonQuery(TestConfig.SqlConStr, "insert into pos_t_vip_info values(7, 'V001', 1, 120.5, '1110'); insert into pos_t_vip_info values(8, 'V002', 2, 0, null)");
 

@@ -32,7 +32,7 @@ namespace Selrolio.Model.Erp
         public decimal deduct_rate { get; set; }
         public string spec_flag { get; set; }
         public string spec_flowid { get; set; }
-        public string IsSpecPriceFlag { get; set; }
+        public string IsSpecPriceFlag { get; set; } = "1";
         public bool IsSpecAmtFlag { get; set; }
         public decimal SubSpecAmt { get; set; }
         public string CtrlPriceFlag { get; set; }

@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Selrolio.BI.PDA.PromotionNew;
+using Selrolio.Lib.Helper;
+using Selrolio.Model.Erp;
+using Xunit;
+
+namespace Selrolio.Tests.BI
+{
+    /// <summary>
+    /// The promotion engine of product 2 (BusinessPromotion.GetNewPromotionForYS hands it the cart), on promotion sheets put in the
+    /// SQL Server stand-in; each test sells in a branch of its own. The engine caches the branches and sheet rules it reads first,
+    /// so every row is written before the first pricing.
+    /// The cart is given as MerchandiseHelper.GetItemList builds it: that lookup can't run here, its purchase-mode query
+    /// (sale_way + cast(ctrlprice_flag as varchar(1))) joins strings with '+', which the stand-in adds as numbers.
+    /// </summary>
+    public class BusinessPromotionYSTests
+    {
+        private static readonly object _lock = new object();
+        private static bool _created;
+
+        public BusinessPromotionYSTests()
+        {
+            lock (_lock)
+            {
+                if (_created)
+                {
+                    return;
+                }
+                Exec("create table if not exists bi_t_branch_info(branch_id varchar(20), branch_no varchar(20), property varchar(2), up_branchno varchar(20), display_flag varchar(2))");
+                Exec("create table if not exists pos_t_spec_price_new(voucher_no varchar(20), price_type varchar(4), flow_id varchar(20), sn int, branch_id varchar(20), item_subno varchar(30), item_id int,"
+                    + " new_saleprice decimal(18,4), Onebuy_qty decimal(18,4), Total_buyqty decimal(18,4), sold_qty decimal(18,4), Instart_date datetime, Inend_date datetime, outstart_date datetime, outend_date datetime, week_flag bit)");
+                Exec("create table if not exists pm_t_spec_detail_bak(sheet_no varchar(20), price_type varchar(4), flow_id varchar(20), full_amt decimal(18,4), deduct_amt decimal(18,4), item_id int, item_subno varchar(30), vip_flag varchar(2), discount decimal(18,4))");
+                Exec("create table if not exists sys_t_system(sys_var_id varchar(50), sys_var_value varchar(100), sys_var_name varchar(100))");
+                Exec("create table if not exists pos_t_vip_type(type_id int, sale_way varchar(2), discount decimal(18,2))");
+                Exec("create table if not exists pos_t_vip_info(card_id int, card_no varchar(20), card_type int, vip_integral decimal(18,2), memo varchar(20))");
+                foreach (var branch in new[] { "PB1", "PB2", "PB3", "PB4" })
+                {
+                    Exec($"insert into bi_t_branch_info values('{branch}','{branch}','0','*','1')");
+                }
+                Sheet("P1S1", "AB", 1, "PB1", "P1A", 7);
+                Sheet("P1S2", "AB", 2, "PB1", "P1A", 8);
+                Sheet("P2S", "AB", 1, "PB2", "P2A", 6, oneBuy: 5, total: 10, sold: 8);
+                foreach (var item in new[] { "P3A", "P3B", "P3C" })
+                {
+                    Sheet("P3S", "FA", 1, "PB3", item, 0);
+                }
+                Exec("insert into pm_t_spec_detail_bak(sheet_no,price_type,flow_id,full_amt,deduct_amt) values('P3S','FA','P3S-F',3,16)");
+                Exec("insert into pos_t_vip_type values(9401,'0',0.8); insert into pos_t_vip_info values(9401,'P4V',9401,0,null)");
+                _created = true;
+            }
+        }
+
+        [Fact]
+        public void TwoSpecialPrices_TheLatestSheetWins_EvenWhenDearer()
+        {
+            var line = Assert.Single(Price("PB1", null, Line(1, "P1A", 10, 1)));
+
+            Assert.Equal((8m, "AB", "P1S2-F", 8m), (line.sale_price, line.spec_flag, line.spec_flowid, line.subtotal));
+        }
+
+        [Fact]
+        public void SpecialPrice_HoldsForThePerSaleLimit_CutToWhatIsLeftOfTheTotal()
+        {
+            // per sale 5, but 10 - 8 sold = 2 left: 2 at the special price, the third at retail
+            var lines = Price("PB2", null, Line(1, "P2A", 10, 3));
+
+            Assert.Equal(new[] { (6m, 2m, "AB", 12m), (10m, 1m, (string)null, 10m) },
+                lines.Select(x => (x.sale_price, x.sale_qty, x.spec_flag, x.subtotal)).OrderBy(x => x.Item1));
+        }
+
+        [Fact]
+        public void ThreeForAnAmount_SplitsItUnitByUnit_DearestFirst()
+        {
+            // 16 over 3 units: 16/3 -> 5.33, 10.67/2 -> 5.34, 5.33 left; the 10.00 item first, then 8.00, then 6.00
+            var lines = Price("PB3", null, Line(1, "P3C", 6, 1), Line(2, "P3A", 10, 1), Line(3, "P3B", 8, 1));
+
+            Assert.Equal(new[] { ("P3A", 5.33m, "FA"), ("P3B", 5.34m, "FA"), ("P3C", 5.33m, "FA") },
+                lines.Select(x => (x.item_subno, x.sale_price, x.spec_flag)).OrderBy(x => x.Item1));
+            Assert.Equal(16m, lines.Sum(x => x.subtotal));
+        }
+
+        [Fact]
+        public void MemberDiscount_IsForCardHoldersOnly_AndStopsAtTheMinimumPrice()
+        {
+            var member = Price("PB4", "P4V", Line(1, "P4A", 10, 1), Line(2, "P4B", 10, 1, minPrice: 9));
+            var plain = Price("PB4", null, Line(1, "P4A", 10, 1), Line(2, "P4B", 10, 1, minPrice: 9));
+
+            Assert.Equal(new[] { ("P4A", 8m), ("P4B", 9m) }, member.Select(x => (x.item_subno, x.sale_price)).OrderBy(x => x.Item1));
+            Assert.Equal(new[] { 10m, 10m }, plain.Select(x => x.sale_price));
+        }
+
+        private static List<Item> Price(string branch, string vip, params Item[] cart)
+        {
+            var result = new BusinessPromotionYS().GetItemPrice(TestConfig.Channel, cart.ToList(), branch, vip);
+            Assert.True(result.IsOk, result.msg);
+            return result.data.ItemList;
+        }
+
+        private static Item Line(int order, string code, decimal price, decimal qty, decimal minPrice = 0)
+        {
+            return new Item { Id = order, item_no = code, item_subno = code, res_item_subno = code, source_price = price, sale_price = price, sale_qty = qty, min_saleprice = minPrice };
+        }
+
+        private static void Sheet(string sheet, string type, int sn, string branch, string item, decimal price, decimal oneBuy = 99, decimal total = 999, decimal sold = 0)
+        {
+            Exec(FormattableString.Invariant($"insert into pos_t_spec_price_new values('{sheet}','{type}','{sheet}-F',{sn},'{branch}','{item}',0,{price},{oneBuy},{total},{sold},")
+                + "'2000-01-01 00:00:00','2000-01-01 23:59:59','2000-01-01','2099-12-31',0)");
+        }
+
+        private static void Exec(string sql)
+        {
+            DBDataSourceHelper.GetInstrance(TestConfig.Channel).ExecuteNonQuery(TestConfig.SqlConStr, sql);
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Net;
+using System.ServiceModel.Web;
+using System.Text;
+using Selrolio.BI.ServerCore;
+using Selrolio.Lib.Helper;
+using Selrolio.Model.Sys;
+using Selrolio.Tests.Lib;
+using Xunit;
+
+namespace Selrolio.Tests.BI
+{
+    /// <summary>
+    /// The handheld REST service hosted as the program hosts it (/kmservice); the ERP's procedures are answered by the stand-in.
+    /// </summary>
+    public class PDAServiceImplTests : IClassFixture<PDAServiceImplTests.Host>
+    {
+        public class Host : IDisposable
+        {
+            public readonly string Url = "http://127.0.0.1:" + RESTServiceHelperTests.FreePort() + "/kmservice";
+            private readonly WebServiceHost _host;
+
+            public Host()
+            {
+                TestConfig.Write();
+                Exec("create table if not exists pdatest_down_stamp(table_no varchar(50), row_version varchar(50))");
+                Exec("insert into pdatest_down_stamp values('pdatest_item','0x00A1')");
+                Exec("insert or replace into stub_procedures values('pda_pr_get_down_stamp','select row_version from pdatest_down_stamp where table_no = @table_No')");
+                Exec("insert or replace into stub_procedures values('ss_pr_regedit_cash','select ''P'' || @ss_no as cash_no')");
+                _host = RESTServiceHelper.CreateOrStartWebHost(typeof(IPDAService), typeof(PDAServiceImpl), Url);
+            }
+
+            public void Dispose()
+            {
+                RESTServiceHelper.StopWebHost(_host);
+            }
+        }
+
+        private const string Token = "1001#001";
+        private readonly string _url;
+
+        public PDAServiceImplTests(Host host)
+        {
+            _url = host.Url;
+        }
+
+        [Fact]
+        public void GetRowVersion_AnswersTheErpStampOfTheTable()
+        {
+            var r = Post("GetRowVersion", Token, "{\"TableName\":\"pdatest_item\"}");
+
+            Assert.Equal((true, "0", "0x00A1"), (r.Success, r.StatusNo, r.Data as string));
+        }
+
+        [Fact]
+        public void GetRowVersion_WithoutAStampForTheTable_Fails()
+        {
+            var r = Post("GetRowVersion", Token, "{\"TableName\":\"pdatest_none\"}");
+
+            Assert.Equal((false, "-11", null), (r.Success, r.StatusNo, r.Data as string));
+        }
+
+        [Fact]
+        public void RegeditCash_ReturnsTheTillNumberTheErpAssigns()
+        {
+            var r = Post("RegeditCash", Token, "{\"ss_no\":\"SS07\",\"branch_no\":\"001\"}");
+
+            Assert.Equal((true, "PSS07"), (r.Success, r.Data as string));
+            Assert.Equal("{\"ss_no\": \"SS07\", \"cash_no\": null}", Scalar("select params from stub_calls where name = 'ss_pr_regedit_cash' order by id desc"));
+        }
+
+        [Fact]
+        public void CallsWithoutTokens_AreRefusedBeforeTheErpIsAsked()
+        {
+            var noHeader = Post("GetRowVersion", null, "{\"TableName\":\"pdatest_item\"}");
+            var noAccessToken = Post("GetBitItemBarcodeList", Token, "{\"access_token\":\"\"}");
+
+            Assert.Equal((false, "-9", "请传入token"), (noHeader.Success, noHeader.StatusNo, noHeader.Message));
+            Assert.Equal((false, "-9", "access_token is IsNullOrWhiteSpace"), (noAccessToken.Success, noAccessToken.StatusNo, noAccessToken.Message));
+            Assert.Equal("0", Scalar("select count(*) from stub_calls where name = 'pda_pr_get_item_barcode'"));
+        }
+
+        private ReturnModel<object> Post(string operation, string token, string json)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(_url + "/" + operation);
+            request.Method = "POST";
+            request.ContentType = "application/json";
+            if (token != null)
+            {
+                request.Headers.Add("token", token);
+            }
+            byte[] body = Encoding.UTF8.GetBytes(json);
+            using (var stream = request.GetRequestStream())
+            {
+                stream.Write(body, 0, body.Length);
+            }
+            using (var response = request.GetResponse())
+            using (var reader = new StreamReader(response.GetResponseStream()))
+            {
+                return JsonHelper.ToJsonT<ReturnModel<object>>(reader.ReadToEnd());
+            }
+        }
+
+        private static string Scalar(string sql)
+        {
+            return DBDataSourceHelper.GetInstrance(TestConfig.Channel).ExecuteScalar<string>(TestConfig.SqlConStr, sql);
+        }
+
+        private static void Exec(string sql)
+        {
+            DBDataSourceHelper.GetInstrance(TestConfig.Channel).ExecuteNonQuery(TestConfig.SqlConStr, sql);
+        }
+    }
+}
