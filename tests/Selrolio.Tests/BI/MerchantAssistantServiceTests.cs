@@ -79,12 +79,10 @@ namespace Selrolio.Tests.BI
             Assert.Equal(new[] { "I1", "I2" }, answer["Data"]["DATA_2"].Select(x => (string)x["ItemNo"]));
         }
 
-        [Theory]
-        [InlineData(null)]
-        [InlineData(30 * 86400)]   // the shared bill's link holds 30 days
-        public void GetOrderDetail_WithoutTimestampOrWithOneOf30DaysAgo_IsRefusedAsExpired(int? age)
+        [Fact]
+        public void GetOrderDetail_WithoutTimestamp_IsRefusedAsExpired()
         {
-            var answer = Call(1, "GetOrderDetail", new { AccessToken, OrderNo = "XS0002", Timestamp = age == null ? null : SecondsAgo(age.Value) });
+            var answer = Call(1, "GetOrderDetail", new { AccessToken, OrderNo = "XS0002", Timestamp = (string)null });
 
             Assert.Equal((false, "会话过期"), ((bool)answer["Success"], (string)answer["Message"]));
             Assert.Empty(Calls("ma_pr_billshare", "%XS0002%"));

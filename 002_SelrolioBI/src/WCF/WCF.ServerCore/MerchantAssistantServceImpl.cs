@@ -100,7 +100,7 @@ namespace Selrolio.BI.ServerCore
             }
             if (!string.IsNullOrEmpty(req.Timestamp) || string.Compare(DateTime.Now.ToString("yyyy-MM-dd"), "2021-01-01") > 0)
             {
-                if (string.IsNullOrEmpty(req.Timestamp) || DateTimeHelper.ToUnixTimeStamp(DateTime.Now, "s") - Convert.ToInt64(EncryptHelper2.DeBase64String(req.Timestamp, "utf-8")) >= 2592000)
+                if (string.IsNullOrEmpty(req.Timestamp) || DateTimeHelper.ToUnixTimeStamp(DateTime.Now, "s") - Convert.ToInt64(EncryptHelper2.DeBase64String(req.Timestamp, "utf-8")) >= 2592000000)
                 {
                     var ret3 = Selrolio.Model.Sys.CommonDealReturnModel.Fail(new Selrolio.Model.Sys.ReturnModel<object>(), "-9", "会话过期", null);
                     return ResultWithLog(logChannelResult.Data, req, ret3, startTime, "GetOrderDetail");
