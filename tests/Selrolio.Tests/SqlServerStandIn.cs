@@ -30,11 +30,14 @@ namespace Selrolio.Tests
                 UseShellExecute = false,
                 RedirectStandardOutput = true
             });
-            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+            EventHandler stop = (s, e) =>
             {
                 try { process.Kill(); } catch (InvalidOperationException) { }
                 File.Delete(db);
             };
+            // the test host under Mono unloads the tests' domain without raising ProcessExit in it
+            AppDomain.CurrentDomain.ProcessExit += stop;
+            AppDomain.CurrentDomain.DomainUnload += stop;
             string line = process.StandardOutput.ReadLine() ?? "";
             var match = Regex.Match(line, @"listening on (\d+)");
             if (!match.Success)

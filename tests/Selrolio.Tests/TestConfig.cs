@@ -5,7 +5,8 @@ using Selrolio.Lib.Helper;
 namespace Selrolio.Tests
 {
     /// <summary>
-    /// Writes the branch configuration the tests run with (one customer, two branches) beside the test assembly.
+    /// Writes the branch configuration the tests run with (customer 1001 with two branches; customer 1002, whose
+    /// branch 001 the tests of the program's start against the cloud use) beside the test assembly.
     /// </summary>
     public static class TestConfig
     {
@@ -31,12 +32,13 @@ namespace Selrolio.Tests
                 string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CustConfig");
                 Directory.CreateDirectory(dir);
                 File.WriteAllText(Path.Combine(dir, "CustConfig.json"),
-                    "[{\"CustConfigBrs\":[{\"BranchNo\":\"001\",\"BranchType\":\"3\",\"SqlConStr\":\"" + SqlConStr + "\"},"
+                    "[{\"CustConfigBrs\":[{\"BranchNo\":\"001\",\"BranchType\":\"3\",\"SqlConStr\":\"" + SqlConStr + "\"}],\"CustId\":1002,\"ProductCode\":\"2\"},"
+                    + "{\"CustConfigBrs\":[{\"BranchNo\":\"001\",\"BranchType\":\"3\",\"SqlConStr\":\"" + SqlConStr + "\"},"
                     + "{\"BranchNo\":\"002\",\"BranchType\":\"2\",\"SqlConStr\":\"Data Source=127.0.0.1;Initial Catalog=branch2\"}],"
                     + "\"CustId\":1001,\"CustName\":\"测试客户\",\"ProductCode\":\"2\"}]");
                 File.WriteAllText(Path.Combine(dir, "CustSet.json"),
                     "[{\"CustId\":1001,\"BranchNo\":\"001\",\"IsEnable\":\"1\",\"BoosApp\":\"1\",\"CYRAVANApp\":\"1\"},"
-                    + "{\"CustId\":1001,\"BranchNo\":\"002\",\"IsEnable\":\"0\"}]");
+                    + "{\"CustId\":1001,\"BranchNo\":\"002\",\"IsEnable\":\"0\"},{\"CustId\":1002,\"BranchNo\":\"001\",\"IsEnable\":\"1\"}]");
                 File.WriteAllText(Path.Combine(dir, "CustSys.json"), "[{\"CustId\":1001,\"BranchNo\":\"001\",\"CloudApiQueryCount\":\"5000\"}]");
                 CustConfigHelper.ResetInstrance(CustConfigHelper.GetInstranceByFile());
                 _written = true;

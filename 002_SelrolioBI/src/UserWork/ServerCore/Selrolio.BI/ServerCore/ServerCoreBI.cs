@@ -544,7 +544,7 @@ namespace Selrolio.BI.ServerCore
                 while (_IsRunning)
                 {
                     System.Threading.Thread.Sleep(10000);
-                    if (!SocketPing())
+                    if (_IsRunning && !SocketPing())
                     {
                         InitSocket();
                     }
