@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -36,18 +37,17 @@ namespace Selrolio.Tests.BI
 
         [Theory]
         [InlineData("", "AccessToken不能为空")]
-        [InlineData("never-validated", null)]
+        [InlineData("never-validated", "AccessToken已失效")]
         public void AccessToken_TheCloudHasNotValidated_IsRefused(string accessToken, string message)
         {
             int before = Calls("ma_pr_get_customer_list").Count;
+            string verification = Path.Combine(CloudStandIn.Data, "api", "MerchantAssistantApi", "MerchantAssistant", "AuthorityVerification");
+            Directory.CreateDirectory(Path.GetDirectoryName(verification));
+            File.WriteAllText(verification, "{\"Success\":false,\"StatusNo\":\"-9\",\"Message\":\"AccessToken已失效\"}");
 
             var answer = Call(1, "GetCustomerList", new { AccessToken = accessToken, RowVersion = "0" });
 
-            Assert.Equal((false, "-9"), ((bool)answer["Success"], (string)answer["StatusNo"]));
-            if (message != null)
-            {
-                Assert.Equal(message, (string)answer["Message"]);
-            }
+            Assert.Equal((false, "-9", message), ((bool)answer["Success"], (string)answer["StatusNo"], (string)answer["Message"]));
             Assert.Equal(before, Calls("ma_pr_get_customer_list").Count);
         }
 
