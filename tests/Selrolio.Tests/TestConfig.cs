@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using Selrolio.Lib.Helper;
 
+// The tests share the program's per-channel singletons and Mono's WCF configuration, which is not safe to load from
+// several threads at once: they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Selrolio.Tests
 {
     /// <summary>
