@@ -45,9 +45,11 @@ namespace Selrolio.Lib.Helper
         {
             TResult result = default(TResult);
             IDbTransaction dbTransaction = null;
+            IDbConnection dbConnection = null;
             try
             {
                 dbTransaction = s_dbDataSource.BeginTransaction(connStr, IsolationLevel.RepeatableRead);
+                dbConnection = dbTransaction.Connection;
 
                 result = funcTask(dbTransaction);
                 dbTransaction.Commit();
@@ -60,8 +62,8 @@ namespace Selrolio.Lib.Helper
             }
             finally
             {
-                if (null != dbTransaction && null != dbTransaction.Connection)
-                    dbTransaction.Connection.Close();
+                if (null != dbConnection)
+                    dbConnection.Close();
             }
 
             return result;
