@@ -23,7 +23,8 @@
 #   recorded in stub_calls(id, name, params, called_at), params being a JSON object of the call's
 #   parameters (names without '@'; outputs as sent, usually null); a call inside a transaction that
 #   is rolled back is rolled back with it.
-# - Transactions of SqlTransaction are SQLite transactions; SqlBulkCopy inserts into the named table.
+# - Transactions of SqlTransaction are SQLite transactions, begun deferred: like SQL Server's, a transaction
+#   locks only once it writes; SqlBulkCopy inserts into the named table.
 # - Result columns get their SQL Server type from the values (integer, float, text, blob) and from the
 #   declared type of the table column: DATETIME/DATE, DECIMAL/NUMERIC/MONEY, BIT and BIGINT columns
 #   come back as datetime, decimal, bit and bigint.
@@ -690,7 +691,7 @@ class Connection(socketserver.BaseRequestHandler):
         descriptor = struct.pack('<BQ', 8, self.transaction_id)
         try:
             if request == 5:  # begin
-                self.db.execute('begin immediate')
+                self.db.execute('begin')
                 self.transaction_id += 1
                 return env_change(8, struct.pack('<BQ', 8, self.transaction_id), b'\x00') + done()
             if request in (7, 8):  # commit, rollback

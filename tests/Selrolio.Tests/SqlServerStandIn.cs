@@ -44,7 +44,8 @@ namespace Selrolio.Tests
             {
                 throw new InvalidOperationException("SQL Server stand-in did not start: " + line);
             }
-            return "Data Source=127.0.0.1," + match.Groups[1].Value + ";Initial Catalog=erp;User ID=sa;Password=test";
+            // Enlist=false: no connection of the tests joins an ambient System.Transactions transaction
+            return "Data Source=127.0.0.1," + match.Groups[1].Value + ";Initial Catalog=erp;User ID=sa;Password=test;Enlist=false";
         }
     }
 }
