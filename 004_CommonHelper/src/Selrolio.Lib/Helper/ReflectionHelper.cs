@@ -23,9 +23,10 @@ namespace Selrolio.Lib.Helper
             {
                 return list;
             }
+            var props = MapColumns(typeof(T), dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             foreach (DataRow row in dt.Rows)
             {
-                list.Add(row.ConvertToModel<T>());
+                list.Add(ConvertToModel<T>(row.ItemArray, props));
             }
             return list;
         }
@@ -35,17 +36,7 @@ namespace Selrolio.Lib.Helper
         /// </summary>
         public static T ConvertToModel<T>(this DataRow row)
         {
-            var props = GetProps(typeof(T));
-            T model = Activator.CreateInstance<T>();
-            foreach (DataColumn col in row.Table.Columns)
-            {
-                PropertyInfo prop = FindProp(props, col.ColumnName);
-                if (prop != null)
-                {
-                    SetValue(model, prop, row[col]);
-                }
-            }
-            return model;
+            return ConvertToModel<T>(row.ItemArray, MapColumns(typeof(T), row.Table.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
         }
 
         /// <summary>
@@ -83,19 +74,12 @@ namespace Selrolio.Lib.Helper
         public static List<T> ConvertToModel<T>(DbDataReader dr)
         {
             var list = new List<T>();
-            var props = GetProps(typeof(T));
+            var props = MapColumns(typeof(T), Enumerable.Range(0, dr.FieldCount).Select(dr.GetName));
+            var values = new object[dr.FieldCount];
             while (dr.Read())
             {
-                T model = Activator.CreateInstance<T>();
-                for (int i = 0; i < dr.FieldCount; i++)
-                {
-                    PropertyInfo prop = FindProp(props, dr.GetName(i));
-                    if (prop != null)
-                    {
-                        SetValue(model, prop, dr.GetValue(i));
-                    }
-                }
-                list.Add(model);
+                dr.GetValues(values);
+                list.Add(ConvertToModel<T>(values, props));
             }
             return list;
         }
@@ -136,17 +120,37 @@ namespace Selrolio.Lib.Helper
         }
 
         /// <summary>
-        /// 按列名找属性，找不到时忽略下划线再找（列sheet_no对应属性SheetNo）
+        /// 各列对应的属性：按列名找，找不到时忽略下划线再找（列sheet_no对应属性SheetNo）；无对应属性为null
         /// </summary>
-        private static PropertyInfo FindProp(Dictionary<string, PropertyInfo> props, string columnName)
+        private static PropertyInfo[] MapColumns(Type type, IEnumerable<string> columnNames)
         {
-            PropertyInfo prop;
-            if (props.TryGetValue(columnName, out prop))
+            var props = GetProps(type);
+            return columnNames.Select(columnName =>
             {
-                return prop;
+                PropertyInfo prop;
+                if (props.TryGetValue(columnName, out prop))
+                {
+                    return prop;
+                }
+                string name = columnName.Replace("_", "");
+                return props.Values.FirstOrDefault(p => string.Equals(p.Name.Replace("_", ""), name, StringComparison.OrdinalIgnoreCase));
+            }).ToArray();
+        }
+
+        /// <summary>
+        /// 一行的值按列对应的属性赋给新实体
+        /// </summary>
+        private static T ConvertToModel<T>(object[] values, PropertyInfo[] props)
+        {
+            T model = Activator.CreateInstance<T>();
+            for (int i = 0; i < props.Length; i++)
+            {
+                if (props[i] != null)
+                {
+                    SetValue(model, props[i], values[i]);
+                }
             }
-            string name = columnName.Replace("_", "");
-            return props.Values.FirstOrDefault(p => string.Equals(p.Name.Replace("_", ""), name, StringComparison.OrdinalIgnoreCase));
+            return model;
         }
 
         private static void SetValue(object model, PropertyInfo prop, object value)
