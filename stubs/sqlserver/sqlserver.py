@@ -12,14 +12,19 @@
 #   [names] -> "names", N'..' -> '..', ISNULL( -> ifnull(, TOP n -> LIMIT n, @@TRANCOUNT/@@VERSION,
 #   (SELECT ..) UNION (SELECT ..) -> SELECT * FROM (SELECT ..) UNION .., @params matched case-insensitively; GETDATE(), LEN(), DATEDIFF(part, a, b) and
 #   CONVERT(varchar(n), x[, 120|108]) are SQLite functions defined here. SET <option> ON|OFF is
-#   ignored, except SET FMTONLY (used by SqlBulkCopy). Other T-SQL (variables, IF, EXEC in a batch,
-#   statements not parted by ';') is not translated and fails as a SQL error; '+' on strings adds
-#   them as numbers, as SQLite does.
+#   ignored, except SET FMTONLY (used by SqlBulkCopy). IF [NOT] EXISTS (select ..) runs the statement
+#   or BEGIN .. END block that follows when the condition holds; the view sysobjects(name, id, xtype)
+#   lists the file's tables and views ('U') and stored procedures ('P'), and object_id(name) gives
+#   their id, so that a syscolumns(id, name) table a try creates can answer for a procedure. Other
+#   T-SQL (variables, ELSE, EXEC in a batch, statements not parted by ';') is not translated and
+#   fails as a SQL error; '+' joins strings where one operand is a string literal or a CAST/CONVERT to
+#   a character type, and adds otherwise, as SQLite does.
 # - It holds none of the ERP's stored procedures. A call of procedure NAME runs the SQLite query stored
 #   in stub_procedures(name, query) (SQLite as it is, statements parted by ';', each giving a result
 #   set or a row count), with the call's parameters bound by name (@name or :name); the procedure's
 #   output parameters take the values of the same-named columns of the last row of the last result
-#   set. Where no query is stored the call returns nothing and its outputs are NULL. Every call is
+#   set. A call of a procedure with no stored query (or of SQL text sent as a procedure) is refused
+#   as SQL Server refuses it: error 2812, "Could not find stored procedure 'NAME'.". Every call run is
 #   recorded in stub_calls(id, name, params, called_at), params being a JSON object of the call's
 #   parameters (names without '@'; outputs as sent, usually null); a call inside a transaction that
 #   is rolled back is rolled back with it.
@@ -42,6 +47,7 @@ import socketserver
 import sqlite3
 import struct
 import sys
+import zlib
 from decimal import Decimal, ROUND_HALF_UP
 
 # TDS message types
@@ -71,6 +77,9 @@ SCHEMA = """
 create table if not exists stub_procedures(name text primary key collate nocase, query text not null);
 create table if not exists stub_calls(id integer primary key, name text not null, params text not null,
     called_at text not null default (strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime')));
+create view if not exists sysobjects as
+    select name collate nocase as name, stub_id(name) as id, 'U' as xtype from sqlite_master where type in ('table', 'view')
+    union all select name, stub_id(name), 'P' from stub_procedures;
 """
 
 
@@ -324,6 +333,13 @@ def env_change(kind, new, old):
     return b'\xe3' + struct.pack('<H', len(body)) + body
 
 
+class SqlError(Exception):
+    """An error that SQL Server reports with a number of its own."""
+    def __init__(self, message, number):
+        super().__init__(message)
+        self.number = number
+
+
 def error(message, number=50000, severity=16):
     body = struct.pack('<iBB', number, 1, severity) + struct.pack('<H', len(message.encode('utf-16-le')) // 2)
     body += message.encode('utf-16-le') + b_varchar('sqlserver-stand-in') + b_varchar('') + struct.pack('<i', 1)
@@ -349,18 +365,25 @@ def split_batch(sql):
     """The statements of a batch, as lists of (kind, text) tokens: split at ';' and around the
     session options (SET NOCOUNT ON, SET FMTONLY OFF ...), which T-SQL needs no ';' for."""
     toks = [(m.lastgroup, m.group()) for m in TOKEN.finditer(sql) if m.lastgroup != 'space']
-    statements, current, depth, i = [], [], 0, 0
+    statements, current, depth, block, i = [], [], 0, 0, 0
     while i < len(toks):
         text = toks[i][1]
         j = i + 1
         while j + 1 < len(toks) and toks[j][0] == 'word' and toks[j + 1][1] == ',':
             j += 2  # SET ANSI_NULLS, ANSI_WARNINGS ON
-        if (depth == 0 and text.upper() == 'SET' and j + 1 < len(toks) and toks[j][0] == 'word'
+        if (toks[i][0] == 'word' and text.upper() in ('BEGIN', 'CASE', 'END')
+                and not (j < len(toks) and toks[j][1].upper() in ('TRAN', 'TRANSACTION'))):
+            block += (text.upper() != 'END') - (text.upper() == 'END' and block > 0)
+            if block == 0 and text.upper() == 'END' and current[:1] and current[0][1].upper() == 'IF':
+                statements.append(current + [toks[i]])  # IF .. BEGIN .. END needs no ';'
+                current, i = [], i + 1
+                continue
+        if (depth == 0 and block == 0 and text.upper() == 'SET' and j + 1 < len(toks) and toks[j][0] == 'word'
                 and (toks[j + 1][0] == 'word' or toks[j + 1][1][0].isdigit())):
             statements += [current, toks[i:j + 2]]
             current, i = [], j + 2
             continue
-        if depth == 0 and text == ';':
+        if depth == 0 and block == 0 and text == ';':
             statements.append(current)
             current = []
         else:
@@ -403,6 +426,25 @@ def union_operand(toks, i):
             or (end + 1 < len(toks) and toks[end + 1][1].upper() in ('UNION', 'EXCEPT', 'INTERSECT')))
 
 
+def character_operand(toks, k):
+    """Whether the operand at k (a string literal, CAST(.. AS char type), CONVERT(char type, ..)) is a string."""
+    if k + 1 < len(toks) and toks[k][1].upper() in ('CAST', 'CONVERT') and toks[k + 1][1] == '(':
+        inner = [text.upper() for _, text in toks[k + 2:closing(toks, k + 1)]]
+        of = len(inner) - inner[::-1].index('AS') if toks[k][1].upper() == 'CAST' and 'AS' in inner else 0
+        return re.fullmatch(r'N?(VAR)?CHAR', inner[of] if of < len(inner) else '') is not None
+    return 0 <= k < len(toks) and toks[k][0] == 'string'
+
+
+def opening(toks, i):
+    """The index of the '(' that the ')' at i closes."""
+    level = 0
+    for j in range(i, -1, -1):
+        level += (toks[j][1] == ')') - (toks[j][1] == '(')
+        if level == 0:
+            return j
+    return 0
+
+
 def rewrite(toks, db):
     """T-SQL -> SQLite: the few rewrites the program's own SQL needs."""
     out, limits, depth, i = [], {}, 0, 0
@@ -420,6 +462,9 @@ def rewrite(toks, db):
             text = "'%s'" % VERSION
         elif kind == 'var':
             text = text.lower()
+        elif text == '+' and i > 0 and (character_operand(toks, i + 1) or character_operand(
+                toks, opening(toks, i - 1) - 1 if toks[i - 1][1] == ')' else i - 1)):
+            text = '||'  # T-SQL joins strings with +
         elif kind == 'word' and up == 'ISNULL' and after == '(':
             text = 'ifnull'
         elif kind == 'word' and up == 'TOP' and i > 0 and toks[i - 1][1].upper() in ('SELECT', 'DISTINCT', 'ALL'):
@@ -478,6 +523,11 @@ def convert(type_, v, style=None):
     return s[:int(m.group(1))] if m.group(1) else s
 
 
+def stub_id(name):
+    """The id of a table or procedure in sysobjects, from its name."""
+    return zlib.crc32(name.lower().encode()) & 0x7FFFFFFF
+
+
 def open_db(path):
     db = sqlite3.connect(path, timeout=30, isolation_level=None, detect_types=sqlite3.PARSE_DECLTYPES)
     db.create_function('getdate', 0, lambda: datetime_text(datetime.datetime.now()))
@@ -485,6 +535,12 @@ def open_db(path):
     db.create_function('datediff', 3, datediff, deterministic=True)
     db.create_function('convert', 2, convert, deterministic=True)
     db.create_function('convert', 3, convert, deterministic=True)
+    db.create_function('stub_id', 1, stub_id, deterministic=True)
+
+    def object_id(name):
+        found = db.execute('select id from sysobjects where name = ?', (unquote(str(name).split('.')[-1]),)).fetchone()
+        return found[0] if found else None
+    db.create_function('object_id', 1, object_id)
     return db
 
 
@@ -568,7 +624,7 @@ class Connection(socketserver.BaseRequestHandler):
             self.run(data[r.pos:].decode('utf-16-le'), {}, DONE, out)
             return b''.join(out) + done()
         except Exception as e:
-            return b''.join(out) + error(str(e)) + done(status=ERROR)
+            return b''.join(out) + error(str(e), getattr(e, 'number', 50000)) + done(status=ERROR)
 
     def rpc(self, data):
         out = []
@@ -590,7 +646,7 @@ class Connection(socketserver.BaseRequestHandler):
                 self.call_procedure(name, params, out)
             return b''.join(out) + done(DONEPROC)
         except Exception as e:
-            return b''.join(out) + error(str(e)) + done(DONEPROC, ERROR)
+            return b''.join(out) + error(str(e), getattr(e, 'number', 50000)) + done(DONEPROC, ERROR)
 
     @staticmethod
     def binds(params):
@@ -600,11 +656,13 @@ class Connection(socketserver.BaseRequestHandler):
     def call_procedure(self, name, params, out):
         def plain(v):
             return datetime_text(v) if isinstance(v, datetime.datetime) else v.hex() if isinstance(v, bytes) else str(v)
-        recorded = json.dumps({p.name.lstrip('@'): p.value for p in params}, ensure_ascii=False, default=plain)
-        self.db.execute('insert into stub_calls(name, params) values (?, ?)', (name, recorded))
         short = unquote(name.split('.')[-1])
         stored = self.db.execute('select query from stub_procedures where name = ?', (short,)).fetchone()
-        last = self.run(stored[0], self.binds(params), DONEINPROC, out, tsql=False) if stored else None
+        if not stored:
+            raise SqlError("Could not find stored procedure '%s'." % name, 2812)
+        recorded = json.dumps({p.name.lstrip('@'): p.value for p in params}, ensure_ascii=False, default=plain)
+        self.db.execute('insert into stub_calls(name, params) values (?, ?)', (name, recorded))
+        last = self.run(stored[0], self.binds(params), DONEINPROC, out, tsql=False)
         row = dict(zip((n.lower() for n in last[0]), last[1][-1])) if last and last[1] else {}
         out.append(b'\x79' + struct.pack('<i', 0))  # return status
         for ordinal, p in enumerate(params):
@@ -617,6 +675,9 @@ class Connection(socketserver.BaseRequestHandler):
         fmtonly, last = False, None
         for st in split_batch(sql):
             words = [text.upper() for _, text in st[:2]]
+            if words[0] == 'IF':
+                last = self.run_if(st, binds, done_token, out) or last
+                continue
             if words[0] == 'SET':
                 if words[1] == 'FMTONLY':
                     fmtonly = st[-1][1].upper() == 'ON'
@@ -651,6 +712,19 @@ class Connection(socketserver.BaseRequestHandler):
                 counted = cursor.rowcount >= 0
                 out.append(done(done_token, MORE | (COUNT if counted else 0), OTHER_CMD, max(cursor.rowcount, 0)))
         return last
+
+    def run_if(self, st, binds, done_token, out):
+        """IF [NOT] EXISTS (select ..) followed by a statement or a BEGIN .. END block."""
+        i = 2 if st[1][1].upper() == 'NOT' else 1
+        if st[i][1].upper() != 'EXISTS' or st[i + 1][1] != '(':
+            raise ValueError('only IF [NOT] EXISTS (..) is supported by the SQL Server stand-in')
+        end = closing(st, i + 1)
+        holds = self.db.execute('select ' + rewrite(st[i:end + 1], self.db), binds).fetchone()[0]
+        body = st[end + 1:]
+        if body and body[0][1].upper() == 'BEGIN' and body[-1][1].upper() == 'END':
+            body = body[1:-1]
+        if bool(holds) != (i == 2):
+            return self.run(' '.join(text for _, text in body), binds, done_token, out)
 
     def bulk_load(self, data):
         r, columns, rows = Reader(data), [], []

@@ -61,7 +61,7 @@ namespace Selrolio.BI.ZhongTai
             if (!string.IsNullOrWhiteSpace(sql))
             {
                 var flag = ObjectFactoryHelper<BaseDI>.GetInstrance(sysLogChannel)
-                    .ExecuteScalar<string>(sql);
+                    .ExecuteScalar<string>(sql, isSqlText: true);
                 if (!string.IsNullOrWhiteSpace(flag))
                 {
                     return true;

@@ -88,7 +88,7 @@ namespace Selrolio.DI.Cyravan
                 sbSql.Append("values(@sheet_no,@pay_way,@pay_amt,@coin_no,@sell_way,@trade_no,@free_flag,@other1)");
                 pars.Add(new DbPars { SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@other1", Value = string.IsNullOrWhiteSpace(req.DeductJf) ? "" : req.DeductJf });
             }
-            return ExecuteNonQuery(sbSql.ToString(), pars.ToArray());
+            return ExecuteNonQuery(sbSql.ToString(), pars.ToArray(), true);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace Selrolio.DI.Cyravan
             };
             string str = @"SELECT count(1) as up_flag FROM ma_t_saless_master_bak where sheet_no = @sheet_no ";
             
-            var up_flag = int.Parse(ExecuteScalar<string>(str, pars)?.ToString()?.Trim());
+            var up_flag = int.Parse(ExecuteScalar<string>(str, pars, true)?.ToString()?.Trim());
             if (up_flag >= 1)
             {
                 return true;
@@ -122,7 +122,7 @@ namespace Selrolio.DI.Cyravan
             DbPars[] pars = new DbPars[] {
                 new DbPars{ SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@SheetNo", Value = sheet_no }
             };
-            return QueryData<PosTOrderResultResp>(sbSql.ToString(), pars);
+            return QueryData<PosTOrderResultResp>(sbSql.ToString(), pars, true);
         }
 
         #endregion 
@@ -133,7 +133,7 @@ namespace Selrolio.DI.Cyravan
         {
             StringBuilder sbSql = new StringBuilder();
             sbSql.Append("select * from ma_t_saless_master_bak where xq_ordertype!='1' and DateDiff(dd,oper_date,getdate())<=5");
-            return QueryData<MaTSalessMasterBakRequest>(sbSql.ToString());
+            return QueryData<MaTSalessMasterBakRequest>(sbSql.ToString(), isSqlText: true);
         }
 
         public MaTSalessMasterRequest GetMasterBySheetNo(string sheet_no)
@@ -143,7 +143,7 @@ namespace Selrolio.DI.Cyravan
             DbPars[] pars = new DbPars[] {
                 new DbPars{ SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@sheet_no", Value = string.IsNullOrWhiteSpace(sheet_no) ? "" : sheet_no }
             };
-            var res = QueryData<MaTSalessMasterRequest>(sbSql.ToString(), pars);
+            var res = QueryData<MaTSalessMasterRequest>(sbSql.ToString(), pars, true);
             if (res == null)
             {
                 return null;
@@ -158,7 +158,7 @@ namespace Selrolio.DI.Cyravan
             DbPars[] pars = new DbPars[] {
                 new DbPars{ SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@sheet_no", Value = string.IsNullOrWhiteSpace(sheet_no) ? "" : sheet_no }
             };
-            var res = QueryData<MaTSalessMasterBakRequest>(sbSql.ToString(), pars);
+            var res = QueryData<MaTSalessMasterBakRequest>(sbSql.ToString(), pars, true);
             if (res == null)
             {
                 return null;
@@ -173,7 +173,7 @@ namespace Selrolio.DI.Cyravan
             DbPars[] pars = new DbPars[] {
                 new DbPars{ SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@sheet_no", Value = string.IsNullOrWhiteSpace(sheet_no) ? "" : sheet_no }
             };
-            var res = QueryData<MaTSalessDetailReq>(sbSql.ToString(), pars);
+            var res = QueryData<MaTSalessDetailReq>(sbSql.ToString(), pars, true);
             return res;
         }
 
@@ -184,7 +184,7 @@ namespace Selrolio.DI.Cyravan
             DbPars[] pars = new DbPars[] {
                 new DbPars{ SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@OrderNo", Value = OrderNo }
             };
-            var res = QueryData<MaPrInsertVipCostReq>(sbSql.ToString(), pars);
+            var res = QueryData<MaPrInsertVipCostReq>(sbSql.ToString(), pars, true);
             return res;
         }
 
@@ -195,7 +195,7 @@ namespace Selrolio.DI.Cyravan
             DbPars[] pars = new DbPars[] {
                 new DbPars{ SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@sheet_no", Value = string.IsNullOrWhiteSpace(sheet_no) ? "" : sheet_no }
             };
-            return QueryData<MaTPayssDetailReq>(sbSql.ToString(), pars);
+            return QueryData<MaTPayssDetailReq>(sbSql.ToString(), pars, true);
         }
 
         #endregion
@@ -256,7 +256,7 @@ namespace Selrolio.DI.Cyravan
                      new DbPars{ SqlDbType = SqlDbType.VarChar,Size=500, ParameterName = "@OrderNo", Value = req.OrderNo } ,
                      new DbPars{ SqlDbType = SqlDbType.VarChar,Size=500, ParameterName = "@EncryptBalance", Value = req.EncryptBalance }
             };
-            return ExecuteNonQuery(sbSql.ToString(), pars);
+            return ExecuteNonQuery(sbSql.ToString(), pars, true);
         }
 
         public int DeleteSalessVipCostBak(string orderNo)
@@ -266,7 +266,7 @@ namespace Selrolio.DI.Cyravan
             DbPars[] pars = new DbPars[] {
                  new DbPars{ SqlDbType = SqlDbType.VarChar,Size=50, ParameterName = "@OrderNo", Value = orderNo }
             };
-            return ExecuteNonQuery(sbSql.ToString(), pars);
+            return ExecuteNonQuery(sbSql.ToString(), pars, true);
         }
         #endregion
 
@@ -276,7 +276,7 @@ namespace Selrolio.DI.Cyravan
             StringBuilder sbSql = new StringBuilder();
             sbSql.Append(@"select a.Sheet_No from ma_t_saless_master a inner join ma_t_payss_detail b on a.sheet_no=b.sheet_no
                         where a.up_flag=0 and LEN(a.vip_no)>=1 and DateDiff(dd,a.oper_date,getdate())<=7 and a.sheet_no not like'POS_TEMP%' and b.pay_way='D'");
-            return QueryData<SheetNos>(sbSql.ToString());
+            return QueryData<SheetNos>(sbSql.ToString(), isSqlText: true);
         }
 
         #endregion

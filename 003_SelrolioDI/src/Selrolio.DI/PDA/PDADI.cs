@@ -93,7 +93,7 @@ namespace Selrolio.DI.PDA
 
             //定义SQL语句
             string sqlStr = "SELECT sys_var_value FROM sys_t_system WHERE sys_var_id = @sys_var_id";
-            return this.ExecuteScalar<string>(sqlStr, pars);
+            return this.ExecuteScalar<string>(sqlStr, pars, true);
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace Selrolio.DI.PDA
 
             //定义SQL语句
             string sqlStr = "SELECT value FROM SysSetting WHERE id = @id";
-            return this.ExecuteScalar<string>(sqlStr, pars);
+            return this.ExecuteScalar<string>(sqlStr, pars, true);
         }
 
         /// <summary>

@@ -22,10 +22,16 @@ namespace Selrolio.Model.Sys.DBHelp
         /// </summary>
         public SqlDbType SqlDbType { get; set; } = SqlDbType.VarChar;
 
+        private int _size;
+
         /// <summary>
-        /// 参数长度
+        /// 参数长度：未指定时，输出参数取最大长度（-1），输入参数由值的长度决定（0）
         /// </summary>
-        public int Size { get; set; }
+        public int Size
+        {
+            get { return _size != 0 || Direction == ParameterDirection.Input ? _size : -1; }
+            set { _size = value; }
+        }
 
         /// <summary>
         /// 参数方向

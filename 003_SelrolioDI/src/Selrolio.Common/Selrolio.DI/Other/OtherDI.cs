@@ -180,7 +180,7 @@ namespace Selrolio.DI.Other
                               new DbPars() { SqlDbType = SqlDbType.VarChar,Direction = ParameterDirection.Output,Size =255, ParameterName = "@ret",Value = ""},
                               new DbPars() { SqlDbType = SqlDbType.VarChar,Direction = ParameterDirection.Output,Size =255, ParameterName = "@msg", Value  = ""}
             };
-            return _dbDataSourceHelper.QueryData<MPVipInfo>(_currCustConStr.Value, "ss_pr_get_vip_detail", out obj, dbParas);
+            return _dbDataSourceHelper.QueryData<MPVipInfo>(_currCustConStr.Value, "ss_pr_get_vip_detail", out obj, dbParas, CommandType.StoredProcedure);
         }
 
         public List<MPVipInfo> MPInsertVipInfoData(string vipType, string moblie, string value, ref object[] obj)
@@ -193,7 +193,7 @@ namespace Selrolio.DI.Other
                               new DbPars() { SqlDbType = SqlDbType.VarChar,Direction = ParameterDirection.Output,Size =255, ParameterName = "@ret",Value = ""},
                               new DbPars() { SqlDbType = SqlDbType.VarChar,Direction = ParameterDirection.Output,Size =255, ParameterName = "@msg", Value  = ""}
             };
-            return _dbDataSourceHelper.QueryData<MPVipInfo>(_currCustConStr.Value, "kmsupply_pr_get_supinfo", out obj, dbParas);
+            return _dbDataSourceHelper.QueryData<MPVipInfo>(_currCustConStr.Value, "kmsupply_pr_get_supinfo", out obj, dbParas, CommandType.StoredProcedure);
         }
 
         #endregion
@@ -210,7 +210,7 @@ namespace Selrolio.DI.Other
                               new DbPars() { SqlDbType = SqlDbType.VarChar,Size =200, ParameterName = "@BranchName",Value = !string.IsNullOrWhiteSpace(branchName)?branchName:"" },
                               new DbPars() { SqlDbType = SqlDbType.Int, ParameterName = "@TotalSize",Value = totalSize, Direction = ParameterDirection.Output}
             };
-            var modelList = _dbDataSourceHelper.QueryData<ZzgZfBranchInfo>(_currCustConStr.Value, "ss_pr_get_branch_list", out outVals, dbParas);
+            var modelList = _dbDataSourceHelper.QueryData<ZzgZfBranchInfo>(_currCustConStr.Value, "ss_pr_get_branch_list", out outVals, dbParas, CommandType.StoredProcedure);
 
             int t = 0;
             if (Int32.TryParse(outVals[0]?.ToString(), out t))
@@ -268,7 +268,7 @@ namespace Selrolio.DI.Other
                 new DbPars(){ SqlDbType =SqlDbType.Int,ParameterName="@TotalSize",Direction=ParameterDirection.Output},
             };
 
-            var list = _dbDataSourceHelper.QueryData<Model.Erp.Other.SupInfo>(_currCustConStr.Value, "kmsupply_pr_get_supinfo", out tsizeParam, dbParas);
+            var list = _dbDataSourceHelper.QueryData<Model.Erp.Other.SupInfo>(_currCustConStr.Value, "kmsupply_pr_get_supinfo", out tsizeParam, dbParas, CommandType.StoredProcedure);
             int d = 0;
             if (int.TryParse(tsizeParam[0]?.ToString(), out d))
             {
@@ -288,7 +288,7 @@ namespace Selrolio.DI.Other
                 new DbPars(){ SqlDbType =SqlDbType.Int,ParameterName="@TotalSize",Direction=ParameterDirection.Output},
             };
 
-            var list = _dbDataSourceHelper.QueryData<Model.Erp.Other.OperInfo>(_currCustConStr.Value, "kmsupply_pr_get_operinfo", out tsizeParam, dbParas);
+            var list = _dbDataSourceHelper.QueryData<Model.Erp.Other.OperInfo>(_currCustConStr.Value, "kmsupply_pr_get_operinfo", out tsizeParam, dbParas, CommandType.StoredProcedure);
             int d = 0;
             if (int.TryParse(tsizeParam[0]?.ToString(), out d))
             {

@@ -239,7 +239,7 @@ namespace Selrolio.DI.Cyravan
                                
                            };
 
-            return ExecuteNonQuery(sql.ToString(), pars);
+            return ExecuteNonQuery(sql.ToString(), pars, true);
         }
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace Selrolio.DI.Cyravan
                                new DbPars{ SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@NewDeliveryPrice",Value=string.IsNullOrWhiteSpace(req.NewDeliveryPrice) ? "0" :req.NewDeliveryPrice}
                            };
 
-            return ExecuteNonQuery(sql.ToString(), pars);
+            return ExecuteNonQuery(sql.ToString(), pars, true);
         }
 
         /// <summary>
@@ -293,7 +293,7 @@ namespace Selrolio.DI.Cyravan
                                
                            };
 
-            return ExecuteNonQuery(sql.ToString(), pars);
+            return ExecuteNonQuery(sql.ToString(), pars, true);
         }
 
         /// <summary>
@@ -343,7 +343,7 @@ namespace Selrolio.DI.Cyravan
             DbPars[] pars = { 
                                 new DbPars{ SqlDbType=SqlDbType.VarChar,Size=50,ParameterName="@sheet_no",Value=sheet_no},
                            };
-            return ExecuteNonQuery(sql, pars);
+            return ExecuteNonQuery(sql, pars, true);
 
         }
 
@@ -368,7 +368,7 @@ namespace Selrolio.DI.Cyravan
                                new DbPars{ SqlDbType=SqlDbType.VarChar,Size=255,ParameterName="@Msg",Value=req.Msg}
                           };
 
-            return ExecuteNonQuery(sql.ToString(), pars);
+            return ExecuteNonQuery(sql.ToString(), pars, true);
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace Selrolio.DI.Cyravan
                            new DbPars() {  SqlDbType= SqlDbType.VarChar,Size=500, ParameterName = "@UpFlag", Value= string.IsNullOrWhiteSpace(req.UpFlag)?"": req.UpFlag  },
                            new DbPars() {  SqlDbType= SqlDbType.VarChar,Size=500, ParameterName = "@TransNo", Value= string.IsNullOrWhiteSpace(req.TransNo)?"": req.TransNo  }
                                     };
-            return this.ExecuteNonQuery(sbsql.ToString(), dbPars);
+            return this.ExecuteNonQuery(sbsql.ToString(), dbPars, true);
         }
         /// <summary>
         /// 插入
@@ -103,7 +103,7 @@ namespace Selrolio.DI.Cyravan
                 lstDbPars.Add(new DbPars() { SqlDbType = SqlDbType.VarChar, Size = 500, ParameterName = "@OldPcs", Value = string.IsNullOrWhiteSpace(req.OldPcs) ? "0" : req.OldPcs });
                 lstDbPars.Add(new DbPars() { SqlDbType = SqlDbType.VarChar, Size = 5000, ParameterName = "@Memo", Value = string.IsNullOrWhiteSpace(req.Memo) ? "" : req.Memo });
             }
-            return this.ExecuteNonQuery(sbsql.ToString(), lstDbPars.ToArray());
+            return this.ExecuteNonQuery(sbsql.ToString(), lstDbPars.ToArray(), true);
         }
 
         /// <summary>
@@ -244,7 +244,7 @@ namespace Selrolio.DI.Cyravan
                            new DbPars() {  SqlDbType= SqlDbType.VarChar,Size=500, ParameterName = "@YpSheetNo", Value= string.IsNullOrWhiteSpace(req.YpSheetNo)?"": req.YpSheetNo  },
                            new DbPars() {  SqlDbType= SqlDbType.VarChar,Size=500, ParameterName = "@TradeDate", Value= req.TradeDate  },
                                     };
-            return this.ExecuteNonQuery(sbSql.ToString(), lstDbPars.ToArray());
+            return this.ExecuteNonQuery(sbSql.ToString(), lstDbPars.ToArray(), true);
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace Selrolio.DI.Cyravan
                                      new DbPars(){SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@Memo",Value=string.IsNullOrWhiteSpace(req.Memo)?"":req.Memo},
                                      new DbPars(){SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@UpFlag",Value=string.IsNullOrWhiteSpace(req.UpFlag)?"":req.UpFlag}
                                  };
-            return base.ExecuteNonQuery(insertSql.ToString(), parameters);
+            return base.ExecuteNonQuery(insertSql.ToString(), parameters, true);
         }
 
         public int InsertSalesReturnDetail(MaTSalesReturnDetailReq req)
@@ -72,7 +72,7 @@ namespace Selrolio.DI.Cyravan
             }
 
 
-            return base.ExecuteNonQuery(insertSql.ToString(), list.ToArray());
+            return base.ExecuteNonQuery(insertSql.ToString(), list.ToArray(), true);
         }
 
         public List<MaPrGetReceivingNoteInfoResp> GetReceivingNoteInfo(string SheetNo)
@@ -197,7 +197,7 @@ namespace Selrolio.DI.Cyravan
                                      new DbPars(){SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@Memo",Value=string.IsNullOrWhiteSpace(req.Memo)?"":req.Memo},
                                      new DbPars(){SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@UpFlag",Value=string.IsNullOrWhiteSpace(req.UpFlag)?"":req.UpFlag}
                                  };
-            return base.ExecuteNonQuery(insertSql.ToString(), parameters);
+            return base.ExecuteNonQuery(insertSql.ToString(), parameters, true);
         }
 
 

@@ -539,7 +539,7 @@ namespace Selrolio.DI.Cyravan
                 pars.Add(new DbPars { SqlDbType = SqlDbType.VarChar, ParameterName = "@pay_type", Value = req.PayType });
             }
 
-            var resultList = _dbDataSourceHelper.QueryData<MaPrGetVipPayDetailResp>(connectStr, "ma_pr_get_vip_pay_detail", pars.ToArray());
+            var resultList = _dbDataSourceHelper.QueryData<MaPrGetVipPayDetailResp>(connectStr, "ma_pr_get_vip_pay_detail", pars.ToArray(), CommandType.StoredProcedure);
             var result = resultList?.FirstOrDefault();
 
             if (ProductCodeType.IsWXAllSerie(_sysLogChannel.productCode))

@@ -162,7 +162,7 @@ namespace Selrolio.DI.Cyravan
                 new DbPars(){ SqlDbType =  SqlDbType.VarChar,Size = 255,  ParameterName = "@up_flag", Value = string.IsNullOrWhiteSpace(req.UpFlag) ? "" : req.UpFlag },
                 new DbPars(){ SqlDbType =  SqlDbType.VarChar,Size = 255,  ParameterName = "@memo", Value = string.IsNullOrWhiteSpace(req.Memo) ? "" : req.Memo },
             };
-            int result = base.ExecuteNonQuery(sql, pars);
+            int result = base.ExecuteNonQuery(sql, pars, true);
             return result;
         }
 
@@ -195,7 +195,7 @@ namespace Selrolio.DI.Cyravan
                 listPars.Add(new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 255,  ParameterName = "@cler_no", Value = req.ClerNo });
             }
 
-            int result = base.ExecuteNonQuery(sql.ToString(), listPars.ToArray());
+            int result = base.ExecuteNonQuery(sql.ToString(), listPars.ToArray(), true);
             return result;
         }
 
@@ -496,7 +496,7 @@ namespace Selrolio.DI.Cyravan
             { 
                 new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 500, ParameterName = "@GuidNo", Value = guidNo},
             } ;
-            return base.ExecuteNonQuery(sql, Pars);
+            return base.ExecuteNonQuery(sql, Pars, true);
         }
 
         public void InsertAgrpGatherDetail(string guidNo, List<string> input)
