@@ -5,5 +5,10 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class BitItemBarcode
     {
+        public int item_id { get; set; }
+
+        public string item_no { get; set; }
+
+        public string item_subno { get; set; }
     }
 }

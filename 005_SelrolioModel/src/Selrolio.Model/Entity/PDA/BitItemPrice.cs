@@ -5,5 +5,24 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class BitItemPrice
     {
+        public int item_id { get; set; }
+
+        public string item_no { get; set; }
+
+        public string branch_id { get; set; }
+
+        public string branch_no { get; set; }
+
+        public string item_subno { get; set; }
+
+        public string unit_no { get; set; }
+
+        public decimal sale_price { get; set; }
+
+        public decimal vip_price { get; set; }
+
+        public decimal vip_price1 { get; set; }
+
+        public decimal vip_price2 { get; set; }
     }
 }

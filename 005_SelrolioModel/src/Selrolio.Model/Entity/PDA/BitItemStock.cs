@@ -5,5 +5,12 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class BitItemStock
     {
+        public string item_no { get; set; }
+
+        public string item_subno { get; set; }
+
+        public string branch_no { get; set; }
+
+        public string stock_qty { get; set; }
     }
 }

@@ -5,5 +5,16 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class BitItemSup2
     {
+        public int item_id { get; set; }
+
+        public string branch_id { get; set; }
+
+        public int sup_id { get; set; }
+
+        public string sale_way { get; set; }
+
+        public string ctrlprice_flag { get; set; }
+
+        public string def_sup_flag { get; set; }
     }
 }

@@ -5,5 +5,20 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class BitItemUnit2
     {
+        public int item_id { get; set; }
+
+        public string item_subno { get; set; }
+
+        public string unit_no { get; set; }
+
+        public decimal unit_factor { get; set; }
+
+        public decimal sale_price { get; set; }
+
+        public decimal vip_price { get; set; }
+
+        public decimal vip_price1 { get; set; }
+
+        public decimal vip_price2 { get; set; }
     }
 }
