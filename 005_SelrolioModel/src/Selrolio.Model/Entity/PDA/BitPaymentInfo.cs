@@ -5,5 +5,10 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class BitPaymentInfo
     {
+        public string pay_way { get; set; }
+
+        public string pay_name { get; set; }
+
+        public string pay_flag { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace Selrolio.Model.Erp.PDA
 {
     /// <summary>
@@ -5,5 +7,16 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class IctCheckInit
     {
+        public string sheet_no { get; set; }
+
+        public string oper_range { get; set; }
+
+        public string dept_no { get; set; }
+
+        public string check_cls { get; set; }
+
+        public string use_flag { get; set; }
+
+        public DateTime oper_date { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace Selrolio.Model.Erp.PDA
 {
     /// <summary>
@@ -5,5 +7,16 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class IctDeliveryMaster
     {
+        public string sheet_no { get; set; }
+
+        public string branch_no { get; set; }
+
+        public string d_branch_no { get; set; }
+
+        public string oper_id { get; set; }
+
+        public DateTime oper_date { get; set; }
+
+        public string approve_flag { get; set; }
     }
 }

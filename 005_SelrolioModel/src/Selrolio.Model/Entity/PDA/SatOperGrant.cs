@@ -5,5 +5,10 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class SatOperGrant
     {
+        public string oper_id { get; set; }
+
+        public string func_id { get; set; }
+
+        public string grant_string { get; set; }
     }
 }

@@ -5,5 +5,12 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class SatOperator
     {
+        public string oper_id { get; set; }
+
+        public string oper_name { get; set; }
+
+        public string oper_pw { get; set; }
+
+        public string oper_status { get; set; }
     }
 }

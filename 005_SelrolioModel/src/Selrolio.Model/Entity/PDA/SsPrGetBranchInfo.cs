@@ -5,5 +5,8 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class SsPrGetBranchInfo
     {
+        public string branch_no { get; set; }
+
+        public string branch_name { get; set; }
     }
 }

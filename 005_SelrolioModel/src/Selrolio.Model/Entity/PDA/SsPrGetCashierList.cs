@@ -5,5 +5,6 @@ namespace Selrolio.Model.Erp.PDA
     /// </summary>
     public class SsPrGetCashierList
     {
+        public string cashier_no { get; set; }
     }
 }
