@@ -5,5 +5,8 @@ namespace Selrolio.Model.Erp.Cyravan
     /// </summary>
     public class MaPrGetSupplierListQueryResp
     {
+        public string SupId { get; set; }
+
+        public string SupName { get; set; }
     }
 }

@@ -5,5 +5,14 @@ namespace Selrolio.Model.Erp.Cyravan
     /// </summary>
     public class MaPrReportItemstockBranchResp
     {
+        public string ItemId { get; set; }
+
+        public string Barcode { get; set; }
+
+        public string BranchId { get; set; }
+
+        public string BranchName { get; set; }
+
+        public string StockQty { get; set; }
     }
 }

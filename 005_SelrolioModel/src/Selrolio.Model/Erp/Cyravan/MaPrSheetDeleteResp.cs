@@ -5,5 +5,6 @@ namespace Selrolio.Model.Erp.Cyravan
     /// </summary>
     public class MaPrSheetDeleteResp
     {
+        public string SheetNo { get; set; }
     }
 }
