@@ -71,6 +71,22 @@ namespace Selrolio.Tests.BI
         }
 
         [Fact]
+        public void GetBitClientInfoList_AnswersTheColumnsOfTheErpRows()
+        {
+            Exec("create table if not exists pdatest_client(supcust_no varchar(20), sup_name varchar(50), sup_tel varchar(20))");
+            Exec("delete from pdatest_client");
+            Exec("insert into pdatest_client values('C01', 'Corner shop', '555-0101'), ('C02', 'Canteen', '555-0102')");
+            Exec("insert or replace into stub_procedures values('pda_pr_get_client_info','select * from pdatest_client order by supcust_no')");
+
+            var r = Post("GetBitClientInfoList", Token, "{\"row_version\":\"-1\"}");
+            var rows = (Newtonsoft.Json.Linq.JArray)r.Data;
+
+            Assert.True(r.Success, r.Message);
+            Assert.Equal(("C01", "Corner shop", "555-0101"), ((string)rows[0]["supcust_no"], (string)rows[0]["sup_name"], (string)rows[0]["sup_tel"]));
+            Assert.Equal(("C02", "Canteen"), ((string)rows[1]["supcust_no"], (string)rows[1]["sup_name"]));
+        }
+
+        [Fact]
         public void CallsWithoutTokens_AreRefusedBeforeTheErpIsAsked()
         {
             var noHeader = Post("GetRowVersion", null, "{\"TableName\":\"pdatest_item\"}");
