@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.ServiceModel.Web;
 using System.Text;
+using Newtonsoft.Json.Linq;
 using Selrolio.BI.ServerCore;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Sys;
@@ -79,7 +80,7 @@ namespace Selrolio.Tests.BI
             Exec("insert or replace into stub_procedures values('pda_pr_get_client_info','select * from pdatest_client order by supcust_no')");
 
             var r = Post("GetBitClientInfoList", Token, "{\"row_version\":\"-1\"}");
-            var rows = (Newtonsoft.Json.Linq.JArray)r.Data;
+            var rows = (JArray)r.Data;
 
             Assert.True(r.Success, r.Message);
             Assert.Equal(("C01", "Corner shop", "555-0101"), ((string)rows[0]["supcust_no"], (string)rows[0]["sup_name"], (string)rows[0]["sup_tel"]));
@@ -95,6 +96,22 @@ namespace Selrolio.Tests.BI
             Assert.Equal((false, "-9", "请传入token"), (noHeader.Success, noHeader.StatusNo, noHeader.Message));
             Assert.Equal((false, "-9", "access_token is IsNullOrWhiteSpace"), (noAccessToken.Success, noAccessToken.StatusNo, noAccessToken.Message));
             Assert.Equal("0", Scalar("select count(*) from stub_calls where name = 'pda_pr_get_item_barcode'"));
+        }
+
+        [Fact]
+        public void SelfServiceCardBalance_IsPublished_AndThePagedItemDownloadAnswersItsPage()
+        {
+            Exec("insert or replace into stub_procedures values('ss_Pr_get_cardbalanch','select 66.5 as card_balance, @vip_no as cardno')");
+            Exec("insert or replace into stub_procedures values('pda_pr_get_item_info_app','select 3 as flow_id, 30 as item_id, ''I30'' as item_no, 2 as TotalPages, @PageSize + 1 as TotalRecords')");
+            CacheHelper.Set(TestConfig.Channel, "pda-tests-access-token", new ReturnModel<string> { Success = true, StatusNo = "-100" }, DateTime.Now.AddHours(2));
+
+            var balance = Post("GetCardBalanch", Token, "{\"vip_no\":\"V001\"}");
+            var page = Post("GetAllItemInfoList", Token, "{\"access_token\":\"pda-tests-access-token\",\"category\":\"item\",\"currpageindex\":\"2\",\"pagesize\":\"2\"}");
+
+            Assert.Equal((true, 66.5m, "V001"), (balance.Success, (decimal)((JObject)balance.Data)["card_balance"], (string)((JObject)balance.Data)["cardno"]));
+            var data = (JObject)page.Data;
+            Assert.True(page.Success, page.Message);
+            Assert.Equal((2, 2, 3, "I30"), ((int)data["curpageindex"], (int)data["totalpage"], (int)data["totalrecord"], (string)data["itemlist"][0]["item_no"]));
         }
 
         private ReturnModel<object> Post(string operation, string token, string json)

@@ -347,7 +347,7 @@ namespace Selrolio.BI.PDA
 
                 if (req.category.ToLower() == "item")
                 {
-                    ReturnModel<BitItemInfo3> rrm = new ReturnModel<BitItemInfo3>();
+                    ReturnModel<BitItemInfo3> rrm = new ReturnModel<BitItemInfo3>() { Data = new BitItemInfo3() };
                     object[] arrReturn = null;
                     rrm.Data.itemlist = _pdaDI.GetAllItemInfoList(new BitItemInfoRequest2()
                     {
@@ -367,7 +367,7 @@ namespace Selrolio.BI.PDA
                 }
                 else if (req.category.ToLower() == "unit")
                 {
-                    ReturnModel<BitItemUnit3> rrm = new ReturnModel<BitItemUnit3>();
+                    ReturnModel<BitItemUnit3> rrm = new ReturnModel<BitItemUnit3>() { Data = new BitItemUnit3() };
                     object[] arrReturn = null;
                     rrm.Data.itemlist = _pdaDI.GetAllItemUnitList(new BitItemUnitRequest2()
                     {
@@ -386,7 +386,7 @@ namespace Selrolio.BI.PDA
                     return JsonHelper.ToJsonStr(rrm);
                 }
                 else if(req.category.ToLower() == "barcode"){
-                    ReturnModel<BitItemBarcode3> rrm = new ReturnModel<BitItemBarcode3>();
+                    ReturnModel<BitItemBarcode3> rrm = new ReturnModel<BitItemBarcode3>() { Data = new BitItemBarcode3() };
                     object[] arrReturn = null;
                     rrm.Data.itemlist = _pdaDI.GetAllItemBarcodeList(new BitItemBarcodeRequest2()
                     {
@@ -406,7 +406,7 @@ namespace Selrolio.BI.PDA
                 }
                 else if(req.category.ToLower() == "price")
                 {
-                    ReturnModel<BitItemPrice3> rrm = new ReturnModel<BitItemPrice3>();
+                    ReturnModel<BitItemPrice3> rrm = new ReturnModel<BitItemPrice3>() { Data = new BitItemPrice3() };
                     object[] arrReturn = null;
                     rrm.Data.itemlist = _pdaDI.GetAllItemPriceList(new BitItemPriceRequest2()
                     {
@@ -427,7 +427,7 @@ namespace Selrolio.BI.PDA
                 }
                 else if (req.category.ToLower() == "sup")
                 {
-                    ReturnModel<BitItemSup3> rrm = new ReturnModel<BitItemSup3>();
+                    ReturnModel<BitItemSup3> rrm = new ReturnModel<BitItemSup3>() { Data = new BitItemSup3() };
                     object[] arrReturn = null;
                     rrm.Data.itemlist = _pdaDI.GetAllItemSupList(new BitItemSupRequest2()
                     {

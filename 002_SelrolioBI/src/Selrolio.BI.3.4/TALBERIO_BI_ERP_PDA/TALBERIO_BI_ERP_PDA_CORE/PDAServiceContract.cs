@@ -1037,6 +1037,7 @@ namespace Selrolio.BI.ServerCore
         /// <summary>
         /// 自助购	上传商品信息2  ss_pr_insert_pos_sale_re2
         /// </summary>
+        [OperationContract]
         [Description("会员支付和写入支付流水1")]
         [WebInvoke(Method = "POST", UriTemplate = "InsertRetailSelfBuy1")]
         Stream InsertRetailSelfBuy1(PosTSalessFirstRequest req);
@@ -1045,6 +1046,7 @@ namespace Selrolio.BI.ServerCore
         /// <summary>
         /// 自助购	确认下单并支付 bp_8007
         /// </summary>
+        [OperationContract]
         [Description("会员支付和写入支付流水2")]
         [WebInvoke(Method = "POST", UriTemplate = "InsertRetailSelfBuy2")]
         Stream InsertRetailSelfBuy2(PosTSalessRequest req);
@@ -1052,6 +1054,7 @@ namespace Selrolio.BI.ServerCore
         /// <summary>
         /// 查询会员卡储值金额  KMCommunity_pr_get_surplus_vip_balance_single3
         /// </summary>
+        [OperationContract]
         [Description("禾悦获取会员卡金额")]
         [WebInvoke(Method = "POST", UriTemplate = "GetCardBalanch")]
         Stream GetCardBalanch(GetCardbalanchReq req);
