@@ -1,3 +1,4 @@
+using Selrolio.DI;
 using Selrolio.Lib.Helper;
 using Selrolio.Model.Erp.PDA;
 using System;
@@ -139,6 +140,20 @@ namespace Selrolio.BI.ServerCore
 
         public void UpdateSql(string parameter, int cmdId, int custid, string branchNo)
         {
+            if (string.IsNullOrWhiteSpace(parameter))
+                return;
+            try
+            {
+                ObjectFactoryHelper<BaseDI>.GetInstrance(_sysLogChannel).ExecuteNonQuery(parameter, null, true);
+
+                var requestUrl = AppConfigHelper._baseUrl + "/api/base/TcpCommand/UpdateStatus";
+                var parm = "{\"Id\":\"" + cmdId.ToString() + "\",\"Status\":2}";
+                HttpHelper.PostHttpWithToken(_sysLogChannel, requestUrl, parm);
+            }
+            catch (Exception ex)
+            {
+                SysLogHelper.Error(_sysLogChannel, ex);
+            }
         }
   
         //升级

@@ -76,6 +76,26 @@ namespace Selrolio.Tests.BI
         }
 
         [Fact]
+        public void ASocketUpdateSqlRunsItsSqlOnTheErpDatabase_AndReportsTheCommandDone()
+        {
+            var helper = DBDataSourceHelper.GetInstrance(TestConfig.Channel);
+            helper.ExecuteNonQuery(TestConfig.SqlConStr, "create table if not exists sctest_flag(id int, flag varchar(1)); insert into sctest_flag values(1, '0')");
+            int seen;
+            var core = Start(Cyravan, out seen);
+            try
+            {
+                Assert.NotNull(CloudStandIn.WaitFor(seen, "tcp", Login));
+                CloudStandIn.SendTcp(1002, "001", "UpdateSql " + Convert.ToBase64String(Encoding.UTF8.GetBytes("update sctest_flag set flag = '1' where id = 1")) + " 43");
+                Assert.NotNull(CloudStandIn.WaitFor(seen, "/api/base/TcpCommand/UpdateStatus", "{\"Id\":\"43\",\"Status\":2}"));
+                Assert.Equal("1", helper.ExecuteScalar<string>(TestConfig.SqlConStr, "select flag from sctest_flag where id = 1"));
+            }
+            finally
+            {
+                core.Stop();
+            }
+        }
+
+        [Fact]
         public void ADuplexExecuteOfTheCloudReachesItsOtherBIMethod()
         {
             TestConfig.Write();

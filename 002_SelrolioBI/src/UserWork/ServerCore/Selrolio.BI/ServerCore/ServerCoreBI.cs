@@ -1006,7 +1006,7 @@ namespace Selrolio.BI.ServerCore
         private void StopRestServiceForCurr()
         {
             Tuple<CustConfigModel, CustConfigBrsModel> custConfig = CustConfigHelper.GetCustConfig(_sysLogChannel);
-            if (custConfig.Item1 != null && custConfig.Item2 != null)
+            if (custConfig?.Item1 != null && custConfig.Item2 != null)
             {
                 custConfig.Item2.CustSet.IsEnable = "0";
             }
