@@ -3,12 +3,7 @@ namespace Selrolio.Model.Erp.PDA
     /// <summary>
     /// 一品多码（分页下载） pda_pr_get_item_barcode_app
     /// </summary>
-    public class BitItemBarcode2
+    public class BitItemBarcode2 : BitItemBarcode
     {
-        public int item_id { get; set; }
-
-        public string item_no { get; set; }
-
-        public string item_subno { get; set; }
     }
 }

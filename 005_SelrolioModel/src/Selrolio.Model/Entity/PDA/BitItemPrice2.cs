@@ -3,26 +3,7 @@ namespace Selrolio.Model.Erp.PDA
     /// <summary>
     /// 商品门店价格（分页下载） pda_pr_get_warehouse_item_price_app
     /// </summary>
-    public class BitItemPrice2
+    public class BitItemPrice2 : BitItemPrice
     {
-        public int item_id { get; set; }
-
-        public string item_no { get; set; }
-
-        public string branch_id { get; set; }
-
-        public string branch_no { get; set; }
-
-        public string item_subno { get; set; }
-
-        public string unit_no { get; set; }
-
-        public decimal sale_price { get; set; }
-
-        public decimal vip_price { get; set; }
-
-        public decimal vip_price1 { get; set; }
-
-        public decimal vip_price2 { get; set; }
     }
 }
