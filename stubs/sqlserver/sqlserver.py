@@ -417,13 +417,15 @@ def closing(toks, i):
 
 
 def union_operand(toks, i):
-    """Whether the '(' at i opens a parenthesised SELECT that is an operand of UNION/EXCEPT/INTERSECT."""
+    """Whether the '(' at i opens a parenthesised SELECT that is an operand of UNION/EXCEPT/INTERSECT
+    (standing as a whole operand, not a subquery such as x IN (SELECT ..))."""
     if i + 1 >= len(toks) or toks[i + 1][1].upper() != 'SELECT':
         return False
     before = [text.upper() for _, text in toks[max(i - 2, 0):i]]
     end = closing(toks, i)
     return (before[-1:] in (['UNION'], ['EXCEPT'], ['INTERSECT']) or before == ['UNION', 'ALL']
-            or (end + 1 < len(toks) and toks[end + 1][1].upper() in ('UNION', 'EXCEPT', 'INTERSECT')))
+            or (before[-1:] in ([], ['('], [';']) and end + 1 < len(toks)
+                and toks[end + 1][1].upper() in ('UNION', 'EXCEPT', 'INTERSECT')))
 
 
 def character_operand(toks, k):

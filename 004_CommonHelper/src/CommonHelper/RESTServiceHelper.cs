@@ -97,8 +97,7 @@ namespace Selrolio.Lib.Helper
             {
                 if (host != null && host.State == CommunicationState.Opened)
                 {
-                    host.Abort();
-                    host.Close();
+                    host.Close(TimeSpan.FromSeconds(10));
                     host = null;
                     SysLogHelper.Debug(null, "", "REST服务停止成功");
                 }

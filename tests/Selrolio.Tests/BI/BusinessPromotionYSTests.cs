@@ -12,8 +12,7 @@ namespace Selrolio.Tests.BI
     /// The promotion engine of product 2 (BusinessPromotion.GetNewPromotionForYS hands it the cart), on promotion sheets put in the
     /// SQL Server stand-in; each test sells in a branch of its own. The engine caches the branches and sheet rules it reads first,
     /// so every row is written before the first pricing.
-    /// The cart is given as MerchandiseHelper.GetItemList builds it: that lookup can't run here, its purchase-mode query
-    /// (sale_way + cast(ctrlprice_flag as varchar(1))) joins strings with '+', which the stand-in adds as numbers.
+    /// The cart is given as MerchandiseHelper.GetItemList builds it, so the tests need none of the item tables that lookup reads.
     /// </summary>
     public class BusinessPromotionYSTests
     {

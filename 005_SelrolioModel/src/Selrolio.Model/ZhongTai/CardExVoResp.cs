@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
 namespace Selrolio.Model.ZhongTai
 {
     /// <summary>
@@ -5,5 +9,10 @@ namespace Selrolio.Model.ZhongTai
     /// </summary>
     public class CardExVoResp
     {
+        /// <summary>
+        /// 中台返回的账户字段，原样保留
+        /// </summary>
+        [JsonExtensionData]
+        public IDictionary<string, JToken> Fields { get; set; }
     }
 }
