@@ -3,50 +3,7 @@ namespace Selrolio.Model.Erp.Cyravan
     /// <summary>
     /// 收货单信息
     /// </summary>
-    public class MaPrGetReceivingNoteInfoResp
+    public class MaPrGetReceivingNoteInfoResp : MaTReceivingNoteDetailReq
     {
-        public string FlowId { get; set; }
-
-        public string SheetNo { get; set; }
-
-        public string BranchId { get; set; }
-
-        public string SupNo { get; set; }
-
-        public string ItemId { get; set; }
-
-        public string ItemSubno { get; set; }
-
-        public string UnitNo { get; set; }
-
-        public string UnitFactor { get; set; }
-
-        public string OriginalPrice { get; set; }
-
-        public string OriginalQty { get; set; }
-
-        public string ActuralPrice { get; set; }
-
-        public string ActuralQty { get; set; }
-
-        public string SubAmt { get; set; }
-
-        public string SalePrice { get; set; }
-
-        public string OldFlowId { get; set; }
-
-        public string ProductDate { get; set; }
-
-        public string ValidDate { get; set; }
-
-        public string VoucherItemSequence { get; set; }
-
-        public string CgSpec { get; set; }
-
-        public string CgUnitNo { get; set; }
-
-        public string Pcs { get; set; }
-
-        public string Memo { get; set; }
     }
 }

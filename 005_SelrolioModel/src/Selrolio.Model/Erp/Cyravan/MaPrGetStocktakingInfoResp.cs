@@ -3,22 +3,7 @@ namespace Selrolio.Model.Erp.Cyravan
     /// <summary>
     /// 盘点单信息
     /// </summary>
-    public class MaPrGetStocktakingInfoResp
+    public class MaPrGetStocktakingInfoResp : MaTStocktakingDetailReq
     {
-        public string FlowId { get; set; }
-
-        public string SheetNo { get; set; }
-
-        public string ItemId { get; set; }
-
-        public string UnitNo { get; set; }
-
-        public string UnitFactor { get; set; }
-
-        public string ActuralPrice { get; set; }
-
-        public string ActuralQty { get; set; }
-
-        public string SubAmt { get; set; }
     }
 }

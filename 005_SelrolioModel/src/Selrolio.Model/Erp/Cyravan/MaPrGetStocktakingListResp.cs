@@ -3,42 +3,7 @@ namespace Selrolio.Model.Erp.Cyravan
     /// <summary>
     /// 盘点单列表
     /// </summary>
-    public class MaPrGetStocktakingListResp
+    public class MaPrGetStocktakingListResp : MaTStocktakingMasterReq
     {
-        public string SheetNo { get; set; }
-
-        public string BranchId { get; set; }
-
-        public string BranchIdDb { get; set; }
-
-        public string VoucherNo { get; set; }
-
-        public string CustNo { get; set; }
-
-        public string SupNo { get; set; }
-
-        public string OrderType { get; set; }
-
-        public string Discount { get; set; }
-
-        public string RealAmt { get; set; }
-
-        public string PaidAmt { get; set; }
-
-        public string OperId { get; set; }
-
-        public string OperDate { get; set; }
-
-        public string TradeDate { get; set; }
-
-        public string OrderMan { get; set; }
-
-        public string TotalAmt { get; set; }
-
-        public string Memo { get; set; }
-
-        public string UpFlag { get; set; }
-
-        public string YpSheetNo { get; set; }
     }
 }

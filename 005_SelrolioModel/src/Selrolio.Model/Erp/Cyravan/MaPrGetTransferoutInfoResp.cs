@@ -3,44 +3,7 @@ namespace Selrolio.Model.Erp.Cyravan
     /// <summary>
     /// 调出单信息
     /// </summary>
-    public class MaPrGetTransferoutInfoResp
+    public class MaPrGetTransferoutInfoResp : MaTTransferOutDetailReq
     {
-        public string FlowId { get; set; }
-
-        public string SheetNo { get; set; }
-
-        public string ItemId { get; set; }
-
-        public string ItemSubno { get; set; }
-
-        public string UnitNo { get; set; }
-
-        public string UnitFactor { get; set; }
-
-        public string OriginalPrice { get; set; }
-
-        public string OriginalQty { get; set; }
-
-        public string ActuralPrice { get; set; }
-
-        public string ActuralQty { get; set; }
-
-        public string SubAmt { get; set; }
-
-        public string OldFlowId { get; set; }
-
-        public string ProductDate { get; set; }
-
-        public string SalePrice { get; set; }
-
-        public string OldQty { get; set; }
-
-        public string Pcs { get; set; }
-
-        public string PsSpec { get; set; }
-
-        public string OldPcs { get; set; }
-
-        public string Memo { get; set; }
     }
 }
