@@ -114,7 +114,7 @@ namespace Selrolio.BI.Other
                                  shopBean.ShopInfo.ShopInfoSet.ShopAddress,
                                  shopBean.ShopInfo.ShopInfoSet.ShopDescription,
                                  shopSerialNo,
-                                 custDbConnStr,
+                                 custDbConnStr.Replace("\\", "\\\\"),
                                  shopBean.ShopInfo.ClientInfoSet.ClientCode,
                                  shopBean.ShopInfo.ClientInfoSet.ClientName,
                                  shopBean.ShopInfo.ClientInfoSet.DealersNo,
