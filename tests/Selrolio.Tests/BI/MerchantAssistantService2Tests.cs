@@ -55,6 +55,20 @@ namespace Selrolio.Tests.BI
         }
 
         [Fact]
+        public void PayOrder1_OfABranchNotUnderThisOne_IsRefused_AlsoAfterOneThatIs()
+        {
+            Exec("create table if not exists bi_t_branch_info(branch_id varchar(20), branch_no varchar(20), property varchar(2), up_branchno varchar(20), display_flag varchar(2))");
+            Exec("insert into bi_t_branch_info(branch_id, branch_no, property, up_branchno, display_flag) values('PO1', 'PO1', '5', '001', '1')");
+            string refused = "请确定交易机构是否可用或为上传机构下属的远程pos或仓库";
+
+            var under = Call(2, "PayOrder1", new { AccessToken, MaPrInsertPosSaleModel = new { SalesMaster = new { SheetNo = "PO1-1", BranchNo = "PO1" } } });
+            var other = Call(2, "PayOrder1", new { AccessToken, MaPrInsertPosSaleModel = new { SalesMaster = new { SheetNo = "PO1-2", BranchNo = "POX" } } });
+
+            Assert.NotEqual(refused, (string)under["Message"]);
+            Assert.Equal((false, "-9", refused), ((bool)other["Success"], (string)other["StatusNo"], (string)other["Message"]));
+        }
+
+        [Fact]
         public void RunErpProcedureCommonFuncForMP_SignedByTheMall_RunsTheProcedure()
         {
             string parms = "{\"qty\":\"5\",\"memo\":\"\",\"branch_no\":\"002\"}";

@@ -168,6 +168,10 @@ namespace Selrolio.BI.Cyravan
                             req.MaPrInsertVipCostModel.SaleWay = "B";
                             Tuple<bool, string> res = _personDI.InsertVipCostRefund(req.MaPrInsertVipCostModel);
                             Selrolio.Lib.Helper.SysLogHelper.Debug(_sysLogChannel, "CYRAVAN:新版Refund:", "扣款response:" + Selrolio.Lib.Helper.JsonHelper.ToJsonStr(res));
+                            if (!res.Item1)
+                            {
+                                rmodel.Fail("-16", "退款失败:" + res.Item2, resp);
+                            }
                         }
                     }
                 }
@@ -212,7 +216,7 @@ namespace Selrolio.BI.Cyravan
                 ///判定机构是否可用
                 if (_sysLogChannel.productCode == "2" || _sysLogChannel.productCode == "27")
                 {
-                    string strResultCheckBr = CacheHelper.Get<string>(_sysLogChannel, "PDACheckBr");
+                    string strResultCheckBr = CacheHelper.Get<string>(_sysLogChannel, "PDACheckBr" + req.MaPrInsertPosSaleModel.SalesMaster.BranchNo?.Trim());
 
                     if (string.IsNullOrWhiteSpace(strResultCheckBr))
                     {
@@ -220,7 +224,7 @@ namespace Selrolio.BI.Cyravan
                         if (bl)
                         {
                             strResultCheckBr = "1";
-                            CacheHelper.Add(_sysLogChannel, "PDACheckBr", "1");
+                            CacheHelper.Add(_sysLogChannel, "PDACheckBr" + req.MaPrInsertPosSaleModel.SalesMaster.BranchNo?.Trim(), "1");
                         }
                     }
                     if (strResultCheckBr != "1")
@@ -328,6 +332,7 @@ namespace Selrolio.BI.Cyravan
                     }
                     #endregion
 
+                    bool integralFailed = false;
                     #region 积分支付
                     if (req.MaPrInsertPosSaleModel.SalesPayDetail.Any(x => !string.IsNullOrWhiteSpace(x.PayName) && x.PayName.Equals("积分支付")))
                     {
@@ -340,7 +345,7 @@ namespace Selrolio.BI.Cyravan
                             OrderNo = req.MaPrInsertPosSaleModel.SalesMaster.SheetNo,
                             SaleWay = req.MaPrInsertPosSaleModel.SalesMaster.SaleWay,
                             SaleAmount = req.MaPrInsertPosSaleModel.SalesMaster.SaleAmt,
-                            PayAmount = req.MaPrInsertPosSaleModel.SalesPayDetail.Where(x => x.PayName.Equals("积分支付")).ToList()?.FirstOrDefault()?.PayAmt
+                            PayAmount = req.MaPrInsertPosSaleModel.SalesPayDetail.Where(x => !string.IsNullOrWhiteSpace(x.PayName) && x.PayName.Equals("积分支付")).ToList()?.FirstOrDefault()?.PayAmt
                         };
                         Tuple<bool, string> integralRes = _personDI.InsertVipIntegralPay(data);
                         if (integralRes.Item1)
@@ -350,13 +355,14 @@ namespace Selrolio.BI.Cyravan
                         else
                         {
                             respVipCost.Fail("-16", integralRes.Item2);
+                            integralFailed = true;
                         }
                         SysLogHelper.Debug(_sysLogChannel, "PDA:PayOrder2:", "会员积分支付:" + JsonHelper.ToJsonStr(respVipCost));
                     }
                     #endregion
 
                     #region 储值卡支付
-                    if (req.MaPrInsertPosSaleModel.SalesPayDetail.Any(x => !string.IsNullOrWhiteSpace(x.PayName) && x.PayName.Contains("会员卡") && !string.IsNullOrWhiteSpace(x.PayName)))
+                    if (!integralFailed && req.MaPrInsertPosSaleModel.SalesPayDetail.Any(x => !string.IsNullOrWhiteSpace(x.PayName) && x.PayName.Contains("会员卡") && !string.IsNullOrWhiteSpace(x.PayName)))
                     {
                         Tuple<bool, string> costRes = _personDI.InsertVipCost<string>(req.MaPrInsertVipCostModel, req.MaPrInsertVipCostList);
                         if (costRes.Item1)
@@ -369,7 +375,7 @@ namespace Selrolio.BI.Cyravan
                         }
                         SysLogHelper.Debug(_sysLogChannel, "PDA:PayOrder2:", "会员卡支付:" + JsonHelper.ToJsonStr(respVipCost));
                     }
-                    else if (req.MaPrInsertPosSaleModel.SalesPayDetail.Any(x => !string.IsNullOrWhiteSpace(x.PayWay) && x.PayWay.Contains("D") && string.IsNullOrWhiteSpace(x.PayName)))
+                    else if (!integralFailed && req.MaPrInsertPosSaleModel.SalesPayDetail.Any(x => !string.IsNullOrWhiteSpace(x.PayWay) && x.PayWay.Contains("D") && string.IsNullOrWhiteSpace(x.PayName)))
                     {
                         //兼容老版本的PayName为空的情况
                         Tuple<bool, string> costRes = _personDI.InsertVipCost<string>(req.MaPrInsertVipCostModel, req.MaPrInsertVipCostList);

@@ -128,14 +128,14 @@ namespace Selrolio.BI.PDA
             if (_sysLogChannel.productCode == "2" ||
                _sysLogChannel.productCode == "27")
             {
-                string str = CacheHelper.Get<string>(_sysLogChannel, "PDACheckBr");
+                string str = CacheHelper.Get<string>(_sysLogChannel, "PDACheckBr" + req.branchno?.Trim());
                 if (string.IsNullOrWhiteSpace(str))
                 {
                     var result = _saleOrderDI.CheckMidBrAndOrderBrForYs(_sysLogChannel.branchNo, req.branchno?.Trim());
                     if (result)
                     {
                         str = "1";
-                        CacheHelper.Add(_sysLogChannel, "PDACheckBr", "1", null);
+                        CacheHelper.Add(_sysLogChannel, "PDACheckBr" + req.branchno?.Trim(), "1", null);
                     }
                 }
                 if (str != "1")
