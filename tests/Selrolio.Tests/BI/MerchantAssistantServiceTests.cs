@@ -88,6 +88,22 @@ namespace Selrolio.Tests.BI
             Assert.Empty(Calls("ma_pr_billshare", "%XS0002%"));
         }
 
+        [Fact]
+        public void InserOrderAndCost_ThatChargedTheCardButWroteNoSale_IsNotChargedAgainOnARetry()
+        {
+            Exec("create table if not exists ma_t_order_result(SheetNo varchar(20), FlowNo varchar(20), VipNo varchar(20), NewJf varchar(20), TotalJf varchar(20), Ret varchar(2), Msg varchar(200))");
+            Exec("insert or replace into stub_procedures values('ma_pr_insert_vip_cost', 'select ''1'' as ret, ''ok'' as msg')");
+            // the sale tables are missing, so writing the sale fails after the charge
+            var req = new { AccessToken, MaPrInsertVipCostModel = new { CardNo = "V1", OrderNo = "XS0003", PayAmt = "10" }, MaPrInsertPosSaleModel = new { SalesMaster = new { SheetNo = "XS0003" } } };
+
+            var first = Call(1, "InserOrderAndCost", req);
+            var retry = Call(1, "InserOrderAndCost", req);
+
+            Assert.Equal((false, "-9"), ((bool)first["Success"], (string)first["StatusNo"]));
+            Assert.Equal((false, "-16"), ((bool)retry["Success"], (string)retry["StatusNo"]));
+            Assert.Single(Calls("ma_pr_insert_vip_cost", "%XS0003%"));
+        }
+
         /// <summary>The timestamp the app sends: Base64 of the Unix time in seconds.</summary>
         private static string SecondsAgo(int seconds)
         {

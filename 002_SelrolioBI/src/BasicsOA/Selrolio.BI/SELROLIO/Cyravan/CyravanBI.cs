@@ -192,6 +192,7 @@ namespace Selrolio.BI.Cyravan
             }
             var lockobj = LockHelper.GetLock(sheetNo);
             Monitor.Enter(lockobj);
+            bool costPaid = false;
             try
             {
                 var order = _salesDI.GetOrderResult(sheetNo)?.FirstOrDefault();
@@ -226,6 +227,7 @@ namespace Selrolio.BI.Cyravan
                 //开单
                 if (costAndPayResult.Item1)
                 {
+                    costPaid = true;
                     _cyravanDI.DeleteRowByColumn("ma_t_saless_master", "sheet_no", sheetNo);
                     _cyravanDI.DeleteRowByColumn("ma_t_saless_detail", "sheet_no", sheetNo);
                     _cyravanDI.DeleteRowByColumn("ma_t_payss_detail", "sheet_no", sheetNo);
@@ -301,6 +303,27 @@ namespace Selrolio.BI.Cyravan
             catch (Exception e)
             {
                 SysLogHelper.Error(_sysLogChannel, e);
+                if (costPaid)
+                {
+                    try
+                    {
+                        _salesDI.DeleteOrderResult(sheetNo);
+                        _salesDI.InsertOrderResult(new PosTOrderResultResp
+                        {
+                            SheetNo = sheetNo,
+                            FlowNo = "",
+                            VipNo = "",
+                            NewJf = "",
+                            TotalJf = "",
+                            Ret = "0",
+                            Msg = "开单失败，扣款成功" + e.Message,
+                        });
+                    }
+                    catch (Exception ex)
+                    {
+                        SysLogHelper.Error(_sysLogChannel, ex);
+                    }
+                }
                 return rm.Fail("-9", "开单失败，扣款成功" + e.Message);
             }
             finally
