@@ -51,18 +51,22 @@ namespace Selrolio.BI.ServerCore
                     return;
                 
                 loanBI.IsRuningPullData = true;
-
-                bool changeSaleMemberSuccess = loanBI.PullLoanData(parameter);
-
-                if (changeSaleMemberSuccess)
+                try
                 {
-                    var requestUrl = AppConfigHelper._baseUrl + "/api/base/TcpCommand/UpdateStatus";
-                    var parm = "{\"Id\":\"" + cmdId.ToString() + "\",\"Status\":2}";
-                    HttpHelper.PostHttpWithToken(_sysLogChannel, requestUrl, parm);
+                    bool changeSaleMemberSuccess = loanBI.PullLoanData(parameter);
 
+                    if (changeSaleMemberSuccess)
+                    {
+                        var requestUrl = AppConfigHelper._baseUrl + "/api/base/TcpCommand/UpdateStatus";
+                        var parm = "{\"Id\":\"" + cmdId.ToString() + "\",\"Status\":2}";
+                        HttpHelper.PostHttpWithToken(_sysLogChannel, requestUrl, parm);
+
+                    }
                 }
-
-                loanBI.IsRuningPullData = false;
+                finally
+                {
+                    loanBI.IsRuningPullData = false;
+                }
 
             }
             catch (Exception ex)
@@ -84,18 +88,22 @@ namespace Selrolio.BI.ServerCore
                     return;
 
                 loanBI.IsRuningPullData = true;
-
-                bool changeSaleMemberSuccess = loanBI.PullLoanData(parameter);
-
-                if (changeSaleMemberSuccess)
+                try
                 {
-                    var requestUrl = AppConfigHelper._baseUrl + "/api/base/TcpCommand/UpdateStatus";
-                    var parm = "{\"Id\":\"" + cmdId.ToString() + "\",\"Status\":2}";
-                    HttpHelper.PostHttpWithToken(_sysLogChannel, requestUrl, parm);
+                    bool changeSaleMemberSuccess = loanBI.PullLoanData(parameter);
 
+                    if (changeSaleMemberSuccess)
+                    {
+                        var requestUrl = AppConfigHelper._baseUrl + "/api/base/TcpCommand/UpdateStatus";
+                        var parm = "{\"Id\":\"" + cmdId.ToString() + "\",\"Status\":2}";
+                        HttpHelper.PostHttpWithToken(_sysLogChannel, requestUrl, parm);
+
+                    }
                 }
-
-                loanBI.IsRuningPullData = false;
+                finally
+                {
+                    loanBI.IsRuningPullData = false;
+                }
 
             }
             catch (Exception ex)
@@ -118,18 +126,22 @@ namespace Selrolio.BI.ServerCore
                     return;
 
                 loanBI.IsRuningPullData = true;
-
-                bool changeSaleMemberSuccess = loanBI.PullLoanData(parameter);
-
-                if (changeSaleMemberSuccess)
+                try
                 {
-                    var requestUrl = AppConfigHelper._baseUrl + "/api/base/TcpCommand/UpdateStatus";
-                    var parm = "{\"Id\":\"" + cmdId.ToString() + "\",\"Status\":2}";
-                    HttpHelper.PostHttpWithToken(_sysLogChannel, requestUrl, parm);
+                    bool changeSaleMemberSuccess = loanBI.PullLoanData(parameter);
 
+                    if (changeSaleMemberSuccess)
+                    {
+                        var requestUrl = AppConfigHelper._baseUrl + "/api/base/TcpCommand/UpdateStatus";
+                        var parm = "{\"Id\":\"" + cmdId.ToString() + "\",\"Status\":2}";
+                        HttpHelper.PostHttpWithToken(_sysLogChannel, requestUrl, parm);
+
+                    }
                 }
-
-                loanBI.IsRuningPullData = false;
+                finally
+                {
+                    loanBI.IsRuningPullData = false;
+                }
 
             }
             catch (Exception ex)
