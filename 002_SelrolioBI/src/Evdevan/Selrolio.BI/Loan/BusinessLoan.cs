@@ -155,8 +155,12 @@ namespace Selrolio.BI.Loan
             {
                 return;
             }
-            if (content.StartsWith(GetType().Name) && _timer == null)
+            if (content.StartsWith(GetType().Name))
             {
+                if (_timer != null)
+                {
+                    _timer.Dispose();
+                }
                 _timer = new Timer(TimerCallback, content, 0, interval);
             }
         }
