@@ -381,7 +381,13 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, requestLog.Message);
                 return Result(requestLog);
             }
-            var result = ObjectFactoryHelper<CyravanBI>.GetInstrance(requestLog.Data).InsertPurchaseACBill(req, false);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(requestLog.Data);
+            var result1 = ValidateAccessToken(cyravanBi, requestLog.Data, req.AccessToken);
+            if (!result1.Success)
+            {
+                return ResultWithLog(requestLog.Data, req, result1, RequestDatetime, MethodBase.GetCurrentMethod().Name);
+            }
+            var result = cyravanBi.InsertPurchaseACBill(req, false);
             return ResultWithLog(requestLog.Data, req, result, RequestDatetime, MethodBase.GetCurrentMethod().Name);
         }
 

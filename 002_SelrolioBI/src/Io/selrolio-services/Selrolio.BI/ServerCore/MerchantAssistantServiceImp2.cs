@@ -423,6 +423,11 @@ namespace Selrolio.BI.ServerCore
                 return Result(sli);
             }
             var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(sli.Data);
+            var result1 = ValidateAccessToken(cyravanBi, sli.Data, req.AccessToken);
+            if (!result1.Success)
+            {
+                return ResultWithLog(sli.Data, req, result1, reqTime, MethodBase.GetCurrentMethod().Name);
+            }
             var result = cyravanBi.InsertStocktaking3(req, false);
             return ResultWithLog(sli.Data, req, result, reqTime, MethodBase.GetCurrentMethod().Name);
 
@@ -444,6 +449,11 @@ namespace Selrolio.BI.ServerCore
                 return Result(sli);
             }
             var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(sli.Data);
+            var result1 = ValidateAccessToken(cyravanBi, sli.Data, req.AccessToken);
+            if (!result1.Success)
+            {
+                return ResultWithLog(sli.Data, req, result1, reqTime, MethodBase.GetCurrentMethod().Name);
+            }
             var result = cyravanBi.InsertFastStocktaking(req, false);
             return ResultWithLog(sli.Data, req, result, reqTime, MethodBase.GetCurrentMethod().Name);
 
