@@ -57,7 +57,7 @@ namespace Selrolio.BI.Cyravan
                     }
                     else
                     {
-                        return;
+                        continue;
                     }
                     SysLogHelper.Info(_sysLogChannel, "调用享钱Resp：", JsonHelper.ToJsonStr(xQPayInfoResp));
                     if (xQPayInfoResp.Success && xQPayInfoResp.StatusNo == "-100" && xQPayInfoResp.Data != null)
@@ -193,7 +193,7 @@ namespace Selrolio.BI.Cyravan
                     }
                     else
                     {
-                        return;
+                        continue;
                     }
                     SysLogHelper.Info(_sysLogChannel, "调用享钱Resp：", JsonHelper.ToJsonStr(xQPayInfoResp));
                     if (xQPayInfoResp.Success && xQPayInfoResp.StatusNo == "-100" && xQPayInfoResp.Data != null)
