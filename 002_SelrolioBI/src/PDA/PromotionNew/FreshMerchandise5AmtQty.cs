@@ -28,6 +28,7 @@ namespace Selrolio.BI.PDA.PromotionNew
             CompareWithVipPrice(obj);
             var tempItemPrice = obj.ItemPrice;
             if (obj.PosTspecPriceNew != null
+                && obj.PosTspecPriceNew.new_saleprice > 0
                 && obj.PosTspecPriceNew.new_saleprice < obj.ItemPrice)
             {
                 GetSpecialPriceDetailInfoFromDatebase(obj);

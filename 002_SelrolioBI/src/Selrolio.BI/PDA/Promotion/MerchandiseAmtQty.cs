@@ -70,7 +70,7 @@ namespace Selrolio.BI.PDA.Promotion
             decimal resPrice = obj.ItemPrice;
             if (obj.PosTspecPriceNew != null)
             {
-                if (obj.PosTspecPriceNew.new_saleprice < obj.ItemPrice)
+                if (obj.PosTspecPriceNew.new_saleprice > 0m && obj.PosTspecPriceNew.new_saleprice < obj.ItemPrice)
                 {
                     GetSpecialPriceDetailInfoFromDatebase(obj);
                     resPrice = obj.SpecPrice;
