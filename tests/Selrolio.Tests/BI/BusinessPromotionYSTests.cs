@@ -90,6 +90,14 @@ namespace Selrolio.Tests.BI
             Assert.Equal(new[] { 10m, 10m }, plain.Select(x => x.sale_price));
         }
 
+        [Fact]
+        public void PcOrder_OfNoBranch_IsPricedAtRetail()
+        {
+            var line = Assert.Single(Price("", null, Line(1, "P5A", 10, 2)));
+
+            Assert.Equal((10m, 20m), (line.sale_price, line.subtotal));
+        }
+
         private static List<Item> Price(string branch, string vip, params Item[] cart)
         {
             var result = new BusinessPromotionYS().GetItemPrice(TestConfig.Channel, cart.ToList(), branch, vip);

@@ -110,6 +110,10 @@ namespace Selrolio.BI.PDA.PromotionNew
 
                 //通过当前所在的门店 筛选所有返利活动
                 var branch = ThisBranchInfo?.Where(o => o.branch_no == BranchNo)?.FirstOrDefault();
+                if (branch == null)
+                {
+                    return;
+                }
 
                 var MostFanliList = PromotionList.Where(o => o.branch_id == branch.branch_id).ToList();
                 if (MostFanliList == null || MostFanliList.Count() == 0)
@@ -263,6 +267,10 @@ namespace Selrolio.BI.PDA.PromotionNew
             {
                 //通过当前所在的门店 筛选所有返利活动
                 var branch = ThisBranchInfo?.Where(a => a.branch_no == BranchNo)?.FirstOrDefault();
+                if (branch == null)
+                {
+                    return;
+                }
                 var MostFanliList = PromotionList.Where(a => a.price_type == "FB" && a.branch_id == branch.branch_id && Timeslot(a.Instart_date, a.Inend_date)).ToList();
                 if (MostFanliList == null || MostFanliList.Count() == 0)
                 {

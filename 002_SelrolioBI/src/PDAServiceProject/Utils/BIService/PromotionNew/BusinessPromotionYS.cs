@@ -19,6 +19,10 @@ namespace Selrolio.BI.PDA.PromotionNew
             {
                 List<reducecash> rclist = new List<reducecash>();
                 var branch = ThisBranchInfo?.Where(a => a.branch_no == BranchNo).FirstOrDefault();
+                if (branch == null)
+                {
+                    return;
+                }
                 List<PromotionDetail> promlist = PromotionList.Where(a => a.price_type == "CB"
                 && a.branch_id == branch.branch_id && Timeslot(a.Instart_date, a.Inend_date)).ToList();
                 if (promlist == null || promlist.Count() == 0)
@@ -150,6 +154,10 @@ namespace Selrolio.BI.PDA.PromotionNew
             {
                 List<reducecash> rclist = new List<reducecash>();
                 var branch = ThisBranchInfo?.Where(a => a.branch_no == BranchNo).FirstOrDefault();
+                if (branch == null)
+                {
+                    return;
+                }
                 List<PromotionDetail> promlist = PromotionList.Where(a => a.price_type == "CA"
                 && a.branch_id == branch.branch_id && Timeslot(a.Instart_date, a.Inend_date)).ToList();
                 if (promlist == null || promlist.Count() == 0)

@@ -233,6 +233,10 @@ namespace Selrolio.BI.PDA.PromotionNew
                 List<reducecash> list = new List<reducecash>();
                 List<PromotionDetail> PromotionDetaillist;
                 Selrolio.Model.Erp.ThisBranchInfo branch = ThisBranchInfo?.Where(a => a.branch_no == BranchNo)?.FirstOrDefault();
+                if (branch == null)
+                {
+                    return;
+                }
                 PromotionDetaillist = PromotionList.Where(a => a.price_type == "CE" && a.branch_id == branch.branch_id && Timeslot(a.Instart_date, a.Inend_date)).ToList();//满数量减现 CE
                 if (PromotionDetaillist == null || PromotionDetaillist.Count() == 0)
                 {

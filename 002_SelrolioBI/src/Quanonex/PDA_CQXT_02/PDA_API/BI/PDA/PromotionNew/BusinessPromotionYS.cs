@@ -21,6 +21,10 @@ namespace Selrolio.BI.PDA.PromotionNew
                 List<reducecash> Reducelist = new List<reducecash>();
 
                 var branch = ThisBranchInfo?.Where(a => a.branch_no == BranchNo)?.FirstOrDefault();
+                if (branch == null)
+                {
+                    return;
+                }
 
                 List<PromotionDetail> detailitem = PromotionList.Where(a => a.price_type == "CD" && (a.branch_id == branch.branch_id) && Timeslot(a.Instart_date, a.Inend_date)).ToList();
 
@@ -173,6 +177,10 @@ namespace Selrolio.BI.PDA.PromotionNew
                 List<reducecash> Reducelist = new List<reducecash>();
 
                 var branch = ThisBranchInfo?.Where(a => a.branch_no == BranchNo)?.FirstOrDefault();
+                if (branch == null)
+                {
+                    return;
+                }
 
                 List<PromotionDetail> detailitem = PromotionList.Where(a => a.price_type == "CC" && (a.branch_id == branch.branch_id) && Timeslot(a.Instart_date, a.Inend_date)).ToList();
 
