@@ -261,7 +261,7 @@ namespace Selrolio.BI.PDA.PromotionNew
     && Convert.ToDateTime(DateTime.Now.ToShortDateString()) <= Convert.ToDateTime(a.end_date)
         && Convert.ToDateTime(DateTime.Now.ToString("HH:mm:ss")) >= Convert.ToDateTime(a.begin_time)
     && Convert.ToDateTime(DateTime.Now.ToString("HH:mm:ss")) <= Convert.ToDateTime(a.end_time)
-&& (a.shop_range == "0" || (a.shop_range == "1" && (a.sales_channel == "1" ? branch?.Pos == "1" : (branch?.Meal == "1" && a.sales_channel == "4") || (branch?.Takeout == "1" && a.sales_channel == "3") && branch?.Shoptype == "1")) || (a.shop_range == "2" && a.TBranch.Contains(branch.branch_no))))
+&& (a.shop_range == "0" || (a.shop_range == "1" && (a.sales_channel == "1" ? branch?.Pos == "1" : (branch?.Meal == "1" && a.sales_channel == "4") || (branch?.Takeout == "1" && a.sales_channel == "3") && branch?.Shoptype == "1")) || (a.shop_range == "2" && branch != null && a.TBranch.Contains(branch.branch_no))))
     .ToList();
 
 
@@ -367,6 +367,10 @@ namespace Selrolio.BI.PDA.PromotionNew
                                     {
                                         allitem.num = count;
                                     }
+                                }
+                                if (allitem.num == 0)
+                                {
+                                    break;
                                 }
                             }
 
