@@ -384,7 +384,7 @@ namespace Selrolio.BI.PDA
 
                     if (outStrs[0]?.ToString() == "0")
                     {
-                        CommonDealReturnModel.Fail(ret, "-16", outStrs[1]?.ToString(), res);
+                        return CommonDealReturnModel.Fail(ret, "-16", outStrs[1]?.ToString(), res);
                     }
                     else
                     {
