@@ -114,9 +114,9 @@ namespace Selrolio.BI.PDA.Promotion
 
                             if (obj.ItemList.Exists(r => r.item_subno == model.item_subno && r.spec_flag == model.spec_flag && r.res == false))
                             {
-                                var saleQty = obj.ItemList.Where(r => r.item_no == model.item_no && r.spec_flag == model.spec_flag).FirstOrDefault().sale_qty;
+                                var existItem = obj.ItemList.Where(r => r.item_subno == model.item_subno && r.spec_flag == model.spec_flag && r.res == false).FirstOrDefault();
 
-                                obj.ItemList.Where(r => r.item_no == model.item_no && r.spec_flag == model.spec_flag).FirstOrDefault().sale_qty = saleQty + 1;
+                                existItem.sale_qty = existItem.sale_qty + model.sale_qty;
                             }
                             else
                             {
