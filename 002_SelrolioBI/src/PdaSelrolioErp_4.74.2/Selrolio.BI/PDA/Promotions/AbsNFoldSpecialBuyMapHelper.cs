@@ -41,7 +41,7 @@ namespace Selrolio.BI.PDA.Promotion
         private static int NFoldSpecialBuyMapGeneralCombHelper_GetCount(Decimal sourceCount, PosTspecPriceNew1 obj1, Int32 RemainCount)
         {
             int max = (int)(sourceCount * 1000) / (int)(obj1.buy_qty * 1000);
-            int actual = (int)(sourceCount - RemainCount) / (int)obj1.buy_qty;
+            int actual = (int)((sourceCount - RemainCount) * 1000) / (int)(obj1.buy_qty * 1000);
             return max - actual;
         }
         /// <summary>总数量为1时，判断是否够N件促销</summary>
