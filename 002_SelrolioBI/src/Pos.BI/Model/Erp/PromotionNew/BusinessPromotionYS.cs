@@ -162,7 +162,7 @@ namespace Selrolio.BI.PDA.PromotionNew
             {
                 List<Item> items = (from t in itmlist.ToList()
                                     group t by new { t.item_no, t.item_subno, t.Id, t.item_name, t.unit_no, t.res_item, t.source_price, t.sale_price, t.min_saleprice, t.item_clsid, t.IsSpecPriceFlag, t.sup_id, t.deduct_rate, t.res_item_subno, t.Shareatm
-                        , t._item_size, t.item_clsno, t.VipPrice, t.vip_integral, t.vip_spec_integral, t.item_brand, t.IsSpecAmtFlag, t.SubSpecAmt
+                        , t._item_size, t.item_clsno, t.VipPrice, t.vip_integral, t.vip_spec_integral, t.item_brand, t.IsSpecAmtFlag, t.SubSpecAmt, t.res, t.CtrlPriceFlag
                                         } into g
                                     select new Selrolio.Model.Erp.Item
                                     {
@@ -189,7 +189,10 @@ namespace Selrolio.BI.PDA.PromotionNew
                                         vip_spec_integral = g.Key.vip_spec_integral,
                                         item_brand = g.Key.item_brand,
                                         IsSpecAmtFlag = g.Key.IsSpecAmtFlag,
-                                        SubSpecAmt = g.Key.SubSpecAmt
+                                        SubSpecAmt = g.Key.SubSpecAmt,
+                                        res = g.Key.res,
+                                        res_amt = g.Sum(o => o.res_amt),
+                                        CtrlPriceFlag = g.Key.CtrlPriceFlag
                                     }).ToList();
                 newitemlist.AddRange(items);
                 //合并后将整形活动促销标识赋值值
