@@ -310,7 +310,7 @@ namespace Selrolio.BI.Cyravan
                         entityCardNo= req.CardId,
                         bsalesmanId=req.OperId,
                         storeCode=req.CurBranchId,
-                        extField=$"[{{\"key\":\"cyravanMemo\", \"value\":\"{req.Memo}\"}}]"
+                        extField=$"[{{\"key\":\"cyravanMemo\", \"value\":{JsonConvert.ToString(req.Memo ?? string.Empty)}}}]"
                     };
                     var retZhongTai = ZhongTaiBI.GetInstrance(_sysLogChannel).ZhongTaiAddMember(reqZhongTai);
                     if (retZhongTai.Success)
