@@ -393,7 +393,7 @@ namespace Selrolio.BI.Cyravan
                         #endregion
                         try
                         {
-                            insertres = _salesDI.InsertRequestWeiXin(ListData.SheetNo)?.FirstOrDefault();
+                            insertres = _salesDI.InsertRequestWeiXin(ListData.SheetNo)?.FirstOrDefault() ?? new MaPrInsertTicketResp { SheetNo = "" };
                             CallBackReq.Status = "1";
                             CallBackReq.Msg = "成功";
                             CallBackReq.UpFlag = insertres.SheetNo;
@@ -457,7 +457,7 @@ namespace Selrolio.BI.Cyravan
                         #endregion
                         try
                         {
-                            insertres = _salesDI.MPYouPiInsertTicket(ListData.SheetNo, req.sysSettingId, req.stockFlagItem, req.stockFlagFreash)?.FirstOrDefault();
+                            insertres = _salesDI.MPYouPiInsertTicket(ListData.SheetNo, req.sysSettingId, req.stockFlagItem, req.stockFlagFreash)?.FirstOrDefault() ?? new MaPrInsertTicketResp { SheetNo = "" };
                             CallBackReq.Status = "1";
                             CallBackReq.Msg = "成功";
                             CallBackReq.UpFlag = insertres.SheetNo;
