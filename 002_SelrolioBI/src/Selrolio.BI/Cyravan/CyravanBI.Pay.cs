@@ -52,6 +52,7 @@ namespace Selrolio.BI.Cyravan
                         return CommonDealReturnModel.Success<MaPrInsertPosSaleReResp>(rmodel, amodel, 1, 0, "接口已经调用成功，不能再次调用");
                     }
 
+                    bool integralFail = false;
                     if (req.MaPrInsertPosSaleModel.SalesPayDetail.Any(x => !string.IsNullOrWhiteSpace(x.PayName) && x.PayName.Equals("积分支付")))
                     {
                         MaPrVipIntegralPayReq vipIn = new MaPrVipIntegralPayReq
@@ -63,7 +64,7 @@ namespace Selrolio.BI.Cyravan
                             OrderNo = req.MaPrInsertPosSaleModel.SalesMaster.SheetNo,
                             SaleWay = req.MaPrInsertPosSaleModel.SalesMaster.SaleWay,
                             SaleAmount = req.MaPrInsertPosSaleModel.SalesMaster.SaleAmt,
-                            PayAmount = req.MaPrInsertPosSaleModel.SalesPayDetail.Where(x => x.PayName.Equals("积分支付")).ToList().FirstOrDefault()?.PayAmt
+                            PayAmount = req.MaPrInsertPosSaleModel.SalesPayDetail.Where(x => !string.IsNullOrWhiteSpace(x.PayName) && x.PayName.Equals("积分支付")).ToList().FirstOrDefault()?.PayAmt
                         };
                         Tuple<bool, string> returnInPay = _personDI.InsertVipIntegralPay(vipIn);
                         if (returnInPay.Item1)
@@ -73,10 +74,11 @@ namespace Selrolio.BI.Cyravan
                         else
                         {
                             CommonDealReturnModel.Fail(tempRem, "-16", returnInPay.Item2);
+                            integralFail = true;
                         }
                         SysLogHelper.Debug(_sysLogChannel, "PDA:PayOrder2:", $"会员积分支付:{JsonHelper.ToJsonStr(tempRem)}");
                     }
-                    if (req.MaPrInsertPosSaleModel.SalesPayDetail.Any(x => !string.IsNullOrWhiteSpace(x.PayName) && x.PayName.Contains("会员卡") && !string.IsNullOrWhiteSpace(x.PayName)))
+                    if (!integralFail && req.MaPrInsertPosSaleModel.SalesPayDetail.Any(x => !string.IsNullOrWhiteSpace(x.PayName) && x.PayName.Contains("会员卡") && !string.IsNullOrWhiteSpace(x.PayName)))
                     {
                         Tuple<bool, string> returnInPay = _personDI.InsertVipCost<string>(req.MaPrInsertVipCostModel, req.MaPrInsertVipCostList);
                         if (returnInPay.Item1)
@@ -89,7 +91,7 @@ namespace Selrolio.BI.Cyravan
                         }
                         SysLogHelper.Debug(_sysLogChannel, "PDA:PayOrder2:", $"会员卡支付:{JsonHelper.ToJsonStr(tempRem)}");
                     }
-                    else if (req.MaPrInsertPosSaleModel.SalesPayDetail.Any(x => !string.IsNullOrWhiteSpace(x.PayWay) && x.PayWay.Contains("D") && string.IsNullOrWhiteSpace(x.PayName)))//兼容老版本
+                    else if (!integralFail && req.MaPrInsertPosSaleModel.SalesPayDetail.Any(x => !string.IsNullOrWhiteSpace(x.PayWay) && x.PayWay.Contains("D") && string.IsNullOrWhiteSpace(x.PayName)))//兼容老版本
                     {
                         Tuple<bool, string> returnInPay = _personDI.InsertVipCost<string>(req.MaPrInsertVipCostModel, req.MaPrInsertVipCostList);
                         if (returnInPay.Item1)
