@@ -229,7 +229,7 @@ namespace Selrolio.BI.Cyravan
 
                 if (result.Ret == "0")
                 {
-                    CommonDealReturnModel.Fail(returnValue, "-16", result.Msg, result);
+                    return CommonDealReturnModel.Fail(returnValue, "-16", result.Msg, result);
                 }
 
                 CommonDealReturnModel.Success(returnValue, result, 1, 0, "成功");
@@ -377,7 +377,7 @@ namespace Selrolio.BI.Cyravan
 
                 if (result.Ret == "0")
                 {
-                    CommonDealReturnModel.Fail(returnValue, "-16", result.Msg, result);
+                    return CommonDealReturnModel.Fail(returnValue, "-16", result.Msg, result);
                 }
 
                 CommonDealReturnModel.Success(returnValue, result, 1, 0, "成功");
