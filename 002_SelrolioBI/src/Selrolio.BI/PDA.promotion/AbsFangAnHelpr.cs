@@ -308,7 +308,7 @@ namespace Selrolio.BI.PDA.Promotion
                     Amt = Math.Round(result.ResQty, 10, MidpointRounding.AwayFromZero) * Math.Round(obj.ResPrice, 2, MidpointRounding.AwayFromZero),
                 };
                 result.GoodList.Add(good);
-                result.NoSpecialTotalAmt = result.ResAmt;
+                result.NoSpecialTotalAmt += good.Amt;
             }
         }
         
