@@ -643,6 +643,7 @@ namespace Selrolio.BI.PDA.Promotion
                     while (true)
                     {
                         #region 标记可减少组合
+                        reqObjCopy1.ForEach(r => r.canreduce = false);
                         foreach (var goodItem in TaocanDic[tempKey[j]])
                         {
                             //判断单品数量是否大于组合商品项需要的数量
