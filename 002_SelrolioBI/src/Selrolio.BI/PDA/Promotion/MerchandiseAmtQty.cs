@@ -153,7 +153,7 @@ namespace Selrolio.BI.PDA.Promotion
             {
                 if (obj.PosTspecPriceNewList.Where(r => r.new_saleprice > 0m && r.new_saleprice < miniPrice).FirstOrDefault() != null)
                 {
-                    PosTspecPriceNew1 posTspecPriceNew = obj.PosTspecPriceNewList.First(r => r.new_saleprice == obj.PosTspecPriceNewList.Min(s => s.new_saleprice));
+                    PosTspecPriceNew1 posTspecPriceNew = obj.PosTspecPriceNewList.First(r => r.new_saleprice == obj.PosTspecPriceNewList.Where(s => s.new_saleprice > 0m).Min(s => s.new_saleprice));
                     obj.SpecPrice = posTspecPriceNew.new_saleprice;
                     obj.SpecFlag = posTspecPriceNew.spec_flag;
                     obj.FlowId = posTspecPriceNew.flow_id;
