@@ -228,7 +228,7 @@ namespace Selrolio.BI.PDA.PromotionNew
                     }
                     promotionlist = PromotionList?.Where(
                         a => a.price_type == "BA"
-                        && a.item_subno == ThisItem?.item_subno
+                        && a.item_subno == item?.item_subno
                         && a.branch_id == branch.branch_id
                         && Timeslot(a.Instart_date, a.Inend_date)
                         )?.ToList();
