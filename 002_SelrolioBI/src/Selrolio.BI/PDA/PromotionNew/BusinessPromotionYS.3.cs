@@ -54,10 +54,10 @@ namespace Selrolio.BI.PDA.PromotionNew
                                                 .FirstOrDefault();
 
 
-                                var tempPromotionSpecDetail = _saleOrderDI.GetPromotionSpecDetail(
+                                var tempPromotionSpecDetail = tempPromotionDetail == null ? null : _saleOrderDI.GetPromotionSpecDetail(
                                                                      tempPromotionDetail.price_type,
                                                                      tempPromotionDetail.voucher_no).FirstOrDefault();
-                                var tempPromotionSpecDetailReJecTed =
+                                var tempPromotionSpecDetailReJecTed = tempPromotionSpecDetail == null ? null :
                                     _saleOrderDI.GetBranchPromotionSpecDetail(
                                         tempPromotionSpecDetail.branch_id, tempPromotionSpecDetail.price_type,
                                         tempPromotionSpecDetail.voucher_no).FirstOrDefault();
@@ -164,7 +164,7 @@ namespace Selrolio.BI.PDA.PromotionNew
         /// <returns></returns>
         public static BitItemInfoEx1 FilterItemFirstPromotionDetail(SysLogChannel sysLogChannel, BitItemInfoEx1 item, List<PromotionDetail> sheetObj)
         {
-            if (sheetObj != null)
+            if (sheetObj != null && sheetObj.Any())
             {
                 //调整优先顺序
 
