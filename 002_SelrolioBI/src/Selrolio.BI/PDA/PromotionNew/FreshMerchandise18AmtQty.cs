@@ -1,3 +1,4 @@
+using System;
 using Selrolio.DI.PDA;
 using Selrolio.Lib.Helper;
 
@@ -34,6 +35,9 @@ namespace Selrolio.BI.PDA.PromotionNew
                 case "D":
                     freshMerchandise18AmtQty = new FreshMerchandise18AQD();
                     break;
+
+                default:
+                    throw new InvalidOperationException("pos_plu_freshno18 must be A, B, C or D.");
             }
             freshMerchandise18AmtQty._sysLogChannel = sysLogChannel;
             freshMerchandise18AmtQty._saleOrderDI = _saleOrderDI;

@@ -1,3 +1,4 @@
+using System;
 using Selrolio.DI.PDA;
 using Selrolio.Lib.Helper;
 
@@ -28,6 +29,9 @@ namespace Selrolio.BI.PDA.Promotion
                 case "D":
                     churrasqueiras = new FreshMerchandise18AQD();
                     break;
+
+                default:
+                    throw new InvalidOperationException("pos_plu_freshno18 must be A, B, C or D.");
             }
             churrasqueiras._sysLogChannel = sysLogChannel;
             churrasqueiras._saleOrderDI = saleOrderDI;
