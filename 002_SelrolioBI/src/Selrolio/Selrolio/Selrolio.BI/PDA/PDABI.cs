@@ -192,7 +192,7 @@ namespace Selrolio.BI.PDA
                 {
                     if (orderResult.ret == "0")
                     {
-                        return CommonDealReturnModel.Success(resp, new SsPrInsertPosSaleRe
+                        return CommonDealReturnModel.Fail(resp, "-16", orderResult.msg, new SsPrInsertPosSaleRe
                         {
                             flow_no = orderResult.flow_no,
                             ret = orderResult.ret,
@@ -200,7 +200,7 @@ namespace Selrolio.BI.PDA
                             new_jf = orderResult.new_jf,
                             total_jf = orderResult.total_jf,
                             vip_no = orderResult.vip_no,
-                        }, null, 0, "接口已经调用成功，不能再次调用");
+                        });
                     }
                     else
                     {
