@@ -207,7 +207,7 @@ namespace Selrolio.BI.PDA
                     if (x.deduct_jf > 0)
                     {
                         sumdeduct_jf += x.deduct_jf ?? 0;
-                        sumsale_amt = (x.sale_price*x.sale_qty)??0;
+                        sumsale_amt += (x.sale_price*x.sale_qty)??0;
                     }
                 });
                 if (sumdeduct_jf > 0)
