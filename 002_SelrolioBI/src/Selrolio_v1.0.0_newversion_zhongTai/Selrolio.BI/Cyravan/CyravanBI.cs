@@ -551,6 +551,7 @@ namespace Selrolio.BI.Cyravan
             Monitor.Enter(controlObj);
             if (controlObj.ExpireDate != null && controlObj.ExpireDate >= DateTime.Now)
             {
+                Monitor.Exit(controlObj);
                 return CommonDealReturnModel.Fail<string>(result, "-9", "3s内不能重复保存");
             }
             controlObj.ExpireDate = DateTime.Now.AddSeconds(3);
