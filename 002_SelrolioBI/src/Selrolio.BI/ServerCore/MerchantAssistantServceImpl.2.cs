@@ -292,6 +292,11 @@ namespace Selrolio.BI.ServerCore
                 return Result(getLogChannel);
             }
             var cyravanBI = ObjectFactoryHelper<CyravanBI>.GetInstrance(getLogChannel.Data);
+            var vRes = ValidateAccessToken(cyravanBI, getLogChannel.Data, req.AccessToken);
+            if (!vRes.Success)
+            {
+                return ResultWithLog(getLogChannel.Data, req, vRes, startTime, System.Reflection.MethodBase.GetCurrentMethod().Name);
+            }
             var result = cyravanBI.InsertPosSaleRe(req, false);
             return ResultWithLog(getLogChannel.Data, req, result, startTime, System.Reflection.MethodBase.GetCurrentMethod().Name);
         }

@@ -376,6 +376,12 @@ namespace Selrolio.BI.ServerCore
                 return Result(channel);
             }
             CyravanBI bi = ObjectFactoryHelper<CyravanBI>.GetInstrance(channel.Data);
+            var result_1 = ValidateAccessToken(bi, channel.Data, req.AccessToken);
+            if (!result_1.Success)
+            {
+                return ResultWithLog(channel.Data, req, result_1, beginTime, System.Reflection.MethodBase.GetCurrentMethod().Name);
+
+            }
             var result = bi.InsertPosSaleRe1(req);
 
             return ResultWithLog(channel.Data, req, result, beginTime, System.Reflection.MethodBase.GetCurrentMethod().Name);
