@@ -926,11 +926,8 @@ namespace Selrolio.BI.ServerCore
                 }
             }
             sqlCmd = builder.ToString();
-            var arr = sqlCmd.Split(new[] {
-                            "GO " , "gO " , "Go " , "go " ,
-                            "GO\r\n" , "gO\r\n" , "Go\r\n" , "go\r\n" ,
-                            "GO\t" , "gO\t" , "Go\t" , "go\t" 
-           }, StringSplitOptions.RemoveEmptyEntries);
+            var arr = System.Text.RegularExpressions.Regex.Split(sqlCmd, @"(?<!\S)[Gg][Oo](?: |\r\n|\t)")
+                .Where(x => x.Length > 0).ToArray();
             for (int i = 0; i < arr.Length; i++)
             {
                 if (arr[i].ToUpper().EndsWith("\r\nGO"))
