@@ -467,6 +467,10 @@ namespace Selrolio.BI.Sys
                 string path = FileHelper.GetCurrentServicePath($"DBRestore{custId.ToString()}#{branchNo}\\");
                 FileHelper.CheckOrCreateDirectory(path);
                 ErpDBTableBakAndRestoreModel curProductModel = list.Where(x => x.ProductCode.Contains("," + productCode + ",")).FirstOrDefault();
+                if (curProductModel == null)
+                {
+                    return;
+                }
                 #region 还原
                 foreach (string table in curProductModel.Tables)
                 {
