@@ -77,7 +77,7 @@ namespace Selrolio.BI.PDA
                         }
                         else
                         {
-                            return;
+                            continue;
                         }
                         SysLogHelper.Info(_sysLogChannel, "调用享钱Resp：", JsonHelper.ToJsonStr(model_Req));
                     }
@@ -304,7 +304,7 @@ namespace Selrolio.BI.PDA
                         }
                         else
                         {
-                            return;
+                            continue;
                         }
                         SysLogHelper.Info(_sysLogChannel, "调用享钱Resp：", JsonHelper.ToJsonStr(model_Req));
                     }
