@@ -316,7 +316,7 @@ namespace Selrolio.BI.Other
         {
             try
             {
-                if (req.Type == "InsertVip")/*insert会员*/
+                if (req.Type == "GetVipInfo")/*查询会员*/
                 {
                     object[] objArr = new object[2];
                     var data = _otherDI.MPGetVipInfoData(req.VipNo, ref objArr);
@@ -324,7 +324,7 @@ namespace Selrolio.BI.Other
                 }
                 else
                 {
-                    if (req.Type == "GetVipInfo")/*查询会员*/
+                    if (req.Type == "InsertVip")/*insert会员*/
                     {
                         object[] objArr = new object[3];
                         var data = _otherDI.MPInsertVipInfoData(req.VipNo, req.VipNo, req.VipNo, ref objArr);
@@ -2706,17 +2706,20 @@ namespace Selrolio.BI.Other
                                             if (tableCount >= searchWith && keyColumns != null && keyColumns.Tables != null)
                                             {
                                                 wherewith = string.Empty;
+                                                string keyPrefix = string.Empty;
                                                 var temp = fl1.Split('\t');
                                                 foreach (DataRow row in keyColumns.Tables[0].Rows)
                                                 {
                                                     if (Convert.ToInt32(row["keyno"]) > 0)
                                                     {
-                                                        wherewith += row["name"]?.ToString() + ">'" + temp[Convert.ToInt32(row["colorder"]) - 1].Replace("'", "''") + "' and ";
+                                                        string keyVal = temp[Convert.ToInt32(row["colorder"]) - 1].Replace("'", "''");
+                                                        wherewith += "(" + keyPrefix + row["name"]?.ToString() + ">'" + keyVal + "') or ";
+                                                        keyPrefix += row["name"]?.ToString() + "='" + keyVal + "' and ";
                                                     }
                                                 }
                                                 if (!string.IsNullOrWhiteSpace(wherewith))
                                                 {
-                                                    wherewith = " where " + wherewith.TrimEnd().TrimEnd('d').TrimEnd('n').TrimEnd('a');
+                                                    wherewith = " where " + wherewith.TrimEnd().TrimEnd('r').TrimEnd('o');
                                                 }
                                                 else
                                                 {
