@@ -463,11 +463,11 @@ namespace Selrolio.BI.PDA
                     var posTSalessRequest = reqterm?.parm;
                     bool isHandleSaleOrder = false;
                     SsPrInsertPosSaleRe salesOrder = null;
-                    lock (LockHelper.GetLock(posTSalessRequest.salesmaster.sheet_no))
+                    lock (LockHelper.GetLock(posTSalessRequest?.salesmaster?.sheet_no ?? string.Empty))
                     {
                         try
                         {
-                            if (posTSalessRequest.salesdetail == null && posTSalessRequest.salesmaster == null && posTSalessRequest.salespaydetail == null) { isHandleSaleOrder = true; }
+                            if (posTSalessRequest == null || (posTSalessRequest.salesdetail == null && posTSalessRequest.salesmaster == null && posTSalessRequest.salespaydetail == null)) { isHandleSaleOrder = true; }
                             var isHaveSaleOrder = _saleOrderDI.IsUpoadSuccessOrderMaster(posTSalessRequest?.salesmaster?.sheet_no);
                             if (isHaveSaleOrder)
                             {
@@ -518,7 +518,7 @@ namespace Selrolio.BI.PDA
                     }
                     var reqterm = JsonHelper.ToJsonT<RequestModel<PosTSalessRequest>>(ret.Item2);
                     var posTSalessRequest = reqterm?.parm;                     
-                    lock (LockHelper.GetLock(posTSalessRequest.salesmaster.sheet_no))
+                    lock (LockHelper.GetLock(posTSalessRequest?.salesmaster?.sheet_no ?? string.Empty))
                     {
                         try
                         {
