@@ -107,7 +107,7 @@ namespace Selrolio.DI.Cyravan
         public UpFlagStatusResp CheckReCall(string sheetNo, string tableName)
         {
             //jxc E8本身,kc 10,5,24有自己del判断的
-            if ("10,5,24,".Contains("," + _sysLogChannel.productCode + ",") && sheetNo?.Length == 14)
+            if (",10,5,24,".Contains("," + _sysLogChannel.productCode + ",") && sheetNo?.Length == 14)
             {
                 return null;
             }
