@@ -1092,7 +1092,7 @@ select new_saleprice = spec.new_saleprice, spec_flag = 'AF', flow_id = spec.flow
                                )";
             DbPars[] pars = new DbPars[] {
                 new DbPars() { SqlDbType = SqlDbType.Decimal,Size = 50, ParameterName = "@price", Value = price },
-                new DbPars() { SqlDbType = SqlDbType.Int,Size = 250, ParameterName = "@BranchNo", Value = BranchNo }
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@BranchNo", Value = BranchNo }
             };
             var result = QueryData<PosTspecPriceNew>(sql, pars, true, false, false, false);
             var spec = result == null ? null : result.FirstOrDefault();
@@ -1120,7 +1120,7 @@ select new_saleprice = spec.new_saleprice, spec_flag = 'AF', flow_id = spec.flow
 										        WHERE branch.branch_no = @BranchNo))";
             DbPars[] pars = new DbPars[] {
                 new DbPars() { SqlDbType = SqlDbType.Decimal,Size = 250, ParameterName = "@price", Value = price },
-                new DbPars() { SqlDbType = SqlDbType.Int,Size = 250, ParameterName = "@BranchNo", Value = BranchNo }
+                new DbPars() { SqlDbType = SqlDbType.VarChar,Size = 250, ParameterName = "@BranchNo", Value = BranchNo }
             };
             var result = QueryData<PosTspecPriceNew>(sql, pars, true, false, false, false);
             var spec = result == null ? null : result.FirstOrDefault();
@@ -1536,7 +1536,7 @@ select new_saleprice = spec.new_saleprice , spec_flag = 'AB',flow_id = spec.flow
                 new DbPars() { SqlDbType = SqlDbType.Decimal,ParameterName="@sale_amt", Value =req.sale_amt },
                 new DbPars() { ParameterName="@vip_no", Value =  string.IsNullOrWhiteSpace(req.vip_no) ? "" : req.vip_no },
                 new DbPars() { ParameterName="@cashier_no", Value =  string.IsNullOrWhiteSpace(req.cashier_no) ? "" : req.cashier_no },
-                new DbPars() { SqlDbType = SqlDbType.DateTime,ParameterName="@oper_date", Value=string.IsNullOrWhiteSpace(req.oper_date) || req.oper_date == "null" ? "" : req.oper_date},
+                new DbPars() { SqlDbType = SqlDbType.DateTime,ParameterName="@oper_date", Value=string.IsNullOrWhiteSpace(req.oper_date) || req.oper_date == "null" ? (object)DBNull.Value : (object)req.oper_date},
                 new DbPars() { ParameterName="@cash_no", Value = string.IsNullOrWhiteSpace(req.cash_no) ? "" : req.cash_no },
                 new DbPars() { ParameterName="@up_flag", Value = string.IsNullOrWhiteSpace(req.up_flag) ? "" : req.up_flag },
                 new DbPars() { ParameterName="@memo", Value = string.IsNullOrWhiteSpace(req.memo) ? "" : req.memo },
@@ -1577,7 +1577,7 @@ select new_saleprice = spec.new_saleprice , spec_flag = 'AB',flow_id = spec.flow
                 new DbPars() { SqlDbType = SqlDbType.Decimal,ParameterName="@sale_amt", Value =req.sale_amt },
                 new DbPars() { ParameterName="@vip_no", Value =  string.IsNullOrWhiteSpace(req.vip_no) ? "" : req.vip_no },
                 new DbPars() { ParameterName="@cashier_no", Value =  string.IsNullOrWhiteSpace(req.cashier_no) ? "" : req.cashier_no },
-                new DbPars() { SqlDbType = SqlDbType.DateTime,ParameterName="@oper_date", Value=string.IsNullOrWhiteSpace(req.oper_date) || req.oper_date == "null" ? "" : req.oper_date},
+                new DbPars() { SqlDbType = SqlDbType.DateTime,ParameterName="@oper_date", Value=string.IsNullOrWhiteSpace(req.oper_date) || req.oper_date == "null" ? (object)DBNull.Value : (object)req.oper_date},
                 new DbPars() { ParameterName="@cash_no", Value = string.IsNullOrWhiteSpace(req.cash_no) ? "" : req.cash_no },
                 new DbPars() { ParameterName="@up_flag", Value = string.IsNullOrWhiteSpace(req.up_flag) ? "" : req.up_flag },
                 new DbPars() { ParameterName="@memo", Value = string.IsNullOrWhiteSpace(req.memo) ? "" : req.memo },

@@ -1,6 +1,7 @@
 using System.Linq;
 using Selrolio.DI.PDA;
 using Selrolio.Lib.Helper;
+using Selrolio.Model.Erp.PDA;
 using Xunit;
 
 namespace Selrolio.Tests.DI
@@ -29,6 +30,21 @@ namespace Selrolio.Tests.DI
             Assert.Equal(1m, v2.vip_discount);
             Assert.Equal("1", v2.yh_flag);
             Assert.Empty(di.GetPromotionVipinfo("V404"));
+        }
+
+        [Fact]
+        public void InsertTempTableSecondRequest_OfASaleWithoutOperDate_StoresIt()
+        {
+            var helper = DBDataSourceHelper.GetInstrance(TestConfig.Channel);
+            helper.ExecuteNonQuery(TestConfig.SqlConStr, "create table if not exists pos_t_saless_master(sheet_no varchar(20), branch_no varchar(10), sale_amt decimal(18,2), vip_no varchar(20), cashier_no varchar(10),"
+                + " oper_date datetime, cash_no varchar(10), up_flag varchar(2), memo varchar(50), sale_way varchar(2), source_sheetno varchar(20))");
+            helper.ExecuteNonQuery(TestConfig.SqlConStr, "create table if not exists pos_t_saless_detail(sheet_no varchar(20)); create table if not exists pos_t_payss_detail(sheet_no varchar(20))");
+
+            bool stored = ObjectFactoryHelper<SaleOrderDI>.GetInstrance(TestConfig.Channel)
+                .InsertTempTableSecondRequest(new PosTSalessRequest { salesmaster = new PosTSalessMasterRequest { sheet_no = "XS0101", sale_amt = 12, oper_date = "" } }, false);
+
+            Assert.True(stored);
+            Assert.Equal(1, helper.ExecuteScalar<int>(TestConfig.SqlConStr, "select count(1) from pos_t_saless_master where sheet_no = 'XS0101' and oper_date is null"));
         }
     }
 }
