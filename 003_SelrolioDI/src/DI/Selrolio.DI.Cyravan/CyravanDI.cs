@@ -202,9 +202,11 @@ namespace Selrolio.DI.Cyravan
         public void BeginTransactionAction(Action<IDbTransaction> action)
         {
             IDbTransaction trans = null;
+            IDbConnection conn = null;
             try
             {
                 trans = _dbDataSourceHelper.BeginTransaction(_currCustConStr.Value);
+                conn = trans.Connection;
                 action.Invoke(trans);
                 trans.Commit();
             }
@@ -218,9 +220,9 @@ namespace Selrolio.DI.Cyravan
             }
             finally
             {
-                if (trans != null && trans.Connection != null)
+                if (conn != null)
                 {
-                    trans.Connection.Close();
+                    conn.Close();
                 }
             }
         }

@@ -406,6 +406,7 @@ namespace Selrolio.DI.Cyravan
         public void UpdateWPTOrderStatus(UpdateWPTOrderStatusReq req)
         {
             IDbTransaction tran = null;
+            IDbConnection conn = null;
             string posHqDbCon = null;
             try
             {
@@ -464,6 +465,7 @@ namespace Selrolio.DI.Cyravan
                     }
                 }
                 tran = _dbDataSourceHelper.BeginTransaction(_currCustConStr.Value);
+                conn = tran.Connection;
                 if (order != null)
                 {
                     InsertBranchMasterTrans(order, tran);
@@ -513,9 +515,9 @@ namespace Selrolio.DI.Cyravan
             {
                 try
                 {
-                    if (tran != null && tran.Connection != null)
+                    if (conn != null)
                     {
-                        tran.Connection.Close();
+                        conn.Close();
                     }
                 }
                 catch (Exception ex)

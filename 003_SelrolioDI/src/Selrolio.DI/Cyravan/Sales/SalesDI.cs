@@ -179,9 +179,11 @@ namespace Selrolio.DI.Cyravan
         public void RefundPartGARNOREXOrderTrans(InsertGARNOREXOrderReq req)
         {
             IDbTransaction tran = null;
+            IDbConnection conn = null;
             try
             {
                 tran = _dbDataSourceHelper.BeginTransaction(_currCustConStr.Value);
+                conn = tran.Connection;
                 object[] paramsOut = null;
                 string sql = "update wm_t_temp_master set total=@total,shopReceiptAmount=@shopReceiptAmount where id=@id";
                 var pars = new DbPars[] { 
@@ -228,9 +230,9 @@ namespace Selrolio.DI.Cyravan
             {
                 try
                 {
-                    if (tran != null && tran.Connection != null)
+                    if (conn != null)
                     {
-                        tran.Connection.Close();
+                        conn.Close();
                     }
                 }
                 catch (Exception ex2)
@@ -243,9 +245,11 @@ namespace Selrolio.DI.Cyravan
         public void RefundAllGARNOREXOrderTrans(InsertGARNOREXOrderReq req)
         {
             IDbTransaction tran = null;
+            IDbConnection conn = null;
             try
             {
                 tran = _dbDataSourceHelper.BeginTransaction(_currCustConStr.Value);
+                conn = tran.Connection;
                 object[] paramsOut = null;
                 DbPars[] pars = new DbPars[] { 
                 new DbPars(){SqlDbType=SqlDbType.VarChar,Size=500,ParameterName="@SheetNo",Value=req.Master.id}
@@ -268,9 +272,9 @@ namespace Selrolio.DI.Cyravan
             {
                 try
                 {
-                    if (tran != null && tran.Connection != null)
+                    if (conn != null)
                     {
-                        tran.Connection.Close();
+                        conn.Close();
                     }
                 }
                 catch (Exception ex2)
