@@ -52,7 +52,7 @@ namespace Selrolio.DI.PDA
                     new DbPars{SqlDbType = SqlDbType.Decimal, ParameterName="@actual_price",Value=item.actural_price},
                     new DbPars{SqlDbType = SqlDbType.Decimal, ParameterName="@actual_qty",Value=item.actural_qty},
                     new DbPars{SqlDbType = SqlDbType.Decimal, ParameterName="@sub_amt",Value=item.sub_amt},
-                    new DbPars{SqlDbType = SqlDbType.Decimal,ParameterName = "@flow_id",Value=string.IsNullOrWhiteSpace(item.flow_id)?"":item.flow_id},
+                    new DbPars{SqlDbType = SqlDbType.Decimal,ParameterName = "@flow_id",Value=string.IsNullOrWhiteSpace(item.flow_id)?"0":item.flow_id},
                 };
                     ExecuteNonQuery(sbSql.ToString(), parsDetail, true, false, true, false);
                 }
