@@ -117,12 +117,12 @@ namespace Selrolio.DI.Cyravan
                 sb.Append("INSERT INTO [ma_t_saless_master_bak]([sheet_no],[branch_no],[sale_amt],[vip_no],[cashier_no],[oper_date],[cash_no],[up_flag],[memo],[sale_way],[source_sheetno],[xq_ordertype],[xq_branch_login_number],[oper_num],[item_sprice],[create_time],[open_id])");
                 sb.Append("values(@sheet_no,@branch_no,@sale_amt,@vip_no,@cashier_no,@oper_date,@cash_no,@up_flag,@memo,@sale_way,@source_sheetno,@xq_ordertype,@xq_branch_login_number,@oper_num,@item_sprice,@create_time,@open_id)");
             }
-            if (",2,27,18,32,".Contains("," + _sysLogChannel.productCode + ","))
+            if (",2,27,18,32,".Contains("," + _sysLogChannel.productCode + ",") || !string.IsNullOrEmpty(req.XddBranchNo))
             {
                 dbParsList.Add(new DbPars() { SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@member_id", Value = string.IsNullOrWhiteSpace(req.userId) ? "" : req.userId });
                 dbParsList.Add(new DbPars() { SqlDbType = SqlDbType.Decimal, ParameterName = "@vip_jf", Value = req.NewJf });
             }
-            if (",2,27,24,".Contains("," + _sysLogChannel.productCode + ","))
+            if (",2,27,24,".Contains("," + _sysLogChannel.productCode + ",") || !string.IsNullOrEmpty(req.XddBranchNo))
             {
                 dbParsList.Add(new DbPars() { SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@oper_num", Value = string.IsNullOrWhiteSpace(req.oper_num) ? "" : req.oper_num });
                 dbParsList.Add(new DbPars() { SqlDbType = SqlDbType.VarChar, Size = 255, ParameterName = "@item_sprice", Value = string.IsNullOrWhiteSpace(req.item_sprice) ? "" : req.item_sprice });
@@ -230,6 +230,7 @@ namespace Selrolio.DI.Cyravan
                     SheetNo = req?.SheetNo,
                     PayWay = req?.PayWay,
                     PayAmt = req?.UserAmount ?? 0,
+                    vip_no = req?.vip_no,
                     CoinNo = req?.CoinNo,
                     SellWay = req?.SellWay,
                     TradeNo = req?.TradeNo,
@@ -244,6 +245,7 @@ namespace Selrolio.DI.Cyravan
                     SheetNo = req?.SheetNo,
                     PayWay = req?.PayWay,
                     PayAmt = (req?.PlatformDiscountAmount ?? 0) + (req?.ShopDiscountAmount ?? 0),
+                    vip_no = req?.vip_no,
                     CoinNo = req?.CoinNo,
                     SellWay = req?.SellWay,
                     TradeNo = req?.TradeNo,
