@@ -426,6 +426,7 @@ namespace Selrolio.DI.PDA
             IDbTransaction mdMcs = null;//门店数据库事务对象
             //获取总部连接事务对象
             IDbTransaction hqMcs = null;//总部数据库事务对象
+            IDbConnection mdConn = null, hqConn = null;
 
             try
             {
@@ -443,11 +444,13 @@ namespace Selrolio.DI.PDA
                         }
                         //总部连接字符串
                         hqMcs = _dbDataSourceHelper.BeginTransaction("Data Source=" + pos.posvip_hqip + "," + pos.posvip_hqport + ";User ID=<db_user>;Password=<db_password>; Initial Catalog=" + pos.posvip_hqdb);//获取总部数据库事务对象
+                        hqConn = hqMcs?.Connection;
 
                     }
 
                 }
                 mdMcs = _dbDataSourceHelper.BeginTransaction(_currCustConStr.Value);//获取门店数据库事务对象
+                mdConn = mdMcs?.Connection;
 
                 bool exec = true;
                 string msg = string.Empty;
@@ -522,11 +525,11 @@ namespace Selrolio.DI.PDA
             }
             catch (Exception e)
             {
-                if (mdMcs != null)
+                if (mdMcs != null && mdMcs.Connection != null)
                 {//回滚
                     mdMcs.Rollback();
                 }
-                if (hqMcs != null)
+                if (hqMcs != null && hqMcs.Connection != null)
                 {
                     hqMcs.Rollback();
                 }
@@ -537,14 +540,14 @@ namespace Selrolio.DI.PDA
             {
                 try
                 {
-                    if (mdMcs != null && mdMcs.Connection != null)
+                    if (mdConn != null)
                     {//释放
-                        mdMcs.Connection.Close();
+                        mdConn.Close();
                     }
 
-                    if (hqMcs != null && hqMcs.Connection != null)
+                    if (hqConn != null)
                     {//释放
-                        hqMcs.Connection.Close();
+                        hqConn.Close();
                     }
                 }
                 catch (Exception e)

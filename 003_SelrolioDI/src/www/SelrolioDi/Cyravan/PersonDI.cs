@@ -566,6 +566,7 @@ namespace Selrolio.DI.Cyravan
         {
             IDbTransaction tran = null;
             IDbTransaction hqTran = null;
+            IDbConnection conn = null, hqConn = null;
             try
             {
                 //（盈商专有版自定义）启用非IC会员卡付款时付款进总部会员扣除交易金额（零售、扫码购订单直接进总部相应会员表扣除金额）
@@ -581,10 +582,12 @@ namespace Selrolio.DI.Cyravan
                         }
                         var hqSqlConnetStr = $"Data Source={zbDbset.posvip_hqip},{zbDbset.posvip_hqport};User ID=<db-user>;Password=<db-password>; Initial Catalog={zbDbset.posvip_hqdb}";
                         hqTran = _dbDataSourceHelper.BeginTransaction(hqSqlConnetStr);
+                        hqConn = hqTran?.Connection;
                     }
                 }
 
                 tran = _dbDataSourceHelper.BeginTransaction(_currCustConStr.Value);
+                conn = tran?.Connection;
 
                 var isOperOk = true; //是否操作成功
                 var operErrMsg = string.Empty;
@@ -648,11 +651,11 @@ namespace Selrolio.DI.Cyravan
             }
             catch (Exception ex)
             {
-                if (tran != null)
+                if (tran != null && tran.Connection != null)
                 {
                     tran.Rollback();
                 }
-                if (hqTran != null)
+                if (hqTran != null && hqTran.Connection != null)
                 {
                     hqTran.Rollback();
                 }
@@ -663,13 +666,13 @@ namespace Selrolio.DI.Cyravan
             {
                 try
                 {
-                    if (tran != null && tran.Connection != null)
+                    if (conn != null)
                     {
-                        tran.Connection.Close();
+                        conn.Close();
                     }
-                    if (hqTran != null && hqTran.Connection != null)
+                    if (hqConn != null)
                     {
-                        hqTran.Connection.Close();
+                        hqConn.Close();
                     }
                 }
                 catch (Exception ex)
