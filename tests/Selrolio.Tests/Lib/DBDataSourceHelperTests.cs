@@ -16,7 +16,7 @@ namespace Selrolio.Tests.Lib
             string single = helper.GetPageSql("select * from t_bd_item_info", new PageInfoParam { PageIndex = 2, PageSize = 20, SortField = "item_no", SortDirection = true });
             Assert.Contains("row_number() over (order by item_no asc ) as rn", single);
             Assert.Contains("select top 20 * from (", single);
-            Assert.EndsWith("where rn >40", single);
+            Assert.EndsWith("where rn >40 order by rn", single);
 
             string multi = helper.GetPageSql("select * from t_bd_item_info", new PageInfoParam
             {
@@ -25,7 +25,7 @@ namespace Selrolio.Tests.Lib
                 SortInfo = new Dictionary<string, bool> { { "item_clsno", true }, { "item_no", false } }
             });
             Assert.Contains("order by item_clsno asc ,item_no desc ", multi);
-            Assert.EndsWith("where rn >0", multi);
+            Assert.EndsWith("where rn >0 order by rn", multi);
         }
     }
 }

@@ -103,6 +103,7 @@ namespace Selrolio.Lib.Imps.DBDataSource
             sbResult.Append(" ) t2 ");
             sbResult.Append(" where rn >");
             sbResult.Append(intCount);
+            sbResult.Append(" order by rn");
             return sbResult.ToString();
         }
 
@@ -153,15 +154,15 @@ namespace Selrolio.Lib.Imps.DBDataSource
                                 while (dr.Read())
                                 {
                                     DataRow drv = dtData.NewRow();
-                                    foreach (var prop in lstProps)
+                                    for (int j = 0; j < lstProps.Count; j++)
                                     {
-                                        if (dr[prop] is DateTime)
+                                        if (dr[j] is DateTime)
                                         {
-                                            drv[prop] = ((DateTime)dr[prop]).ToString("yyyy-MM-dd HH:mm:ss");
+                                            drv[j] = ((DateTime)dr[j]).ToString("yyyy-MM-dd HH:mm:ss");
                                         }
                                         else
                                         {
-                                            drv[prop] = dr[prop];
+                                            drv[j] = dr[j];
                                         }
                                     }
                                     dtData.Rows.Add(drv);
@@ -300,15 +301,15 @@ namespace Selrolio.Lib.Imps.DBDataSource
                             while (dr.Read())
                             {
                                 DataRow drv = dtData.NewRow();
-                                foreach (var prop in lstProps)
+                                for (int j = 0; j < lstProps.Count; j++)
                                 {
-                                    if (dr[prop] is DateTime)
+                                    if (dr[j] is DateTime)
                                     {
-                                        drv[prop] = ((DateTime)dr[prop]).ToString("yyyy-MM-dd HH:mm:ss");
+                                        drv[j] = ((DateTime)dr[j]).ToString("yyyy-MM-dd HH:mm:ss");
                                     }
                                     else
                                     {
-                                        drv[prop] = dr[prop];
+                                        drv[j] = dr[j];
                                     }
                                 }
                                 dtData.Rows.Add(drv);
