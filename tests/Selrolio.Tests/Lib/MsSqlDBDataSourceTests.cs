@@ -53,14 +53,13 @@ namespace Selrolio.Tests.Lib
         {
             Helper.ExecuteNonQuery(TestConfig.SqlConStr, "create table t_tran_test(sheet_no varchar(20))");
 
-            int result = Helper.ExecuteTranscationTask<int>(TestConfig.SqlConStr, tran =>
+            Assert.Throws<InvalidOperationException>(() => Helper.ExecuteTranscationTask<int>(TestConfig.SqlConStr, tran =>
             {
                 object[] outs;
                 Helper.ExecuteNonQuery(TestConfig.SqlConStr, "insert into t_tran_test values('T001')", out outs, null, CommandType.Text, tran);
                 throw new InvalidOperationException("明细保存失败");
-            });
+            }));
 
-            Assert.Equal(0, result);
             Assert.Equal(0, Helper.ExecuteScalar<int>(TestConfig.SqlConStr, "select count(1) from t_tran_test"));
         }
     }

@@ -59,6 +59,7 @@ namespace Selrolio.Lib.Helper
                 if (null != dbTransaction)
                     dbTransaction.Rollback();
                 SysLogHelper.Error(_sysLogChannel, ex);
+                throw;
             }
             finally
             {
@@ -89,6 +90,7 @@ namespace Selrolio.Lib.Helper
             catch (Exception ex)
             {
                 SysLogHelper.Error(this._sysLogChannel, ex);
+                throw;
             }
 
             return result;
