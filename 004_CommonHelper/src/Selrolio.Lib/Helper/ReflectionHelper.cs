@@ -51,7 +51,14 @@ namespace Selrolio.Lib.Helper
             {
                 dt.Columns.Add(col.Name, Nullable.GetUnderlyingType(col.PropertyType) ?? col.PropertyType);
             }
-            var props = GetProps(typeof(T));
+            var props = new Dictionary<string, PropertyInfo>(StringComparer.OrdinalIgnoreCase);
+            foreach (var pi in typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(x => x.CanRead && x.GetIndexParameters().Length == 0))
+            {
+                if (!props.ContainsKey(pi.Name))
+                {
+                    props.Add(pi.Name, pi);
+                }
+            }
             foreach (T item in list ?? new List<T>())
             {
                 DataRow row = dt.NewRow();
