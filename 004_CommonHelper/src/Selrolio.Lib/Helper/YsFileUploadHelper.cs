@@ -156,6 +156,10 @@ namespace Selrolio.Lib.Helper
                             partNoticeCallBack(Convert.ToInt32(i*100/partCount));
                         }
                     }
+                    else
+                    {
+                        throw new Exception("分片上传失败: " + uploadPartRequest.PartNumber);
+                    }
                 }
                 fs.Close();
             }
