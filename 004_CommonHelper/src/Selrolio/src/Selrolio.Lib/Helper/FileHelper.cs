@@ -180,7 +180,7 @@ namespace Selrolio.Lib.Helper
                     try
                     {
                         string rPath = d.FullName;//当前路径
-                        string dfPath = rPath.Replace(sPath, dPath);
+                        string dfPath = System.IO.Path.Combine(dPath, d.Name);
                         if (!Directory.Exists(dfPath))
                         {
                             Directory.CreateDirectory(dfPath);
