@@ -45,8 +45,9 @@ namespace Selrolio.Model.Erp.PDA
     public class CommodityPriceException : Exception
     {
         public CommodityPriceException() { }
-        public CommodityPriceException(string msg, string itemSubNo)
+        public CommodityPriceException(string msg, string itemSubNo) : base(msg)
         {
+            this.Msg = msg;
             this.ItemSubNo = itemSubNo;
         }
         public virtual string Msg { get; set; }
