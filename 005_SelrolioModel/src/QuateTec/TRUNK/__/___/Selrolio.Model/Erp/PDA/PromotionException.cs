@@ -5,8 +5,9 @@ namespace Selrolio.Model.Erp.PDA
     public class CombinationPromotionException : Exception
     {
         public CombinationPromotionException() { }
-        public CombinationPromotionException(string msg,string itemSubNo)
+        public CombinationPromotionException(string msg,string itemSubNo) : base(msg)
         {
+            this.Msg = msg;
             this.ItemSubNo = itemSubNo;
         }
         public virtual string Msg { get; set; }
