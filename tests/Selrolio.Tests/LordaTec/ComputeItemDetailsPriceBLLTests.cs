@@ -172,6 +172,18 @@ namespace Selrolio.Tests.LordaTec
             Assert.Equal((1.5m, 20m, 30m, "79001"), (line.sale_qty, line.sale_price, line.subtotal, line.res_item));
         }
 
+        [Fact]
+        public void MultiBuySpecial_ScannedOneByOne_SellsEachUnitOnce()
+        {
+            Item("LAA", 10);
+            Promo("LAP", "LA", "2", "21", threshold: 2);
+            Entry("LAP", "LAA", price: 5, limit: 2);
+
+            var m = Price("LA", null, ("LAA", 1), ("LAA", 1));
+
+            Assert.Equal((2m, 15m), (m.ItemList.Sum(x => x.sale_qty), m.SaleAmt));
+        }
+
         private static PromotionModel Price(string branch, string vip, params (string code, decimal qty)[] lines)
         {
             var req = new ItemPriceReq2 { branchno = branch, vipno = vip };

@@ -76,14 +76,20 @@ namespace LordaTec.BLL
 
             if (itemSdeList.Count() > 0)
             {
+                var sourceList = itemSdeList.Take(ssc_in.itemlist.Count).ToList();
                 for (var i = 0; i < ssc_in.itemlist.Count; i++)
                 {
-                    if (itemSdeList[i].IsError)
+                    if (sourceList[i].IsError)
+                    {
+                        continue;
+                    }
+                    var cur = sourceList[i];
+                    if (sourceList.Take(i).Any(a => !a.IsError && a.ItemId == cur.ItemId && a.Barcode == cur.Barcode && (a.ItemQty > 0) == (cur.ItemQty > 0)))
                     {
                         continue;
                     }
 
-                    UpdateItemPrice(itemSdeList, i, BranchId, vipMain, openYs);
+                    UpdateItemPrice(itemSdeList, itemSdeList.IndexOf(cur), BranchId, vipMain, openYs);
                 }
             }
 
@@ -703,11 +709,13 @@ namespace LordaTec.BLL
                         }
                         if (item.ItemQty == muimes)
                         {
+                            itemSdeList.Remove(item);
                             break;
                         }
                         else
                         {
                             muimes = muimes - item.ItemQty;
+                            itemSdeList.Remove(item);
                         }
                     }
                     foreach (var item in itemlist)
@@ -888,6 +896,7 @@ namespace LordaTec.BLL
                     else
                     {
                         // 求最小
+                        element.num = double.MaxValue;
                         foreach (DataRow item in rows)
                         {
                             var itemId = item["ItemId"].ToString();
@@ -902,7 +911,7 @@ namespace LordaTec.BLL
                             else
                             {
                                 var tempNum = Math.Floor((itemObj_N.First().yuqty / ThresholdQty));
-                                if (element.num > tempNum || element.num == 0)
+                                if (element.num > tempNum)
                                 {
                                     element.num = tempNum;
                                 }
