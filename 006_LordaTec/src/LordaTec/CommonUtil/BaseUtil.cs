@@ -181,6 +181,7 @@ namespace LordaTec.CommonUtil
                                 if (lennumstr >= 11)
                                 {
                                     chineseual = "";
+                                    strbl = unit.Substring(i, 1);
                                     zerotimes++;
                                 }
                                 else
@@ -275,7 +276,9 @@ namespace LordaTec.CommonUtil
             var time = defVal == null ? TimeUtil.MinDate : (DateTime)defVal;
             if (!IsEmpty(o))
             {
-                DateTime.TryParse(VarToStr(o), out time);
+                DateTime parsed;
+                if (DateTime.TryParse(VarToStr(o), out parsed))
+                    time = parsed;
             }
             return time;
         }
@@ -402,8 +405,10 @@ namespace LordaTec.CommonUtil
             {
                 if (o == null) continue;
 
-                object value = o.GetType().GetProperty(propName).GetValue(o, null);
-                if (value.Equals(propValue))
+                PropertyInfo prop = o.GetType().GetProperty(propName);
+                if (prop == null) continue;
+                object value = prop.GetValue(o, null);
+                if (value != null && value.Equals(propValue))
                 {
                     obj = o;
                     break;
