@@ -102,7 +102,7 @@ namespace LordaTec.DAO
             }
             if (!string.IsNullOrEmpty(itemName))
             {
-                sql += " OR A.Name ='" + EscapeSql(itemName.Trim()) + "' ";
+                sql += " AND A.Name ='" + EscapeSql(itemName.Trim()) + "' ";
             }
 
             DataTable dt = _pdaDI.QueryData(sql, isSqlText: true).Tables[0];
@@ -239,7 +239,7 @@ namespace LordaTec.DAO
 				                                ) i on bse.ItemId=i.Id
 				                          where bse.ScopeId='{0}' and i.Barcode='{1}' ",
                                           EscapeSql(Managescope), EscapeSql(ItemId));
-            object obj = _pdaDI.QueryData(sql, isSqlText: true).Tables[0];
+            object obj = _pdaDI.QueryData(sql, isSqlText: true).Tables[0].Rows.Count;
             Flag = CommonUtil.BaseUtil.VarToInt(obj) < 1 ? false : true;
 
             return Flag;
