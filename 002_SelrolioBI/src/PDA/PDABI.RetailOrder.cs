@@ -32,7 +32,7 @@ namespace Selrolio.BI.PDA
         /// <returns></returns>
         private ReturnModel<SsPrInsertPosSaleRe> InserOrderAndCostZT(MaPrVipCostAndPayReq req1, bool isWcfDuplex = false)
         {
-            int render = 100;
+            int yuanToFen = 100;
             var returnModel = new ReturnModel<SsPrInsertPosSaleRe>();
             try
             {
@@ -55,11 +55,11 @@ namespace Selrolio.BI.PDA
                     //优惠券核销
                     if (req.PosTSalessRequest.salespaydetail.Any(u => u.pay_way == "U"))
                     {
-                        int useAmt = Convert.ToInt32(req.PosTSalessRequest.salesmaster.sale_amt * render);
+                        int useAmt = Convert.ToInt32(req.PosTSalessRequest.salesmaster.sale_amt * yuanToFen);
                         List<ZTCoupon> couponIds = new List<ZTCoupon>();
                         foreach (var detail in req.PosTSalessRequest.salespaydetail.Where(u => u.pay_way == "U").ToList())
                         {
-                            useAmt = useAmt - Convert.ToInt32(detail.pay_amt * render);
+                            useAmt = useAmt - Convert.ToInt32(detail.pay_amt * yuanToFen);
                             if (useAmt < 0)
                             {
                                 useAmt = 0;
@@ -240,16 +240,16 @@ namespace Selrolio.BI.PDA
         /// <returns></returns>
         private ReturnModel<SsPrInsertPosSaleRe> InsertRetailSelfBuy2ZT(PosTSalessRequest req, bool isWcfDuplex = false)
         {
-            int render = 100;
+            int yuanToFen = 100;
             var zhongtaiBI = ObjectFactoryHelper<ZhongTaiBI>.GetInstrance(_sysLogChannel);
             //优惠券核销
             if (req.salespaydetail.Any(u => u.pay_way == "U"))
             {
-                int useAmt = Convert.ToInt32(req.salesmaster.sale_amt * render);
+                int useAmt = Convert.ToInt32(req.salesmaster.sale_amt * yuanToFen);
                 List<ZTCoupon> couponIds = new List<ZTCoupon>();
                 foreach (var detail in req.salespaydetail.Where(u => u.pay_way == "U").ToList())
                 {
-                    useAmt = useAmt - Convert.ToInt32(detail.pay_amt * render);
+                    useAmt = useAmt - Convert.ToInt32(detail.pay_amt * yuanToFen);
                     if (useAmt < 0)
                     {
                         useAmt = 0;

@@ -753,7 +753,7 @@ namespace LordaTec.BLL
                 }
                 var itemObj_Amount = itemObj;
 
-                var oktest = _proBll.GetItemPricebyPromotion(branchId, vipMain, itemObj_Amount, openYs);
+                var amountPriceItemList = _proBll.GetItemPricebyPromotion(branchId, vipMain, itemObj_Amount, openYs);
                 foreach (var item in dtg)
                 {
                     // 先需要判断此商品的标价金额，与此商品的最低价之间的关系
@@ -773,9 +773,9 @@ namespace LordaTec.BLL
                         item.ItemSellprice = item.NoDealRetailPrice * _VipDiscount;
                     }
                     // 进行得促销的处理
-                    if (oktest.Count > 0)
+                    if (amountPriceItemList.Count > 0)
                     {
-                        var newItemPrice = oktest.First();
+                        var newItemPrice = amountPriceItemList.First();
                         var curPrice = newItemPrice.ItemPrice;
                         var bo_curPrice = (newItemPrice.IsVipPrice || !string.IsNullOrEmpty(newItemPrice.PromotionSheetId));
                         // 会员打折后的价格与促销价进行比较，促销价，必须为第一个，
@@ -787,11 +787,11 @@ namespace LordaTec.BLL
                     item.ItemPriceSum = item.ItemSellprice * item.ItemQty;
                     if (string.IsNullOrEmpty(item.PromotionHidden))
                     {
-                        if (oktest.Count() > 0)
+                        if (amountPriceItemList.Count() > 0)
                         {
-                            item.PromotionHidden = oktest.Last().PromotionSheetId;
-                            item.AllPromotionSheet = oktest.Last().AllPromotionSheetId;
-                            item.PromotionFlag = oktest.Last().PromotionSheetId.Length > 0 ? "1" : "0";
+                            item.PromotionHidden = amountPriceItemList.Last().PromotionSheetId;
+                            item.AllPromotionSheet = amountPriceItemList.Last().AllPromotionSheetId;
+                            item.PromotionFlag = amountPriceItemList.Last().PromotionSheetId.Length > 0 ? "1" : "0";
                         }
                     }
                 }

@@ -184,17 +184,17 @@ namespace Selrolio.BI.PDA.Promotion
                         combPromoSingleResp.Amt += item.BuyCount * item.InnerNewPrice * combPromoSingleResp.Count;
                     }
 
-                    List<PromotionTaoCanItem> ddd = new List<PromotionTaoCanItem>();
+                    List<PromotionTaoCanItem> taoCanItems = new List<PromotionTaoCanItem>();
 
                     foreach (var item in TaocanDic.ElementAt(i).Value)
                     {
                         this.NoFreshMerchandiseNotIncludedInThePackageListReq.Where(r => r.itemsubno == item.ItemSubNo).FirstOrDefault().remaincount -= item.BuyCount * combPromoSingleResp.Count;
 
-                        ddd.Add(new PromotionTaoCanItem { Count = (decimal)item.BuyCount * combPromoSingleResp.Count, ItemSubNo = item.ItemSubNo });
+                        taoCanItems.Add(new PromotionTaoCanItem { Count = (decimal)item.BuyCount * combPromoSingleResp.Count, ItemSubNo = item.ItemSubNo });
                     }
 
 
-                    combPromoSingleResp.DetailList = ddd;
+                    combPromoSingleResp.DetailList = taoCanItems;
                     returnValue.TaoCanDetailList.Add(combPromoSingleResp);
 
                     returnValue.TotalAmt += combPromoSingleResp.Amt;

@@ -12,32 +12,32 @@ namespace Selrolio.BI.PDA.Promotion
 
         public static FreshMerchandise18AmtQty Create(SysLogChannel sysLogChannel,string ItemSubNo)
         {
-            FreshMerchandise18AmtQty churrasqueiras = null;
+            FreshMerchandise18AmtQty freshMerchandise18AmtQty = null;
             var saleOrderDI = ObjectFactoryHelper<SaleOrderDI>.GetInstrance(sysLogChannel);
             var pos_plu_freshno18 = saleOrderDI.GetSystSystem("pos_plu_freshno18"); 
             switch (pos_plu_freshno18)
             {
                 case "A":
-                    churrasqueiras = new FreshMerchandise18AQA();
+                    freshMerchandise18AmtQty = new FreshMerchandise18AQA();
                     break;
                 case "B":
-                    churrasqueiras = new FreshMerchandise18AQB();
+                    freshMerchandise18AmtQty = new FreshMerchandise18AQB();
                     break;
                 case "C":
-                    churrasqueiras = new FreshMerchandise18AQC();
+                    freshMerchandise18AmtQty = new FreshMerchandise18AQC();
                     break;
                 case "D":
-                    churrasqueiras = new FreshMerchandise18AQD();
+                    freshMerchandise18AmtQty = new FreshMerchandise18AQD();
                     break;
 
                 default:
                     throw new InvalidOperationException("pos_plu_freshno18 must be A, B, C or D.");
             }
-            churrasqueiras._sysLogChannel = sysLogChannel;
-            churrasqueiras._saleOrderDI = saleOrderDI;
-            churrasqueiras.FirstFiveChars = decimal.Parse(ItemSubNo.Substring(7, 5));
-            churrasqueiras.LastFiveChars = decimal.Parse(ItemSubNo.Substring(12, 5));
-            return churrasqueiras;
+            freshMerchandise18AmtQty._sysLogChannel = sysLogChannel;
+            freshMerchandise18AmtQty._saleOrderDI = saleOrderDI;
+            freshMerchandise18AmtQty.FirstFiveChars = decimal.Parse(ItemSubNo.Substring(7, 5));
+            freshMerchandise18AmtQty.LastFiveChars = decimal.Parse(ItemSubNo.Substring(12, 5));
+            return freshMerchandise18AmtQty;
         }
 
         public virtual void ComparePriceAndAssignLowestPriceToItemPrice(FreshMerchandise18 obj)

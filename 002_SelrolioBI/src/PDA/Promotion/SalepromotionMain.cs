@@ -260,10 +260,10 @@ namespace Selrolio.BI.PDA.Promotion
             {
                 var di = Selrolio.Lib.Helper.ObjectFactoryHelper<Selrolio.DI.PDA.SaleOrderDI>.GetInstrance(sysLogChannel);
                 var list = new Dictionary<string, decimal>();
-                var PayTotalAmntfff = req.TotalAmt;
-                if (PayTotalAmntfff > 0)
+                var payTotalAmt = req.TotalAmt;
+                if (payTotalAmt > 0)
                 {
-                    var obj = di.GetMJSpeacil(decimal.Parse((PayTotalAmntfff).ToString() ?? "0"), BranchNo);
+                    var obj = di.GetMJSpeacil(decimal.Parse((payTotalAmt).ToString() ?? "0"), BranchNo);
                     if (obj != null && obj.Deduct_amt > 0)
                     {
                         list.Add(obj.voucher_no, obj.Deduct_amt);

@@ -237,11 +237,11 @@ namespace Selrolio.BI.PDA.PromotionNew
                             {
                                 break;
                             }
-                            var Sharementaal = (spec.deduct_amt * cs) - items2;
+                            var remainingShareAmt = (spec.deduct_amt * cs) - items2;
                             //最后一条去加这个金额
                             foreach (var s in com_items2.OrderByDescending(a => a.sale_qty).OrderByDescending(a => a.sale_price))
                             {
-                                s.Shareatm = Sharementaal;
+                                s.Shareatm = remainingShareAmt;
                                 break;
                             }
                             break;

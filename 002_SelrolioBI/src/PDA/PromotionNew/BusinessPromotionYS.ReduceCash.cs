@@ -279,16 +279,16 @@ namespace Selrolio.BI.PDA.PromotionNew
                             //减现
                             if (item.full_amt <= sjqty)//按固定金额
                             {
-                                reducecash bi = new reducecash();
-                                bi.pay_way = "T";//默认为现金支付
-                                bi.sell_way = "A";
-                                bi.coin_no = "RMB";
-                                bi.coin_rate = 1;
-                                bi.pay_amount = item.deduct_amt;
-                                bi.spec_flag = "CE";
-                                bi.spec_flowid = item.flow_id;
-                                bi.ReduceApplyItemSubNos = item_subno + "|" + item.deduct_amt.ToString();
-                                list.Add(bi);
+                                reducecash rc = new reducecash();
+                                rc.pay_way = "T";//默认为现金支付
+                                rc.sell_way = "A";
+                                rc.coin_no = "RMB";
+                                rc.coin_rate = 1;
+                                rc.pay_amount = item.deduct_amt;
+                                rc.spec_flag = "CE";
+                                rc.spec_flowid = item.flow_id;
+                                rc.ReduceApplyItemSubNos = item_subno + "|" + item.deduct_amt.ToString();
+                                list.Add(rc);
                                 break;
                             }
                         }

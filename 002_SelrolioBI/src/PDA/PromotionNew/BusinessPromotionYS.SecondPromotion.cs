@@ -41,21 +41,21 @@ namespace Selrolio.BI.PDA.PromotionNew
 
         private decimal DiscountHandle(string discount_type, decimal discount, decimal saleprice)
         {
-            decimal abc = saleprice;
+            decimal discountPrice = saleprice;
             switch (discount_type)
             {
                 case "A":
-                    abc = Convert.ToDecimal((saleprice * discount).ToString("f2"));
+                    discountPrice = Convert.ToDecimal((saleprice * discount).ToString("f2"));
                     break;
                 case "B":
-                    abc = Convert.ToDecimal((saleprice * discount).ToString("f1"));
+                    discountPrice = Convert.ToDecimal((saleprice * discount).ToString("f1"));
                     break;
                 case "C":
-                    abc = Convert.ToDecimal((saleprice * discount).ToString("f0"));
+                    discountPrice = Convert.ToDecimal((saleprice * discount).ToString("f0"));
                     break;
             }
 
-            return abc;
+            return discountPrice;
         }
 
         /// <summary>

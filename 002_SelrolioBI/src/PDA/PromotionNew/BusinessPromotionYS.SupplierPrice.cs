@@ -140,15 +140,15 @@ namespace Selrolio.BI.PDA.PromotionNew
                     if (m != null)
                     {
                         //看购物车有无此折扣商品 无则加有则不加
-                        var food = ShoppingCartItem?.Where(a => a.item_subno == ThisItem?.item_subno && (a.spec_flag == "AA" || string.IsNullOrWhiteSpace(a.spec_flag)))?.Sum(b => b.sale_qty) == null ? decimal.Zero : ShoppingCartItem.Where(a => a.item_subno == ThisItem?.item_subno && (a.spec_flag == "AA" || string.IsNullOrWhiteSpace(a.spec_flag))).Sum(b => b.sale_qty);
+                        var buyqty = ShoppingCartItem?.Where(a => a.item_subno == ThisItem?.item_subno && (a.spec_flag == "AA" || string.IsNullOrWhiteSpace(a.spec_flag)))?.Sum(b => b.sale_qty) == null ? decimal.Zero : ShoppingCartItem.Where(a => a.item_subno == ThisItem?.item_subno && (a.spec_flag == "AA" || string.IsNullOrWhiteSpace(a.spec_flag))).Sum(b => b.sale_qty);
 
-                        if (m.Onebuy_qty - food > decimal.Zero && m.Total_buyqty - (food + m.sold_qty) > decimal.Zero && m.new_saleprice > decimal.Zero)
+                        if (m.Onebuy_qty - buyqty > decimal.Zero && m.Total_buyqty - (buyqty + m.sold_qty) > decimal.Zero && m.new_saleprice > decimal.Zero)
                         {
                             //限购不为空証明有限购
                             //1单次1单品限量限时出售
                             decimal goods_qty = 0;//允许购物数量
-                            decimal sc_qty = m.Onebuy_qty - food;//个人限购-购物车本身数量
-                            decimal tb_qty = m.Total_buyqty - (food + m.sold_qty);//统购-卖掉数量
+                            decimal sc_qty = m.Onebuy_qty - buyqty;//个人限购-购物车本身数量
+                            decimal tb_qty = m.Total_buyqty - (buyqty + m.sold_qty);//统购-卖掉数量
                             //判断购物个数减存
                             if (sc_qty <= tb_qty)
                             {

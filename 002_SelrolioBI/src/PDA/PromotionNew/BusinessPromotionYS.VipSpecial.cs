@@ -29,13 +29,13 @@ namespace Selrolio.BI.PDA.PromotionNew
 
                 List<string> prom = SpecDetailBakList.Where(a => a.sheet_no == promotion.voucher_no && a.vip_flag == "0")?.ToList()?.Select(b => b.item_subno)?.ToList();
 
-                var sysam = 0m;//Buy_qty
+                var buyQty = 0m;//Buy_qty
                 var comlist = ShoppingCartItemOld?.Where(a => a.item_clsno == ThisItem?.item_clsno && !prom.Contains(a.item_subno))?.ToList();
                 if (comlist != null && comlist.Count > 0)//行小计
                 {
-                    sysam = comlist.Sum(b => b.sale_qty);
+                    buyQty = comlist.Sum(b => b.sale_qty);
                 }
-                if (promotion.buy_qty <= sysam && specbak == null)
+                if (promotion.buy_qty <= buyQty && specbak == null)
                 {
                     //计算打完折的后的价格
                     if (ThisItem.sale_price > ThisItem.source_price * promotion.discount)
@@ -83,14 +83,14 @@ namespace Selrolio.BI.PDA.PromotionNew
                 var specbak = SpecDetailBakList.Where(a => a.sheet_no == promotion.voucher_no && a.vip_flag == "0")?.Where(b => b.item_subno == ThisItem.item_subno)?.FirstOrDefault();
 
                 List<string> prom = SpecDetailBakList.Where(a => a.sheet_no == promotion.voucher_no && a.vip_flag == "0")?.ToList()?.Select(b => b.item_subno)?.ToList();
-                var sysam = 0m;//Buy_qty
+                var buyQty = 0m;//Buy_qty
                 var comlist = ShoppingCartItemOld?.Where(a => a.item_brand == ThisItem?.item_brand && !prom.Contains(a.item_subno))?.ToList();
 
                 if (comlist != null && comlist.Count > 0)//行小计
                 {
-                    sysam = comlist.Sum(b => b.sale_qty);//按购物车所有商品判断
+                    buyQty = comlist.Sum(b => b.sale_qty);//按购物车所有商品判断
                 }
-                if (promotion.buy_qty <= sysam && specbak == null)
+                if (promotion.buy_qty <= buyQty && specbak == null)
                 {
                     //计算打完折的后的价格
                     if (ThisItem.spec_flag == "BC")
