@@ -2647,13 +2647,13 @@ namespace Selrolio.BI.Other
                             return;
                         }
 
-                        var customs = AppConfigHelper.GetErpDBTableBakSetInstrance();
-                        if (customs != null)
+                        var bakSettings = AppConfigHelper.GetErpDBTableBakSetInstrance();
+                        if (bakSettings != null)
                         {
                             int searchWith = 200000;
                             var localPath = FileHelper.GetCurrentServicePath("DBBack" + _sysLogChannel.Channel + "\\");
                             FileHelper.CheckOrCreateDirectory(localPath);
-                            var tables = customs.Where(x => x.ProductCode.Contains($",{_sysLogChannel.productCode},")).FirstOrDefault();
+                            var tables = bakSettings.Where(x => x.ProductCode.Contains($",{_sysLogChannel.productCode},")).FirstOrDefault();
                             string timeUnix = DateTimeHelper.ToUnixTimeStamp(DateTime.Now, "s").ToString();
                             string initiateMultipartUploadUrl = AppConfigHelper._LogUploadApiHost + "/api/FileTrans/FileUploadAliyun/ToInitiateMultipartUpload";
                             string uploadPartsUrl = AppConfigHelper._LogUploadApiHost + "/api/FileTrans/FileUploadAliyun/ToUploadParts";

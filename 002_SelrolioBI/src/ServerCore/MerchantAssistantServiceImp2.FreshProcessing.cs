@@ -39,14 +39,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<BusinessTemplateReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetBranchTemplateList(req, false);
+            var result = cyravanBi.GetBranchTemplateList(req, false);
 
             return ResultWithLog<BusinessTemplateReq, DataTable>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -67,14 +67,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<BusinessTemplateReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetItemTemplateList(req, false);
+            var result = cyravanBi.GetItemTemplateList(req, false);
 
             return ResultWithLog<BusinessTemplateReq, DataTable>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -95,14 +95,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<BranchInfoAreaReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.InsertBranchArea(req, false);
+            var result = cyravanBi.InsertBranchArea(req, false);
 
             return ResultWithLog<BranchInfoAreaReq, BranchInfoAreaDTO>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -123,14 +123,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<BranchInfoAreaReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetBranchAreaList(req, false);
+            var result = cyravanBi.GetBranchAreaList(req, false);
 
             return ResultWithLog<BranchInfoAreaReq, DataTable>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -151,14 +151,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<BranchInfoAreaReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetBranchAreaDetail(req, false);
+            var result = cyravanBi.GetBranchAreaDetail(req, false);
 
             return ResultWithLog<BranchInfoAreaReq, DataTable>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -180,14 +180,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<FreashPrBillWaveReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetFreashPrBillWavelist(req, false);
+            var result = cyravanBi.GetFreashPrBillWavelist(req, false);
 
             return ResultWithLog<FreashPrBillWaveReq, DataTable>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -209,14 +209,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<FreashPrBillWaveReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetFreashPrBillWaveDetail(req, false);
+            var result = cyravanBi.GetFreashPrBillWaveDetail(req, false);
 
             return ResultWithLog<FreashPrBillWaveReq, DataTable>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -238,14 +238,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<FreashPrBillWaveReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.InsertFreashPrBillWave(req, false);
+            var result = cyravanBi.InsertFreashPrBillWave(req, false);
 
             return ResultWithLog<FreashPrBillWaveReq, FreashPrBillWaveDTO>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -267,14 +267,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<FreashPrBillWaveReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetfreashPrBillCheckNewRequestBill(req, false);
+            var result = cyravanBi.GetfreashPrBillCheckNewRequestBill(req, false);
 
             return ResultWithLog<FreashPrBillWaveReq,JObject>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -296,14 +296,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<FreashPrBillWaveReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetfreashPrBillAddNewRequestBill(req, false);
+            var result = cyravanBi.GetfreashPrBillAddNewRequestBill(req, false);
 
             return ResultWithLog<FreashPrBillWaveReq, List<FreashBillWaveDTO>>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -325,14 +325,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<FreashPrBillWaveReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetFreashPrBillWaveListChoose(req, false);
+            var result = cyravanBi.GetFreashPrBillWaveListChoose(req, false);
 
             return ResultWithLog<FreashPrBillWaveReq, DataTable>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -354,14 +354,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<FreashPrBillWaveReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetFreashPrBillItemCheck(req, false);
+            var result = cyravanBi.GetFreashPrBillItemCheck(req, false);
 
             return ResultWithLog<FreashPrBillWaveReq, JObject>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -383,14 +383,14 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<FreashPrBillWaveReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
 
-            var result = instructionEngine.GetFreashPrBillWaveStatus(req, false);
+            var result = cyravanBi.GetFreashPrBillWaveStatus(req, false);
 
             return ResultWithLog<FreashPrBillWaveReq, DataTable>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -411,8 +411,8 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var result = instructionEngine.ZhongTaiPreConsumeCoupon(req, false);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var result = cyravanBi.ZhongTaiPreConsumeCoupon(req, false);
 
             return ResultWithLog<PreConsumeCouponReqeust, ConsumeCouponResponse>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -433,8 +433,8 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var result = instructionEngine.ZhongTaiCancelPreConsumeCoupon(req, false);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var result = cyravanBi.ZhongTaiCancelPreConsumeCoupon(req, false);
 
             return ResultWithLog<CancelPreConsumeCouponReqeust, ConsumeCouponResponse>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -455,8 +455,8 @@ namespace Selrolio.BI.ServerCore
                 SysLogHelper.Error(null, MethodBase.GetCurrentMethod().Name, scl.Message, "");
                 return Result(scl);
             }
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var result = instructionEngine.ZhongTaiCashierLogin(req, false);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var result = cyravanBi.ZhongTaiCashierLogin(req, false);
 
             return ResultWithLog<CashierRegisterZT, string>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -478,13 +478,13 @@ namespace Selrolio.BI.ServerCore
                 return Result(scl);
             }
             //获取该连接通道,创建bi
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<PreStockCheckReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
-            var result = instructionEngine.GetPreCheckLists(req, false);
+            var result = cyravanBi.GetPreCheckLists(req, false);
 
             return ResultWithLog<PreStockCheckReq, DataTable>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -506,13 +506,13 @@ namespace Selrolio.BI.ServerCore
                 return Result(scl);
             }
             //获取该连接通道,创建bi
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<PreStockCheckReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
-            var result = instructionEngine.GetPreCheckDetail(req, false);
+            var result = cyravanBi.GetPreCheckDetail(req, false);
 
             return ResultWithLog<PreStockCheckReq, DataTable>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }
@@ -534,13 +534,13 @@ namespace Selrolio.BI.ServerCore
                 return Result(scl);
             }
             //获取该连接通道,创建bi
-            var instructionEngine = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
-            var validate = ValidateAccessToken(instructionEngine, scl.Data, req.AccessToken);
+            var cyravanBi = ObjectFactoryHelper<CyravanBI>.GetInstrance(scl.Data);
+            var validate = ValidateAccessToken(cyravanBi, scl.Data, req.AccessToken);
             if (!validate.Success)
             {
                 return ResultWithLog<SavePreStockCheckReq, object>(scl.Data, req, validate, recordTime, MethodBase.GetCurrentMethod().Name);
             }
-            var result = instructionEngine.SavePreCheckDetail(req, false);
+            var result = cyravanBi.SavePreCheckDetail(req, false);
 
             return ResultWithLog<SavePreStockCheckReq, MaPrInsertStocktakingResp>(scl.Data, req, result, recordTime, MethodBase.GetCurrentMethod().Name);
         }

@@ -41,10 +41,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<Boolean> returnModel = helper.RefundGARNOREXOrder(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -72,10 +72,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<DataTable> returnModel = helper.GetCounterItemList(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -101,10 +101,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
 
             ReturnModel<JObject> returnModel = helper.GetCounterGrant(req, false);
@@ -133,10 +133,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<DataTable> returnModel = helper.StockGetUseBillList(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -160,10 +160,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<DataTable> returnModel = helper.StockGetUseBillInfo(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -187,10 +187,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<object> returnModel = helper.StockInsertUseBill(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -217,10 +217,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<DataTable> returnModel = helper.StockGetReportBadBillList(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -244,10 +244,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<DataTable> returnModel = helper.StockGetReportBadBillInfo(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -271,10 +271,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<object> returnModel = helper.StockInsertReportBadBill(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -300,10 +300,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<DataTable> returnModel = helper.StockGetOtherBillList(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -327,10 +327,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<DataTable> returnModel = helper.StockGetOtherBillInfo(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -354,10 +354,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<object> returnModel = helper.StockInsertOtherBill(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -384,10 +384,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<DataTable> returnModel = helper.StockSheetBriefList(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -411,10 +411,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<string> returnModel = helper.StockApproveBill(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -440,10 +440,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<MaPrInsertPosSaleReResp> returnModel = helper.Refund1(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -467,10 +467,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<MaPrInsertPosSaleReResp> returnModel = helper.Refund2(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -497,10 +497,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<DataTable> returnModel = helper.GetReturnBill(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -524,10 +524,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<object> returnModel = helper.GetReturnBillDetail(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);
@@ -553,10 +553,10 @@ namespace Selrolio.BI.ServerCore
 
             CyravanBI helper = ObjectFactoryHelper<CyravanBI>.GetInstrance(returnModelSysLogChannel.Data);
 
-            ReturnModel<object> vat = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
-            if (!vat.Success)
+            ReturnModel<object> validateResult = ValidateAccessToken(helper, returnModelSysLogChannel.Data, req.AccessToken);
+            if (!validateResult.Success)
             {
-                return ResultWithLog(returnModelSysLogChannel.Data, req, vat, curDateTime, MethodBase.GetCurrentMethod().Name);
+                return ResultWithLog(returnModelSysLogChannel.Data, req, validateResult, curDateTime, MethodBase.GetCurrentMethod().Name);
             }
             ReturnModel<JObject> returnModel = helper.GetSaleTicketPay(req, false);
             return ResultWithLog(returnModelSysLogChannel.Data, req, returnModel, curDateTime, MethodBase.GetCurrentMethod().Name);

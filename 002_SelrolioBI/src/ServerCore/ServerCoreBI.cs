@@ -679,7 +679,7 @@ namespace Selrolio.BI.ServerCore
                 if (sqlPathList != null && sqlPathList.Count > 0)
                 {
                     //获取执行Sql文件
-                    var _drugDI = ObjectFactoryHelper<DI.BaseDI>.GetInstrance(_sysLogChannel);
+                    var baseDI = ObjectFactoryHelper<DI.BaseDI>.GetInstrance(_sysLogChannel);
                     foreach (string sqlPath in sqlPathList)
                     {
                         try
@@ -698,7 +698,7 @@ namespace Selrolio.BI.ServerCore
                                 currentScript++;
                                 try
                                 {
-                                    _drugDI.ExecuteNonQuery(s, null, true, false);
+                                    baseDI.ExecuteNonQuery(s, null, true, false);
                                 }
                                 catch (Exception ex)
                                 {

@@ -1643,16 +1643,16 @@ namespace Selrolio.BI.ZhongTai
             //存储过程返回值转化实体类
             DbPars d1 = new DbPars() { ParameterName = "@as_msg", Value = "" };
             DbPars[] dbPars = new DbPars[] { d1 };
-            List<ZhongTaiConfigInfo> costs = _db.QueryData<ZhongTaiConfigInfo>(
+            List<ZhongTaiConfigInfo> configList = _db.QueryData<ZhongTaiConfigInfo>(
                 "zt_pr_get_config",
                 dbPars,
                 false, true, false, false);
 
-            if (costs == null)
+            if (configList == null)
             {
                 return null;
             }
-            return costs.FirstOrDefault();
+            return configList.FirstOrDefault();
         }
 
         /// <summary>
