@@ -17,7 +17,8 @@
 //   IToOfflineService.Execute, and deleted; the string returned goes to DIR/wcf/results/NAME.json (a failure
 //   to DIR/wcf/results/NAME.error).
 // Every HTTP request, TCP line and WCF call is appended to DIR/requests.log, one JSON line each:
-// {"path":..,"query":..,"body":..}; path is "tcp" for TCP lines, "wcf/LogonIn" or "wcf/Heart" for WCF calls.
+// {"path":..,"query":..,"body":..[,"headers":{..}]}; path is "tcp" for TCP lines, "wcf/LogonIn" or "wcf/Heart"
+// for WCF calls; an HTTP request's line also holds its headers.
 // The WCF contracts are declared here, alike on the wire to the program's (names, namespace, actions): Mono's
 // WCF hands the reply to a callback made by a service to the waiting call or to the service's own dispatcher,
 // whichever reads first, so Execute is sent one-way and its reply is taken by a catch-all operation and matched
@@ -28,6 +29,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
@@ -145,9 +147,9 @@ namespace Selrolio.Stubs.Cloud
             }
         }
 
-        internal static void Log(string path, string query, string body)
+        internal static void Log(string path, string query, string body, Dictionary<string, string> headers = null)
         {
-            string line = JsonConvert.SerializeObject(new { path, query, body }) + "\n";
+            string line = JsonConvert.SerializeObject(new { path, query, body, headers }, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }) + "\n";
             lock (LogLock)
             {
                 File.AppendAllText(Path.Combine(_data, "requests.log"), line);
@@ -170,7 +172,7 @@ namespace Selrolio.Stubs.Cloud
                 }
                 string body = new StreamReader(input, Encoding.UTF8).ReadToEnd();
                 string path = context.Request.Url.AbsolutePath;
-                Log(path, context.Request.Url.Query.TrimStart('?'), body);
+                Log(path, context.Request.Url.Query.TrimStart('?'), body, context.Request.Headers.AllKeys.ToDictionary(x => x, x => context.Request.Headers[x]));
 
                 string file = Path.Combine(_data, Uri.UnescapeDataString(path).TrimStart('/'));
                 byte[] answer;

@@ -29,6 +29,8 @@ namespace Selrolio.BI.ZhongTai
         public string _key { get; set; }
 
         private string _shopAdminId { get; set; }
+
+        private Task _loginTask { get; set; }
         #endregion
 
         #region 辅助方法
@@ -123,7 +125,7 @@ namespace Selrolio.BI.ZhongTai
                 _key = cfgData.key;
                 _mid = cfgData.mid;
 
-                Task.Factory.StartNew(() => { ZhongTaiCashierLogin(); });
+                _loginTask = Task.Factory.StartNew(() => { ZhongTaiCashierLogin(); });
             }
             catch (System.Exception ex)
             {
@@ -174,6 +176,10 @@ namespace Selrolio.BI.ZhongTai
             try
             {
                 string data = GenerateRequsetJson(requestData, timestamp, islogin);
+                if (islogin == false) //等待后台收银登录取得shopAdminId
+                {
+                    _loginTask?.Wait();
+                }
                 Dictionary<string, string> headers = new Dictionary<string, string>();
                 headers.Add("shopAdminId", _shopAdminId);
                 var response = HttpHelper.PostHttp(_sysLogChannel, api, data, "UTF-8", headers);
