@@ -71,7 +71,7 @@ namespace Selrolio.BI.PDA.PromotionNew
                                         var promotionlist1 = PromotionList
                                                          ?.Where(a =>
                                                                     (
-                                                                        a.price_type == "AA" ||
+                                                                        a.price_type == "AA" && a.outstart_date <= DateTime.Now && a.outend_date >= DateTime.Now ||
                                                                         a.price_type == "AB"
                                                                     ) &&
                                                                     a.item_subno == ThisItem?.item_subno &&
@@ -95,8 +95,8 @@ namespace Selrolio.BI.PDA.PromotionNew
                                     }
 
                                 }
+                                return;
                             }
-                            return;
                         }
                     }
                     else
@@ -133,7 +133,7 @@ namespace Selrolio.BI.PDA.PromotionNew
                                 var promotionlist1 = PromotionList
                                                  ?.Where(a =>
                                                             (
-                                                                a.price_type == "AA" ||
+                                                                a.price_type == "AA" && a.outstart_date <= DateTime.Now && a.outend_date >= DateTime.Now ||
                                                                 a.price_type == "AB"
                                                             ) &&
                                                                 a.item_subno == ThisItem?.item_subno &&

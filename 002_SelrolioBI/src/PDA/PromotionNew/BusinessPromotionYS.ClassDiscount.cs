@@ -37,7 +37,7 @@ namespace Selrolio.BI.PDA.PromotionNew
                                     }
                                     else//是会员赠送优惠
                                     {
-                                        List<PromotionDetail> promotionlist2 = this.PromotionList?.Where(a => ((a.price_type == "AA" || a.price_type == "AB") && a.item_subno == this.ThisItem?.item_subno) && a.branch_id == branch.branch_id).ToList();//存在针对该商品的线上线下促销              
+                                        List<PromotionDetail> promotionlist2 = this.PromotionList?.Where(a => ((a.price_type == "AA" && a.outstart_date <= DateTime.Now && a.outend_date >= DateTime.Now || a.price_type == "AB") && a.item_subno == this.ThisItem?.item_subno) && a.branch_id == branch.branch_id).ToList();//存在针对该商品的线上线下促销              
                                         promotionlist2 = WorkingDay(promotionlist2);//再根据工作日检索促销活动                          
                                         PromotionDetail p = promotionlist2.Where(a => a.sn == promotionlist2.Max(b => b.sn)).FirstOrDefault();
                                         if (p == null)//不存在只能赠送商品的线上线下促销
@@ -46,9 +46,8 @@ namespace Selrolio.BI.PDA.PromotionNew
                                         }
                                     }
                                 }
-
+                                return;
                             }
-                            return;
                         }
                     }
                     else//没有会员
@@ -77,7 +76,7 @@ namespace Selrolio.BI.PDA.PromotionNew
                             }
                             else if (p.other_flag == "01")//存在会员赠送优惠，寻找匹配优惠
                             {
-                                List<PromotionDetail> promotionlist2 = this.PromotionList?.Where(a => ((a.price_type == "AA" || a.price_type == "AB") && a.item_subno == this.ThisItem?.item_subno) && a.branch_id == branch.branch_id).ToList();//存在针对该商品的线上线下促销              
+                                List<PromotionDetail> promotionlist2 = this.PromotionList?.Where(a => ((a.price_type == "AA" && a.outstart_date <= DateTime.Now && a.outend_date >= DateTime.Now || a.price_type == "AB") && a.item_subno == this.ThisItem?.item_subno) && a.branch_id == branch.branch_id).ToList();//存在针对该商品的线上线下促销              
                                 promotionlist2 = WorkingDay(promotionlist2);//再根据工作日检索促销活动                          
                                 PromotionDetail pp = promotionlist2.Where(a => a.sn == promotionlist2.Max(b => b.sn)).FirstOrDefault();
                                 if (pp == null)//不存在只能赠送商品的线上线下促销

@@ -54,7 +54,7 @@ namespace Selrolio.BI.PDA.PromotionNew
                                     else
                                     {
                                         //如果会员数据查询出是选择不是会员执行这件事
-                                        var promotionlist2 = PromotionList?.Where(a => (a.price_type == "AA" || a.price_type == "AB") && a.item_subno == ThisItem?.item_subno && a.branch_id == branch.branch_id).ToList();
+                                        var promotionlist2 = PromotionList?.Where(a => (a.price_type == "AA" && a.outstart_date <= DateTime.Now && a.outend_date >= DateTime.Now || a.price_type == "AB") && a.item_subno == ThisItem?.item_subno && a.branch_id == branch.branch_id).ToList();
                                         promotionlist2 = WorkingDay(promotionlist2);
 
                                         if (promotionlist2.Where(a => a.sn == promotionlist2.Max(b => b.sn))?.FirstOrDefault() == null)
@@ -63,8 +63,8 @@ namespace Selrolio.BI.PDA.PromotionNew
                                         }
                                     }
                                 }
+                                return;
                             }
-                            return;
                         }
                     }
                     else
@@ -96,7 +96,7 @@ namespace Selrolio.BI.PDA.PromotionNew
 
                             else if (s.other_flag == "01")
                             {
-                                var promotionlist2 = PromotionList?.Where(a => (a.price_type == "AA" || a.price_type == "AB") && a.item_subno == ThisItem?.item_subno && a.branch_id == branch.branch_id).ToList();
+                                var promotionlist2 = PromotionList?.Where(a => (a.price_type == "AA" && a.outstart_date <= DateTime.Now && a.outend_date >= DateTime.Now || a.price_type == "AB") && a.item_subno == ThisItem?.item_subno && a.branch_id == branch.branch_id).ToList();
                                 promotionlist2 = WorkingDay(promotionlist2);
 
                                 if (promotionlist2.Where(a => a.sn == promotionlist2.Max(b => b.sn))?.FirstOrDefault() == null)
