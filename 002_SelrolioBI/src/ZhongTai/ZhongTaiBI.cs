@@ -802,9 +802,9 @@ namespace Selrolio.BI.ZhongTai
                     goodDetail.integral = 0;
                 }
                 //payMoney = [int] //分摊后实付金额 单位：分
-                goodDetail.payMoney = Convert.ToInt32((item.sale_price * item.sale_qty - item.couponDeductionMoneyDouble - (item.deduct_amt ?? 0)) * erpToCai); //实付金额，券消掉部分已消
+                goodDetail.payMoney = Convert.ToInt32((item.sale_price * item.sale_qty - (item.couponDeductionMoneyDouble ?? 0) - (item.deduct_amt ?? 0)) * erpToCai); //实付金额，券消掉部分已消
                                                                                                                                       //如果不存在核销优惠券，如果存在优惠金额（share、sale_agio计算出来）
-                if (item.couponDeductionMoneyDouble == 0 && (item.deduct_amt ?? 0) == 0)
+                if ((item.couponDeductionMoneyDouble ?? 0) == 0 && (item.deduct_amt ?? 0) == 0)
                 {
                     goodDetail.payMoney = Convert.ToInt32(item.sale_amt * erpToCai);
                 }
