@@ -474,7 +474,7 @@ namespace Selrolio.BI.PDA
 
                 //记录VIP积分
                 var vipResp = VipPayRecordSync(req.VipPayInfoRequest, isWcfDuplex);
-                if (vipResp.Success && vipResp.StatusNo == "-100")
+                if (vipResp.Success)
                     return UploadSecondRequest(req.PosTSalessRequest);
                 else
                     return CommonDealReturnModel.Fail(rm, "-9", vipResp.Message, new SsPrInsertPosSaleRe { ret = "1" });

@@ -42,7 +42,7 @@ namespace Selrolio.BI.PDA
                 ZhongTaiBI zhongtaiBI = ObjectFactoryHelper<ZhongTaiBI>.GetInstrance(_sysLogChannel);
 
                 var result = VipPayRecordSync(req.VipPayInfoRequest);
-                if (result.Success && result.StatusNo == "-100")
+                if (result.Success)
                 {
                     var zhongTaiOrderNo = result.Data;
                     var detailRequest = req.PosTSalessRequest?.salespaydetail?.Where(x => ",D,".Contains("," + x.pay_way + ",")).FirstOrDefault();

@@ -114,6 +114,25 @@ namespace Selrolio.Tests.BI
             Assert.Equal((2, 2, 3, "I30"), ((int)data["curpageindex"], (int)data["totalpage"], (int)data["totalrecord"], (string)data["itemlist"][0]["item_no"]));
         }
 
+        [Fact]
+        public void InserOrderAndCost_ChargesTheMemberCardOnce_AndWritesTheSale()
+        {
+            Exec("create table if not exists pos_t_saless_master(sheet_no varchar(20), branch_no varchar(10), sale_amt decimal(18,2), vip_no varchar(20), cashier_no varchar(10),"
+                + " oper_date datetime, cash_no varchar(10), up_flag varchar(2), memo varchar(50), sale_way varchar(2), source_sheetno varchar(20))");
+            Exec("create table if not exists pos_t_saless_detail(sheet_no varchar(20)); create table if not exists pos_t_payss_detail(sheet_no varchar(20))");
+            Exec("create table if not exists pos_t_saless_master_bak(sheet_no varchar(20), up_flag varchar(2))");
+            Exec("create table if not exists pos_t_order_result(SheetNo varchar(30), AppToXiangQianOrderNo varchar(30), FlowNo varchar(30), VipNo varchar(20), NewJf varchar(20), TotalJf varchar(20), Ret varchar(2), Msg varchar(200))");
+            Exec("insert or replace into stub_procedures values('ss_pr_insert_vip_cost', 'select ''1'' as ret, ''ok'' as msg')");
+            Exec("insert or replace into stub_procedures values('ss_pr_insert_pos_sale_re', 'select ''F'' || @sheet_no as flow_no, ''V9'' as vip_no, ''3'' as new_jf, ''1203'' as total_jf, ''1'' as ret, ''转单成功，流水号已生成'' as msg')");
+
+            var r = Post("InserOrderAndCost", Token, "{\"MaPrInsertVipCostModel\":{\"CardNo\":\"V9\",\"OrderNo\":\"XS0201\",\"PayAmt\":10,\"BranchNo\":\"001\"},"
+                + "\"MaPrInsertPosSaleModel\":{\"SalesMaster\":{\"SheetNo\":\"XS0201\",\"BranchNo\":\"001\",\"SaleAmt\":10},\"SalesDetail\":[],\"SalesPayDetail\":[]}}");
+
+            Assert.Equal((true, "FXS0201"), (r.Success, (string)((JObject)r.Data)["flow_no"]));
+            Assert.Equal("1", Scalar("select count(*) from stub_calls where name = 'ss_pr_insert_vip_cost' and params like '%XS0201%'"));
+            Assert.Equal("1", Scalar("select count(*) from pos_t_saless_master where sheet_no = 'XS0201'"));
+        }
+
         private ReturnModel<object> Post(string operation, string token, string json)
         {
             var request = (HttpWebRequest)WebRequest.Create(_url + "/" + operation);

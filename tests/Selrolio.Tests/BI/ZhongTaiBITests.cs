@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using Selrolio.BI.PDA;
 using Selrolio.BI.ZhongTai;
 using Selrolio.Lib.Helper;
+using Selrolio.Model.Erp.Cyravan;
 using Selrolio.Model.Erp.PDA;
 using Selrolio.Model.Sys;
 using Xunit;
@@ -68,6 +70,23 @@ namespace Selrolio.Tests.BI
 
             var sent = JObject.Parse((string)CloudStandIn.Requests().Last(x => (string)x["path"] == "/epr/plugin/order/erp/uploadSelfCashOrder")["body"]);
             Assert.Equal(850, (int)sent["reqData"]["goodsDetails"][0]["payMoney"]);
+        }
+
+        [Fact]
+        public void InserOrderAndCost_PaidByTheMemberCard_UploadsTheOrderToZhongTai()
+        {
+            Exec("create table if not exists bi_t_item_info(item_id int, item_no varchar(20), item_name varchar(40), item_brand int)");
+            Exec("create table if not exists bi_t_item_e(item_id int, sx_flag varchar(2))");
+            Exec("create table if not exists bi_t_item_cls(item_clsid int, item_clsno varchar(10), item_flag varchar(2))");
+            Exec("insert into bi_t_item_info values(7201,'Z72','Z72 item',0)");
+            string pay = Path.Combine(CloudStandIn.Data, "epr", "plugin", "fans", "memberPay", "cashSelf");
+            Directory.CreateDirectory(pay);
+            File.WriteAllText(Path.Combine(pay, "memberPay"), "{\"code\":0,\"msg\":\"ok\",\"data\":{\"orderId\":\"ZT72\"}}");
+
+            ObjectFactoryHelper<PDABI>.GetInstrance(TestConfig.Channel).InserOrderAndCost(JsonHelper.ToJsonT<MaPrVipCostAndPayReq>("{\"MaPrInsertVipCostModel\":{\"CardNo\":\"V72\",\"OrderNo\":\"Z72S\",\"PayAmt\":10},"
+                + "\"MaPrInsertPosSaleModel\":{\"SalesMaster\":{\"SheetNo\":\"Z72S\",\"VipNo\":\"V72\",\"SaleAmt\":10},\"SalesDetail\":[{\"ItemNo\":\"Z72\",\"SaleQty\":1,\"SalePrice\":10,\"SourcePrice\":10,\"SaleAmt\":10}],\"SalesPayDetail\":[{\"PayWay\":\"D\",\"PayAmt\":10}]}}"));
+
+            Assert.Contains(CloudStandIn.Requests(), x => (string)x["path"] == "/epr/plugin/order/erp/uploadSelfCashOrder" && ((string)x["body"]).Contains("Z72S"));
         }
     }
 }

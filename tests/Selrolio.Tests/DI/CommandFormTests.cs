@@ -34,7 +34,7 @@ namespace Selrolio.Tests.DI
         [Fact]
         public void OutputParametersWithoutASize_HoldTheirValues()
         {
-            Exec("create table if not exists pos_t_order_result(SheetNo varchar(30), FlowNo varchar(30))");
+            Exec("create table if not exists pos_t_order_result(SheetNo varchar(30), AppToXiangQianOrderNo varchar(30), FlowNo varchar(30), VipNo varchar(20), NewJf varchar(20), TotalJf varchar(20), Ret varchar(2), Msg varchar(200))");
             Exec("insert or replace into stub_procedures values('ss_pr_insert_pos_sale_re', 'select ''F'' || @sheet_no as flow_no, ''V9'' as vip_no, ''3'' as new_jf, ''1203'' as total_jf, ''1'' as ret, ''转单成功，流水号已生成'' as msg')");
 
             var sheet = ObjectFactoryHelper<SaleOrderDI>.GetInstrance(TestConfig.Channel).PushOrderToErp("CF0001");
