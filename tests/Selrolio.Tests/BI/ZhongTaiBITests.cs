@@ -29,6 +29,10 @@ namespace Selrolio.Tests.BI
             CloudStandIn.Serve("api/PDA/PDAApi/GetPayAccountCode", "{\"CashierNo\":\"C9\",\"CashierName\":\"N\"}");
             Directory.CreateDirectory(Path.Combine(CloudStandIn.Data, "epr", "plugin", "common", "login"));
             File.WriteAllText(Path.Combine(CloudStandIn.Data, "epr", "plugin", "common", "login", "mLoginAndSyn"), "{\"code\":0,\"data\":{\"shopMessageVO\":{\"merchantAdminId\":77}}}");
+            // the items an uploaded order's lines are looked up in
+            Exec("create table if not exists bi_t_item_info(item_id int, item_no varchar(20), item_name varchar(40), item_brand int)");
+            Exec("create table if not exists bi_t_item_e(item_id int, sx_flag varchar(2))");
+            Exec("create table if not exists bi_t_item_cls(item_clsid int, item_clsno varchar(10), item_flag varchar(2))");
             _custSet.IsZhongTai = "1";
         }
 
@@ -54,9 +58,6 @@ namespace Selrolio.Tests.BI
         [Fact]
         public void OrderUpload_OfLinesThatCarryNoCouponAmount_SendsWhatEachLinePaid()
         {
-            Exec("create table if not exists bi_t_item_info(item_id int, item_no varchar(20), item_name varchar(40), item_brand int)");
-            Exec("create table if not exists bi_t_item_e(item_id int, sx_flag varchar(2))");
-            Exec("create table if not exists bi_t_item_cls(item_clsid int, item_clsno varchar(10), item_flag varchar(2))");
             Exec("insert into bi_t_item_info values(7101,'Z71','Z71 item',0)");
             // a line as order repair reads it back from pos_t_saless_detail_bak: no coupon amount, 2 x 5.00 less 1.50
             var order = new PosTSalessRequest
@@ -75,9 +76,6 @@ namespace Selrolio.Tests.BI
         [Fact]
         public void InserOrderAndCost_PaidByTheMemberCard_UploadsTheOrderToZhongTai()
         {
-            Exec("create table if not exists bi_t_item_info(item_id int, item_no varchar(20), item_name varchar(40), item_brand int)");
-            Exec("create table if not exists bi_t_item_e(item_id int, sx_flag varchar(2))");
-            Exec("create table if not exists bi_t_item_cls(item_clsid int, item_clsno varchar(10), item_flag varchar(2))");
             Exec("insert into bi_t_item_info values(7201,'Z72','Z72 item',0)");
             string pay = Path.Combine(CloudStandIn.Data, "epr", "plugin", "fans", "memberPay", "cashSelf");
             Directory.CreateDirectory(pay);
